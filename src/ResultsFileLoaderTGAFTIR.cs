@@ -5,7 +5,6 @@ using CalroVex.CommonComponents.General.FastSerialization;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.CommonComponents.Variables;
-using CalroVex.CommonComponents.ResultsHandler.XmlSerialization;
 using CalroVex.ThermalCommon;
 using CalroVex.ThermalGeneral;
 using CalroVex.PublicInterfaces.Utils.Enums;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.General.FastSerialization;
-using CalroVex.CommonComponents.General.FileInfo;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.CommonComponents.Variables;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.General.FastSerialization;
-using CalroVex.CommonComponents.General.FileInfo;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.CommonComponents.Variables;

@@ -3,7 +3,6 @@ using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.General.FastSerialization;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
-using CalroVex.CommonComponents.ResultsHandler.XmlSerialization;
 using CalroVex.CommonComponents.Variables;
 using CalroVex.ThermalCommon;
 using CalroVex.ThermalGeneral;

@@ -96,6 +96,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.XmlExport
         protected override object CreateTaDataset()
         {
             ThermalTaDataset dataset = new ThermalTaDataset();
+            dataset.Type = IupacDatasetType;
             // With no results or no zones, the dataset goes out with only its defaults. Source,
             // sample, equipment and data stay null, so XmlSerializer writes none of those
             // elements.
@@ -178,6 +179,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.XmlExport
                     {
                         SampleWeight = sampleT.SampleSize * 1000000.0,
                         Atmosphere = atmosphereType,
+                        AtmosphereSpecified = true,
                         PanType = sampleT.PanType
                     };
                     taEquipment.Item = taTga;

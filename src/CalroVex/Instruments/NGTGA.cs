@@ -8,7 +8,6 @@ using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.General.FastSerialization;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
-using CalroVex.CommonComponents.ResultsHandler.XmlSerialization;
 using CalroVex.CommonComponents.Variables;
 using CalroVex.ThermalCommon;
 using CalroVex.ThermalCommon.Legacy;
@@ -17,7 +16,6 @@ using CalroVex.ThermalGeneral;
 using CalroVex.ThermalResources.Properties;
 using CalroVex.TextImport;
 using CalroVex.Utils;
-using CalroVex.Utils.UxComponents;
 using CalroVex.XmlRpc.BaseInterface;
 using CalroVex.PublicInterfaces.Utils.Enums;
 
@@ -241,7 +239,7 @@ namespace CalroVex.Instruments
             {
                 log.Add(string.Format(Resources.FailSaveQSFile, document.DisplayFileName(), filename, errorMsg), FastSerializationLogEventType.Error, this);
             }
-            return false;
+            return string.IsNullOrEmpty(errorMsg);
         }
     }
 }

@@ -1,0 +1,184 @@
+// Stand-in for the host application: a plain main window that loads the instrument module, opens, saves and exports results files.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using CalroVex.CommonComponents.General.FastSerialization;
+using CalroVex.CommonComponents.ResultsHandler;
+using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
+using CalroVex.CommonComponents.Variables;
+using CalroVex.PublicInterfaces.Utils.Enums;
+using CalroVex.ThermalCommonUI;
+using CalroVex.ThermalGeneral.XmlExport;
+using CalroVex.Utils;
+using CalroVex.XmlRpc.BaseInterface;
+
+namespace CalroVex.Host
+{
+    /// <summary>The host's settings: the instrument it connects to (this machine), the user.</summary>
+    public static class HostSettings
+    {
+        public static string InstrumentAddress { get; set; } = "127.0.0.1";
+        public static string InstrumentSerialNumber { get; set; } = "TGA5500-0001";
+        public static string InstrumentName { get; set; } = "TGA 5500";
+
+        public static INST_ACCESS Access(string type)
+        {
+            return new INST_ACCESS { type = type, address = InstrumentAddress, serialNumber = InstrumentSerialNumber, name = InstrumentName };
+        }
+    }
+
+    /// <summary>The host's log of loading and saving: every message is kept.</summary>
+    public class HostLog : IFastSerializationLog
+    {
+        public List<string> Messages { get; } = new List<string>();
+        public void Add(string message, FastSerializationLogEventType type, object source) { Messages.Add(type + ": " + message); }
+    }
+
+    public class ResultsDoc : IResultsDoc
+    {
+        public ResultsDoc(ResultsFile results, string fileName)
+        {
+            Results = results;
+            FileName = fileName;
+        }
+
+        public ResultsFile Results { get; }
+        public string FileName { get; set; }
+        public VariablePreferences VariablePreferences { get; } = new VariablePreferences();
+        public string DisplayFileName() { return Path.GetFileName(FileName); }
+    }
+
+    public class HostApp : Form, IMainApp, IVariablesApp, IHasInstrument
+    {
+        private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
+        private readonly ToolStripStatusLabel status = new ToolStripStatusLabel();
+        private IResultsFileLoader loader;
+        private IResultsFileSaver saver;
+
+        public HostApp()
+        {
+            MainApp.App = this;
+            Text = "Thermal analysis (host stand-in)";
+            Width = 1100;
+            Height = 750;
+            var menu = new MenuStrip();
+            var file = new ToolStripMenuItem("&File");
+            file.DropDownItems.Add("&Open results file...", null, (s, e) => { if (Pick(new OpenFileDialog(), out string f)) OpenResultsFile(f); });
+            file.DropDownItems.Add("Save &As .tga...", null, (s, e) => { if (ActiveDoc != null && Pick(new SaveFileDialog { Filter = "TGA data (*.tga)|*.tga" }, out string f)) SaveResultsFile(ActiveDoc, f); });
+            file.DropDownItems.Add("&Export XML...", null, (s, e) => { if (ActiveDoc != null && Pick(new SaveFileDialog { Filter = "XML (*.xml)|*.xml" }, out string f)) ExportXml(ActiveDoc, f); });
+            file.DropDownItems.Add("E&xit", null, (s, e) => Close());
+            menu.Items.Add(file);
+            var statusStrip = new StatusStrip();
+            statusStrip.Items.Add(status);
+            Controls.Add(documents);
+            Controls.Add(menu);
+            Controls.Add(statusStrip);
+            MainMenuStrip = menu;
+        }
+
+        public Form MainForm { get { return this; } }
+        public VariablesHandler VariablesHandler { get; } = new VariablesHandler();
+        public IInstrument Instrument { get; private set; }
+        public HostLog Log { get; } = new HostLog();
+        public ResultsDoc ActiveDoc { get { return documents.SelectedTab?.Tag as ResultsDoc; } }
+
+        /// <summary>Asks the module's factory for the instrument of the given access; the host says so when there is none.</summary>
+        public IInstrument Connect(IInstrumentFactory factory, INST_ACCESS access)
+        {
+            Instrument = factory.CreateInstrument(access);
+            status.Text = Instrument == null
+                ? string.Format("No instrument module handles the instrument type '{0}'.", access.type)
+                : string.Format("{0} {1} at {2}", Instrument.InstrumentType, access.name, access.address);
+            if (Instrument == null)
+                MainAppNotify.NotifyDialog(NotificationLevel.Warning, 0, status.Text);
+            return Instrument;
+        }
+
+        public void AddResultsFactories(IResultsFileLoaderFactory loaderFactory, IResultsFileSaverFactory saverFactory)
+        {
+            loader = loaderFactory.CreateResultsFileLoader();
+            saver = saverFactory.CreateResultsFileSaver();
+            if (loader is IResultsFileFactory factory)
+                ResultsFileFactories.Register(factory);
+        }
+
+        /// <summary>File > Open: the module's loader reads the file; a failure shows what the log says.</summary>
+        public ResultsDoc OpenResultsFile(string fileName)
+        {
+            int before = Log.Messages.Count;
+            ResultsFile results = loader.LoadResultsFile(fileName, Log);
+            if (results == null)
+            {
+                MainAppNotify.NotifyDialog(NotificationLevel.Error, 0, "Could not open " + fileName + Environment.NewLine + string.Join(Environment.NewLine, Log.Messages.Skip(before)));
+                return null;
+            }
+            var doc = new ResultsDoc(results, fileName);
+            var view = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Font = new System.Drawing.Font("Monospace", 9), Text = Describe(doc) };
+            var page = new TabPage(doc.DisplayFileName()) { Tag = doc };
+            page.Controls.Add(view);
+            documents.TabPages.Add(page);
+            documents.SelectedTab = page;
+            return doc;
+        }
+
+        /// <summary>File > Save As: the module's saver writes the file.</summary>
+        public bool SaveResultsFile(ResultsDoc doc, string fileName)
+        {
+            bool saved = saver.SaveResultsFile(doc, fileName, Log);
+            status.Text = (saved ? "Saved " : "Not saved ") + fileName;
+            return saved;
+        }
+
+        /// <summary>File > Export XML: the instrument's exporter writes the file.</summary>
+        public bool ExportXml(ResultsDoc doc, string fileName)
+        {
+            var exporter = Instrument?.CreateXmlExporter() as ThermalXmlExporter;
+            if (exporter == null)
+                return false;
+            exporter.Export(doc.Results, "TA", fileName);
+            status.Text = "Exported " + fileName;
+            return true;
+        }
+
+        /// <summary>The results view's text: zones with their variables and values, then the instrument's sample and procedure parameters.</summary>
+        public string Describe(ResultsDoc doc)
+        {
+            var text = new StringBuilder();
+            ResultsFile results = doc.Results;
+            text.AppendLine(string.Format("{0}  ({1}, run {2})", doc.FileName, results.InstrumentType, results.RunDateTime));
+            foreach (var scalar in results.ScalarPool.Scalars)
+                text.AppendLine("  " + scalar.Id + " = " + scalar);
+            foreach (var zone in results.Zones)
+            {
+                var variables = zone.Matrix.Variables.Select(v => VariablesManager.Instance.FindVariable(v)).ToList();
+                text.AppendLine().AppendLine(string.Format("Zone '{0}': {1} points", zone.Name, zone.Matrix.PointCount));
+                text.AppendLine("  " + string.Join("\t", variables.Select(v => v == null ? "?" : v.Name + " (" + v.Units + ")")));
+                for (int p = 0; p < zone.Matrix.PointCount && p < 200; p++)
+                    text.AppendLine("  " + string.Join("\t", zone.Matrix.Variables.Select(v => zone.Matrix.GetValue(v, p).ToString("G6"))));
+            }
+            var tokens = Instrument?.CreateExperimentTokens(results);
+            if (tokens is IExperimentSampleParameters sample && sample.HasSample)
+            {
+                text.AppendLine().AppendLine("Sample");
+                foreach (var p in sample.SampleParameters)
+                    text.AppendLine("  " + p.Name + ": " + p.Value);
+            }
+            if (tokens is IExperimentProcedureParameters procedure && procedure.HasProcedure)
+            {
+                text.AppendLine().AppendLine("Procedure");
+                foreach (var p in procedure.ProcedureParameters)
+                    text.AppendLine((p.IsSection ? " " : "  ") + p.Name + (p.IsSection ? "" : ": " + p.Value));
+            }
+            return text.ToString().Replace("\n", Environment.NewLine).Replace("\r\r", "\r");
+        }
+
+        private static bool Pick(FileDialog dialog, out string fileName)
+        {
+            fileName = dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
+            return fileName != null;
+        }
+    }
+}
