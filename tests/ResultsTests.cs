@@ -46,14 +46,14 @@ namespace Tests
         [Fact]
         public void PunchForceFilesOfBothVersionsGiveAZonePerPan()
         {
-            var v1 = Host.OpenResultsFile(TestHost.Write("punch1.lbs", PunchV1)).Results;
+            var v1 = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("punch1.lbs", PunchV1))).Results;
             Assert.IsType<ResultsFileTGAPunchForce>(v1);
             Assert.Equal(new[] { "Pan Number 5", "Pan Number 6" }, v1.Zones.Select(z => z.Name));
             Assert.Equal(new[] { 0, 1.25, 2.5 }, Column(v1.Zones[0], ThermalVariableConstants.Signal_TGA_PunchForcelbs));
             Assert.Equal(new[] { 0, 0.1, 0.2 }, Column(v1.Zones[0], VariableConstants.TimeSeconds));
             Assert.Equal(false, v1.Zones[1].ScalarPool[ThermalScalarIds.PanPunched].Value);
 
-            var v2 = Host.OpenResultsFile(TestHost.Write("punch2.lbs", PunchV2)).Results;
+            var v2 = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("punch2.lbs", PunchV2))).Results;
             Assert.Equal("5500-0123", v2.ScalarPool[ScalarIds.InstrumentSerialNumber].Value);
             Assert.Equal("AS-77", v2.ScalarPool[ThermalScalarIds.AutoSamplerSerialNumber].Value);
             Assert.Equal(new DateTime(2020, 1, 15, 10, 35, 0), v2.Zones[1].ScalarPool[ScalarIds.RunDateTime].Value);
@@ -64,7 +64,7 @@ namespace Tests
         [Fact]
         public void MassSpecExportGivesAZonePerMassChannel()
         {
-            var file = Host.OpenResultsFile(TestHost.Write("ms.asc", MassSpec)).Results;
+            var file = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("ms.asc", MassSpec))).Results;
             Assert.Equal(new[] { "18 amu", "44 amu" }, file.Zones.Select(z => z.Name));
             Assert.Equal(new[] { 2.0e-11, 2.1e-11 }, Column(file.Zones[1], ThermalVariableConstants.MassSpecCurrent));
             Assert.Equal(new[] { 0.0, 5.0 }, Column(file.Zones[1], VariableConstants.ExperimentTimeSeconds));
@@ -74,7 +74,7 @@ namespace Tests
         [Fact]
         public void FtirFileIsScaledByItsFactors()
         {
-            var file = Host.OpenResultsFile(TestHost.Write("ftir.jdx", Ftir)).Results;
+            var file = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("ftir.jdx", Ftir))).Results;
             var zone = Assert.Single(file.Zones);
             Assert.Equal(new[] { 1.0, 2, 3, 4 }, Column(zone, VariableConstants.ExperimentTimeSeconds));
             Assert.Equal(new[] { 0.1, 0.2, 0.3, 0.4 }, Column(zone, ThermalVariableConstants.FTIRIntensity));
@@ -83,10 +83,10 @@ namespace Tests
         [Fact]
         public void OtherTextFilesGoToTheTextImportAndCannotBeSavedAsUA()
         {
-            var doc = Host.OpenResultsFile(TestHost.Write("plain.txt", "Time\\tWeight\n0\\t10.5\n60\\t10.25\n"));
+            var doc = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("plain.txt", "Time\\tWeight\n0\\t10.5\n60\\t10.25\n")));
             Assert.Equal(new[] { 10.5, 10.25 }, Column(doc.Results.Zones[0], ThermalVariableConstants.Weight));
 
-            Assert.False(Host.SaveResultsFile(doc, TestHost.PathOf("plain.tga")));
+            Assert.False(TestHost.UI(() => Host.SaveResultsFile(doc, TestHost.PathOf("plain.tga"))));
             Assert.Contains("not a thermal results file", MainAppNotify.Log.Last());
             Assert.False(File.Exists(TestHost.PathOf("plain.tga")));
         }
@@ -97,11 +97,11 @@ namespace Tests
         [InlineData("ftir2.jdx", Ftir)]
         public void SavedTgaFileOpensWithTheSameZonesAndValues(string name, string content)
         {
-            var doc = Host.OpenResultsFile(TestHost.Write(name, content));
+            var doc = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write(name, content)));
             string saved = TestHost.PathOf(name + ".tga");
-            Assert.True(Host.SaveResultsFile(doc, saved));
+            Assert.True(TestHost.UI(() => Host.SaveResultsFile(doc, saved)));
 
-            var again = Host.OpenResultsFile(saved).Results;
+            var again = TestHost.UI(() => Host.OpenResultsFile(saved)).Results;
             Assert.IsType(doc.Results.GetType(), again);
             Assert.Equal(doc.Results.Zones.Select(z => z.Name), again.Zones.Select(z => z.Name));
             for (int i = 0; i < again.Zones.Count; i++)
@@ -113,9 +113,9 @@ namespace Tests
         [Fact]
         public void XmlExportNamesTgaAndCarriesTheThermalSample()
         {
-            var doc = Host.OpenResultsFile(TestHost.Write("export.lbs", PunchV1));
+            var doc = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("export.lbs", PunchV1)));
             string xml = TestHost.PathOf("export.xml");
-            Assert.True(Host.ExportXml(doc, xml));
+            Assert.True(TestHost.UI(() => Host.ExportXml(doc, xml)));
             var root = XDocument.Load(xml).Root;
             Assert.Equal("TGA", root.Attribute("Type").Value);
             Assert.Equal(2, root.Elements("Data").Count());
@@ -124,8 +124,8 @@ namespace Tests
             run.ScalarPool[ScalarIds.PurgeGas].SetValue("Nitrogen");
             run.AddZone(ProcedureType.Default, ResultsFile.AddDefaultVariables.No, false);
             string file = TestHost.PathOf("run.tga");
-            Assert.True(Host.SaveResultsFile(new ResultsDoc(run, file), file));
-            Assert.True(Host.ExportXml(Host.OpenResultsFile(file), xml));
+            Assert.True(TestHost.UI(() => Host.SaveResultsFile(new ResultsDoc(run, file), file)));
+            Assert.True(TestHost.UI(() => Host.ExportXml(Host.OpenResultsFile(file), xml)));
             var tga = XDocument.Load(xml).Root.Element("Equipment").Element("TGA");
             Assert.Equal("12.5", tga.Element("SampleWeight").Value);
             Assert.Equal("Nitrogen", tga.Element("Atmosphere").Value);
@@ -158,13 +158,13 @@ namespace Tests
         [Fact]
         public void BadPointCountAndUnknownTypeIdGiveNoFile()
         {
-            Assert.Null(Host.OpenResultsFile(TestHost.Write("bad.lbs", PunchV1.Replace("points 3", "points x"))));
+            Assert.Null(TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("bad.lbs", PunchV1.Replace("points 3", "points x")))));
             Assert.Contains(Host.Log.Messages, m => m.Contains("Unexpected format in punch force file"));
 
             Assert.Null(new ResultsFileFactory().CreateResultsFile(4242, out bool needs, out InstrumentType type));
             string file = TestHost.PathOf("unknown.tga");
             new ResultsFileSaverUA(file, new UnknownResults(), null, true).Save();
-            Assert.Null(Host.OpenResultsFile(file));
+            Assert.Null(TestHost.UI(() => Host.OpenResultsFile(file)));
             Assert.Contains(Host.Log.Messages, m => m.Contains("Unknown results type 4242"));
         }
 

@@ -1,34 +1,91 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using CalroVex.Host;
 using CalroVex.Instruments;
+using CalroVex.ThermalGeneral;
 using CalroVex.Utils;
+using CalroVex.XmlRpc;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The whole the example builds: the host stand-in with the TGA instrument from the module's factory and its results factories.</summary>
+    /// <summary>
+    /// The whole the example builds: the host stand-in with the TGA instrument from the module's
+    /// factory and its results factories, running its window on a UI thread of its own.
+    /// </summary>
     public static class TestHost
     {
-        private static HostApp host;
         private static readonly string folder = Path.Combine(Path.GetTempPath(), "ngtga-tests-" + Guid.NewGuid().ToString("N"));
+        private static readonly HostApp host = Start();
 
-        public static HostApp Host
+        public static HostApp Host { get { return host; } }
+        public static SimulatedInstrument Instrument { get { return UI(() => host.SimulatedInstrument); } }
+
+        private static HostApp Start()
         {
-            get
+            HostApp started = null;
+            string misc = Path.Combine(folder, "misc");
+            var ready = new ManualResetEvent(false);
+            var thread = new Thread(() =>
             {
-                CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                if (host == null)
-                {
-                    MainAppNotify.ShowDialogs = false;
-                    host = new HostApp();
-                    host.Connect(new InstrumentFactory(), HostSettings.Access("TGA"));
-                    host.AddResultsFactories(new ResultsFileLoaderFactory(), new ResultsFileSaverFactory());
-                }
-                return host;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                MainAppNotify.ShowDialogs = false;
+                SimulatedInstrument.StepMilliseconds = 20;
+                iiAccessor.InstMiscPath = misc;
+                started = new HostApp();
+                started.Connect(new InstrumentFactory(), HostSettings.Access("TGA"));
+                started.AddResultsFactories(new ResultsFileLoaderFactory(), new ResultsFileSaverFactory());
+                started.Load += (s, e) => ready.Set();
+                Application.Run(started);
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+            return started;
+        }
+
+        public static T UI<T>(Func<T> action) { return (T)host.Invoke(action); }
+
+        public static void UI(Action action) { host.Invoke(action); }
+
+        /// <summary>Waits, while the host runs, until the condition (checked on the UI thread) holds.</summary>
+        public static void WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!UI(condition))
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException("The condition did not come true in time.");
+                Thread.Sleep(20);
             }
+        }
+
+        /// <summary>A private field of a module object (a form's control, ...).</summary>
+        public static T Field<T>(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        /// <summary>Clicks a control or tool strip item as the user would.</summary>
+        public static void Click(object item)
+        {
+            UI(() =>
+            {
+                if (item is ToolStripItem tool) tool.PerformClick();
+                else if (item is Button button) button.PerformClick();
+                else item.GetType().GetMethod("PerformActivate").Invoke(item, null);
+            });
         }
 
         public static string PathOf(string name)

@@ -121,3 +121,14 @@ namespace CalroVex.CommonComponents.General.FastSerialization
         }
     }
 }
+
+namespace CalroVex.CommonComponents.General
+{
+    /// <summary>A dictionary the host can serialize.</summary>
+    [Serializable]
+    public class DictionarySr<TKey, TValue> : System.Collections.Generic.Dictionary<TKey, TValue>
+    {
+        public DictionarySr() { }
+        protected DictionarySr(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+    }
+}

@@ -75,10 +75,17 @@ namespace CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral
 
     public enum ProcedureType { Default, MassSpec, PunchForce, Modulated }
 
+    public class RunStateEventArgs : EventArgs
+    {
+        public RunStateEventArgs(bool running) { Running = running; }
+        public bool Running { get; }
+    }
+
     /// <summary>An instrument a module gives the host.</summary>
     public interface IInstrument
     {
         InstrumentType InstrumentType { get; }
+        event EventHandler<RunStateEventArgs> RunStateChanged;
         /// <summary>The instrument's sample and procedure parameters of a results file, for the host's views and reports.</summary>
         CalroVex.ThermalCommonUI.IExperimentTokensHelper CreateExperimentTokens(IResultsFile resultsFile);
         /// <summary>The instrument's XML exporter.</summary>

@@ -9,10 +9,13 @@ using CalroVex.CommonComponents.General.FastSerialization;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.CommonComponents.Variables;
+using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.PublicInterfaces.Utils.Enums;
+using CalroVex.ThermalGeneral;
 using CalroVex.ThermalCommonUI;
 using CalroVex.ThermalGeneral.XmlExport;
 using CalroVex.Utils;
+using CalroVex.XmlRpc;
 using CalroVex.XmlRpc.BaseInterface;
 
 namespace CalroVex.Host
@@ -23,10 +26,11 @@ namespace CalroVex.Host
         public static string InstrumentAddress { get; set; } = "127.0.0.1";
         public static string InstrumentSerialNumber { get; set; } = "TGA5500-0001";
         public static string InstrumentName { get; set; } = "TGA 5500";
+        public static bool Offline { get; set; }
 
         public static INST_ACCESS Access(string type)
         {
-            return new INST_ACCESS { type = type, address = InstrumentAddress, serialNumber = InstrumentSerialNumber, name = InstrumentName };
+            return new INST_ACCESS { type = type, address = InstrumentAddress, serialNumber = InstrumentSerialNumber, name = InstrumentName, offline = Offline };
         }
     }
 
@@ -51,9 +55,11 @@ namespace CalroVex.Host
         public string DisplayFileName() { return Path.GetFileName(FileName); }
     }
 
-    public class HostApp : Form, IMainApp, IVariablesApp, IHasInstrument
+    public class HostApp : Form, IMainApp, IVariablesApp, IHasInstrument, ICmdConsumer
     {
         private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
+        private readonly Panel side = new Panel { Dock = DockStyle.Left, Width = 300, AutoScroll = true };
+        private IOptionItem optionItem;
         private readonly ToolStripStatusLabel status = new ToolStripStatusLabel();
         private IResultsFileLoader loader;
         private IResultsFileSaver saver;
@@ -71,15 +77,24 @@ namespace CalroVex.Host
             file.DropDownItems.Add("&Export XML...", null, (s, e) => { if (ActiveDoc != null && Pick(new SaveFileDialog { Filter = "XML (*.xml)|*.xml" }, out string f)) ExportXml(ActiveDoc, f); });
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             menu.Items.Add(file);
+            menu.Items.Add(SettingsMenu());
             var statusStrip = new StatusStrip();
             statusStrip.Items.Add(status);
             Controls.Add(documents);
+            Controls.Add(side);
             Controls.Add(menu);
             Controls.Add(statusStrip);
             MainMenuStrip = menu;
         }
 
         public Form MainForm { get { return this; } }
+        public Guardian Guardian { get; set; }
+        public UserLevel UserLevel { get; set; } = UserLevel.Standard;
+        public bool InvokeRequiredForUI { get { return InvokeRequired; } }
+        public void BeginInvokeForUI(Delegate method, params object[] args) { BeginInvoke(method, args); }
+        public Control Ribbon { get; private set; }
+        public Control[] ControlPanels { get; private set; } = new Control[0];
+        public SimulatedInstrument SimulatedInstrument { get { return (Instrument as IThermalInstrument)?.Accessor?.Instrument; } }
         public VariablesHandler VariablesHandler { get; } = new VariablesHandler();
         public IInstrument Instrument { get; private set; }
         public HostLog Log { get; } = new HostLog();
@@ -94,6 +109,20 @@ namespace CalroVex.Host
                 : string.Format("{0} {1} at {2}", Instrument.InstrumentType, access.name, access.address);
             if (Instrument == null)
                 MainAppNotify.NotifyDialog(NotificationLevel.Warning, 0, status.Text);
+            if (Instrument is IThermalInstrument thermal)
+            {
+                Ribbon = thermal.CreateRibbon();
+                Ribbon.Dock = DockStyle.Top;
+                Controls.Add(Ribbon);
+                Controls.SetChildIndex(Ribbon, 2);
+                ControlPanels = thermal.CreateControlPanels();
+                foreach (var panel in ControlPanels.Reverse())
+                {
+                    panel.Dock = DockStyle.Top;
+                    side.Controls.Add(panel);
+                }
+                optionItem = thermal.CreateOptionItem();
+            }
             return Instrument;
         }
 
@@ -173,6 +202,72 @@ namespace CalroVex.Host
                     text.AppendLine((p.IsSection ? " " : "  ") + p.Name + (p.IsSection ? "" : ": " + p.Value));
             }
             return text.ToString().Replace("\n", Environment.NewLine).Replace("\r\r", "\r");
+        }
+
+        /// <summary>The commands of the module's ribbon and panels: the host's own, or else the instrument's.</summary>
+        public bool HandleCmd(MenuItemWrapper item)
+        {
+            switch (item.Command)
+            {
+                case "ToolsOptions":
+                    ShowOptions(item.Parameter);
+                    return true;
+                case null:
+                    return false;
+            }
+            bool done = SimulatedInstrument != null && SimulatedInstrument.HostCommand(item.Command);
+            status.Text = (done ? "Sent " : "Not available in this host: ") + item.Command;
+            return done;
+        }
+
+        /// <summary>The options dialog with the instrument's pages, at the page of that panel name.</summary>
+        public OptionsDialog ShowOptions(string panelName, bool modal = true)
+        {
+            if (optionItem == null)
+                return null;
+            var dialog = new OptionsDialog(optionItem, panelName);
+            if (modal)
+                dialog.ShowDialog(this);
+            else
+                dialog.Show(this);
+            return dialog;
+        }
+
+        private ToolStripMenuItem SettingsMenu()
+        {
+            var settings = new ToolStripMenuItem("&Settings");
+            var levels = new ToolStripMenuItem("User level");
+            foreach (UserLevel level in Enum.GetValues(typeof(UserLevel)))
+            {
+                var entry = new ToolStripMenuItem(level.ToString()) { Tag = level };
+                entry.Click += (s, e) => UserLevel = level;
+                levels.DropDownItems.Add(entry);
+            }
+            levels.DropDownOpening += (s, e) => { foreach (ToolStripMenuItem entry in levels.DropDownItems) entry.Checked = (UserLevel)entry.Tag == UserLevel; };
+            var guardian = new ToolStripMenuItem("Guardian");
+            var none = new ToolStripMenuItem("None", null, (s, e) => Guardian = null);
+            var may = new ToolStripMenuItem("User may calibrate", null, (s, e) => Guardian = GuardianWith(true));
+            var mayNot = new ToolStripMenuItem("User may not calibrate", null, (s, e) => Guardian = GuardianWith(false));
+            guardian.DropDownItems.AddRange(new ToolStripItem[] { none, may, mayNot });
+            guardian.DropDownOpening += (s, e) =>
+            {
+                none.Checked = Guardian == null;
+                may.Checked = Guardian != null && Guardian.CurrentUser.IsEnabled(SettingConstants.CalibrateInstrumentSettingGuid);
+                mayNot.Checked = Guardian != null && !may.Checked;
+            };
+            settings.DropDownItems.Add(levels);
+            settings.DropDownItems.Add(guardian);
+            return settings;
+        }
+
+        /// <summary>A Guardian whose user may (or may not) calibrate; the user may always set file paths.</summary>
+        public static Guardian GuardianWith(bool mayCalibrate)
+        {
+            var guardian = new Guardian();
+            guardian.CurrentUser.Enabled.Add(SettingConstants.SetFilePathInExperimentFormSettingGuid);
+            if (mayCalibrate)
+                guardian.CurrentUser.Enabled.Add(SettingConstants.CalibrateInstrumentSettingGuid);
+            return guardian;
         }
 
         private static bool Pick(FileDialog dialog, out string fileName)

@@ -192,6 +192,12 @@ namespace CalroVex.ThermalResources.Properties
         public static string TGAOptionAutoSamplerText => "Autosampler Settings";
         public static string TGAOptionInformation => "Information";
         public static string TGAOptionInformationText => "Instrument Information";
+        public static string TGAOptionStandards => "Standards";
+        public static string TGAOptionStandardsName => "Standard";
+        public static string TGAOptionStandardsNotANumber => "The user temperature must be a number.";
+        public static string TGAOptionStandardsReference => "Reference temperature (°C)";
+        public static string TGAOptionStandardsText => "Curie-point standards";
+        public static string TGAOptionStandardsUser => "User temperature (°C)";
         public static string TGAOptionsTitle => "TGA";
         public static string TGAOptionTGA => "TGA";
         public static string TGAOptionTGAText => "TGA Settings";

@@ -6,16 +6,25 @@ using CalroVex.PublicInterfaces.Utils.Enums;
 
 namespace CalroVex.Utils
 {
+    /// <summary>User levels; a lower value may do more.</summary>
+    public enum UserLevel { Service, Advanced, Standard, Restricted }
+
     /// <summary>What every module reads of the running application.</summary>
     public interface IMainApp
     {
         Form MainForm { get; }
+        PublicInterfaces.Guardian.Guardian Guardian { get; }
+        UserLevel UserLevel { get; }
+        bool InvokeRequiredForUI { get; }
+        void BeginInvokeForUI(Delegate method, params object[] args);
     }
 
     public static class MainApp
     {
         public static IMainApp App { get; set; }
     }
+
+    public delegate void NoParametersDelegate();
 
     /// <summary>The host's notifications: each is logged, and shown in a dialog while ShowDialogs is on.</summary>
     public static class MainAppNotify

@@ -1,4 +1,10 @@
-// Stand-in for the host application's instrument connection interface (CalroVex.XmlRpc.BaseInterface).
+// Stand-in for the host application's instrument connection interface (CalroVex.XmlRpc.BaseInterface): the instrument's typed values.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
 namespace CalroVex.XmlRpc.BaseInterface
 {
     /// <summary>How the host reaches one instrument: its type name, address, serial number and name.</summary>
@@ -8,5 +14,192 @@ namespace CalroVex.XmlRpc.BaseInterface
         public string address;
         public string serialNumber;
         public string name;
+        public bool offline;
+    }
+
+    public enum TACommandType { Get = 0, Set = 1, TACmdGet = 0, ctGet = 0, TA_GET = 0, ctSet = 1, TA_SET = 1 }
+
+    public enum changTypes { ValueChange = 0, valueChange = 0 }
+
+    /// <summary>Something the simulated instrument can copy a Set into and tell about.</summary>
+    public interface ITADataSet
+    {
+        string Name { get; set; }
+        /// <summary>Takes the value of another set of the same kind; true when it changed.</summary>
+        bool Assign(object other);
+        object Copy();
+    }
+
+    /// <summary>One instrument value; ValueChanged is raised by the instrument, on the UI thread.</summary>
+    [Serializable]
+    public class TADataSet<T> : ITADataSet
+    {
+        public delegate void DataSetValueChangedHandler(object sender, DataSetValueChangedEventArgs e);
+
+        public class DataSetValueChangedEventArgs : EventArgs
+        {
+            public DataSetValueChangedEventArgs(changTypes type, T oldValue, T newValue, TADataSet<T> set)
+            {
+                Type = type;
+                OldValue = oldValue;
+                NewValue = newValue;
+                Set = set;
+            }
+
+            public changTypes Type { get; }
+            public T OldValue { get; }
+            public T NewValue { get; }
+            public TADataSet<T> Set { get; }
+        }
+
+        [field: NonSerialized]
+        public event DataSetValueChangedHandler ValueChanged;
+
+        public TADataSet() { }
+        public TADataSet(T value) { this.value = value; }
+
+        public T value { get; set; }
+        public T min { get; set; }
+        public T max { get; set; }
+        public string units { get; set; } = "";
+        public string Name { get; set; }
+
+        /// <summary>Stores a new value and raises ValueChanged when it differs.</summary>
+        public void Update(T newValue)
+        {
+            T old = value;
+            value = newValue;
+            if (!EqualityComparer<T>.Default.Equals(old, newValue))
+                ValueChanged?.Invoke(this, new DataSetValueChangedEventArgs(changTypes.ValueChange, old, newValue, this));
+        }
+
+        public virtual bool Assign(object other)
+        {
+            T old = value;
+            Update(((TADataSet<T>)other).value);
+            return !EqualityComparer<T>.Default.Equals(old, value);
+        }
+
+        public object Copy()
+        {
+            var copy = (TADataSet<T>)MemberwiseClone();
+            copy.ValueChanged = null;
+            return copy;
+        }
+
+        public override string ToString() { return Convert.ToString(value, CultureInfo.CurrentCulture); }
+    }
+
+    [Serializable]
+    public class TAIntSet : TADataSet<int>
+    {
+        public TAIntSet() : this(0) { }
+        public TAIntSet(int value) : base(value)
+        {
+            min = int.MinValue;
+            max = int.MaxValue;
+        }
+    }
+
+    [Serializable]
+    public class TADoubleSet : TADataSet<double>
+    {
+        public TADoubleSet() : this(0) { }
+        public TADoubleSet(double value) : base(value)
+        {
+            min = double.MinValue;
+            max = double.MaxValue;
+        }
+
+        public string ValueF { get { return value.ToString("0.###", CultureInfo.CurrentCulture); } }
+        public string ValueText { get { return string.IsNullOrEmpty(units) ? ValueF : ValueF + " " + units; } }
+    }
+
+    [Serializable]
+    public class TAStringSet : TADataSet<string>
+    {
+        public TAStringSet() { }
+        public TAStringSet(string value) : base(value) { }
+    }
+
+    [Serializable]
+    public class TABoolSet : TADataSet<bool>
+    {
+        public TABoolSet() { }
+        public TABoolSet(bool value) : base(value) { }
+    }
+
+    /// <summary>A list of items of which some are selected.</summary>
+    [Serializable]
+    public class TAListSet<T> : TADataSet<int[]>
+    {
+        public TAListSet() { value = new int[0]; }
+        public TAListSet(params T[] items) : this() { this.items = items; }
+
+        public T[] items { get; set; } = new T[0];
+
+        public int[] selections
+        {
+            get { return value; }
+            set { this.value = value ?? new int[0]; }
+        }
+
+        public override bool Assign(object other)
+        {
+            var list = (TAListSet<T>)other;
+            bool changed = !System.Linq.Enumerable.SequenceEqual(items, list.items) || !System.Linq.Enumerable.SequenceEqual(selections, list.selections);
+            items = (T[])list.items.Clone();
+            if (changed)
+                Update((int[])list.selections.Clone());
+            return changed;
+        }
+    }
+
+    public static class Helpers
+    {
+        /// <summary>A deep copy through binary serialization.</summary>
+        public static object CloneObjectBin(object source)
+        {
+            if (source == null)
+                return null;
+            using (var stream = new MemoryStream())
+            {
+                var formatter = new BinaryFormatter();
+                formatter.Serialize(stream, source);
+                stream.Position = 0;
+                return formatter.Deserialize(stream);
+            }
+        }
+    }
+}
+
+namespace CalroVex.XmlRpc.BaseInterface
+{
+    public enum ProcedureState { Idle, Standby, Ready, Sleep, Running }
+
+    /// <summary>A list that finds its items by name.</summary>
+    public class TAList<T> : List<T> where T : INamedItem
+    {
+        /// <summary>The index of the item of that name, or -1.</summary>
+        public int Contains(string name) { return FindIndex(item => item.ItemName == name); }
+    }
+
+    public interface INamedItem
+    {
+        string ItemName { get; }
+    }
+
+    /// <summary>One real-time signal of the instrument.</summary>
+    public class RealTimeSignal : INamedItem
+    {
+        public RealTimeSignal(string signalName, TADoubleSet data)
+        {
+            this.signalName = signalName;
+            Data = data;
+        }
+
+        public string signalName;
+        public object Data;
+        public string ItemName { get { return signalName; } }
     }
 }

@@ -1,0 +1,36 @@
+// Stand-in for the host application's command routing (CalroVex.Utils): a command is the Tag of the menu item, button or widget that sent it.
+namespace CalroVex.Utils
+{
+    public class MenuItemWrapper
+    {
+        public static readonly string ParameterSeperator = "|";
+
+        public MenuItemWrapper(object sender)
+        {
+            Sender = sender;
+            Tag = sender?.GetType().GetProperty("Tag")?.GetValue(sender) as string;
+        }
+
+        public object Sender { get; }
+        public string Tag { get; }
+
+        /// <summary>The command: the Tag up to the separator.</summary>
+        public string Command { get { return Tag == null ? null : Tag.Split(ParameterSeperator[0])[0]; } }
+
+        /// <summary>The parameter after the separator, or null.</summary>
+        public string Parameter
+        {
+            get
+            {
+                int at = Tag == null ? -1 : Tag.IndexOf(ParameterSeperator);
+                return at < 0 ? null : Tag.Substring(at + ParameterSeperator.Length);
+            }
+        }
+    }
+
+    /// <summary>The host's command handler.</summary>
+    public interface ICmdConsumer
+    {
+        bool HandleCmd(MenuItemWrapper item);
+    }
+}

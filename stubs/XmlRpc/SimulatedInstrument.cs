@@ -1,0 +1,322 @@
+// Stand-in for the instrument: an in-process simulated TGA behind the host's RPC proxy (CalroVex.XmlRpc), no network.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CalroVex.XmlRpc.BaseInterface;
+
+namespace CalroVex.XmlRpc
+{
+    /// <summary>How the host reached the instrument, and its state.</summary>
+    public class InstrumentStartup
+    {
+        public SimulatedInstrument Instrument { get; set; }
+        public bool InstOffline { get; set; }
+        public ProcedureState InstrumentState { get; set; }
+        public string CabinetSerialNumber { get; set; }
+        public string InstDotIP { get; set; }
+        public string InstSerial { get; set; }
+        public string InstName { get; set; }
+        public string InstType { get; set; } = "NGTGA";
+        public string UserLevel { get; set; } = "Operator";
+    }
+
+    /// <summary>The instrument's status parameters, as public fields.</summary>
+    public class StatusParameters
+    {
+        public TAIntSet SamplePanNumber = new TAIntSet(0);
+        public TAStringSet InstrumentState = new TAStringSet("Idle");
+        public TAStringSet ProcedureStatus = new TAStringSet("Idle");
+        public TAStringSet DiagnosticsStatus = new TAStringSet("Common.Diagnostics.State.Idle");
+        public TAStringSet Gas1 = new TAStringSet("Instrument.Gas.Nitrogen");
+        public TAStringSet Gas2 = new TAStringSet("Instrument.Gas.Air");
+        public TAStringSet Gas3 = new TAStringSet("Instrument.Gas.Oxygen");
+        public TAStringSet Gas4 = new TAStringSet("Instrument.Gas.Argon");
+        public TABoolSet FurnaceOpen = new TABoolSet(false);
+        public TABoolSet Event1State = new TABoolSet(false);
+        public TABoolSet AirCoolState = new TABoolSet(false);
+        public TABoolSet HeatExchangerEnable = new TABoolSet(false);
+    }
+
+    public class StatusBlock
+    {
+        public StatusParameters StatusParameters = new StatusParameters();
+    }
+
+    public class RealTimeBlock
+    {
+        public TAList<RealTimeSignal> SignalList = new TAList<RealTimeSignal>();
+    }
+
+    /// <summary>A group of the instrument's values under one name, e.g. "Instrument.GDM": its fields are the values below it.</summary>
+    public class InstrumentObject
+    {
+        public InstrumentObject(SimulatedInstrument instrument, string prefix)
+        {
+            Instrument = instrument;
+            Prefix = prefix;
+        }
+
+        public SimulatedInstrument Instrument { get; }
+        public string Prefix { get; }
+        public ITADataSet Field(string name) { return Instrument.Find(Prefix + "." + name); }
+    }
+
+    /// <summary>
+    /// The simulated TGA: a table of named values (Get returns a copy, Set stores and echoes), the status block and real-time
+    /// signals, and commands that change the status and complete after a few steps of a WinForms timer.
+    /// </summary>
+    public class SimulatedInstrument
+    {
+        public const int TraySize = 25;
+        private readonly Dictionary<string, ITADataSet> values = new Dictionary<string, ITADataSet>();
+        private readonly Queue<Action> steps = new Queue<Action>();
+        private readonly Timer timer = new Timer();
+        private readonly Random random = new Random(1);
+        private DateTime nextStep;
+
+        public SimulatedInstrument(InstrumentStartup startup)
+        {
+            Startup = startup;
+            startup.Instrument = this;
+            var status = StatusBlock.StatusParameters;
+            foreach (var field in typeof(StatusParameters).GetFields())
+                Add("Instrument.StatusBlock.StatusParameters." + field.Name, (ITADataSet)field.GetValue(status));
+            Add("Instrument.AutoSampler.USBSetting.AutoSamplerCalMode", new TAIntSet(0));
+            Add("Instrument.AutoSampler.Cmd.LoadSamplePan", new TAIntSet(0) { min = 1, max = TraySize });
+            Add("Instrument.AutoSampler.Cmd.PanToFront", new TAIntSet(0) { min = 1, max = TraySize });
+            Add("Instrument.ControlPanel.TareOffsetValues", new TAListSet<double>(new double[TraySize]));
+            Add("Instrument.ControlPanel.PreWeighValues", new TAListSet<double>(new double[TraySize]));
+            Add("Instrument.ControlPanel.PanNumbers", new TAListSet<int>(Enumerable.Range(1, TraySize).ToArray()));
+            Add("Instrument.GDM.USBSetting.BlendingLinePresent", new TAIntSet(1));
+            Add("Instrument.GDM.USBSetting.BlendFlow2Percent", new TAIntSet(50) { min = 0, max = 100 });
+            Add("Instrument.GDM.USBSetting.GasSelectorSetting", new TAIntSet(0) { min = 0, max = 1 });
+            Add("Instrument.GDM.USBSetting.GasSelectorSettingChannel3", new TAIntSet(0) { min = 0, max = 1 });
+            Add("Instrument.GDM.USBSetting.Flow1Rate", new TADoubleSet(40) { min = 0, max = 100, units = "mL/min" });
+            Add("Instrument.GDM.USBSetting.Flow2Rate", new TADoubleSet(25) { min = 0, max = 100, units = "mL/min" });
+            Add("Instrument.GDM.USBSetting.FlowTotalRate", new TADoubleSet(60) { min = 0, max = 200, units = "mL/min" });
+            Add("Instrument.Preferences.GasSelectorFlowChannel3", new TAListSet<string>("Instrument.Gas.Oxygen", "Instrument.Gas.Argon") { selections = new[] { 0 } });
+            Add("Instrument.Preferences.SampleRate", new TADoubleSet(1) { min = 0.1, max = 60, units = "s" });
+            Add("Instrument.Preferences.StopOnFlowError", new TABoolSet(true));
+            for (int gas = 1; gas <= 4; gas++)
+                Add("Instrument.Preferences.Gas" + gas + "Type", new TAListSet<string>(Gases) { selections = new[] { gas - 1 } });
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.BalanceHse.Temperature", new TADoubleSet(40) { min = 30, max = 50, units = "°C" });
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.ExhaustHtr.ExHtrEnable", new TABoolSet(true));
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.ExhaustHtr.ExHtrPercent", new TADoubleSet(50) { min = 0, max = 100, units = "%" });
+            foreach (var signal in new[] { "Signal.Common.Temperature", "Signal.TGA.Weight", "Signal.TGA.BalancePurgeFlow", "Signal.TGA.SamplePurgeFlow",
+                "Signal.Common.FlowRateChannel3", "Signal.Common.TotalBlendFlow", "Signal.Common.RuntimeInfoTime" })
+                RealTimeBlock.SignalList.Add(new RealTimeSignal(signal, new TADoubleSet(0)));
+            timer.Interval = 100;
+            timer.Tick += (s, e) => Tick();
+            timer.Start();
+        }
+
+        public static readonly string[] Gases = { "Instrument.Gas.Nitrogen", "Instrument.Gas.Air", "Instrument.Gas.Oxygen", "Instrument.Gas.Argon", "Instrument.Gas.Helium" };
+
+        /// <summary>How long one step of a command takes.</summary>
+        public static int StepMilliseconds { get; set; } = 400;
+
+        public InstrumentStartup Startup { get; }
+        public StatusBlock StatusBlock { get; } = new StatusBlock();
+        public RealTimeBlock RealTimeBlock { get; } = new RealTimeBlock();
+        public StatusParameters Status { get { return StatusBlock.StatusParameters; } }
+        public bool IsIdle { get { return steps.Count == 0 && Status.InstrumentState.value == "Idle"; } }
+
+        /// <summary>Adds a value under its name; a name is the same with dots or underscores.</summary>
+        public void Add(string name, ITADataSet set)
+        {
+            set.Name = name;
+            values[Key(name)] = set;
+        }
+
+        public ITADataSet Find(string name)
+        {
+            return values.TryGetValue(Key(name), out ITADataSet set) ? set : null;
+        }
+
+        public T Value<T>(string name) where T : class, ITADataSet { return Find(name) as T; }
+
+        private static string Key(string name) { return name.Replace('_', '.'); }
+
+        /// <summary>An RPC call: a command, or a Get (a copy of the value) or a Set (stores and echoes the value).</summary>
+        public object Call(string method, object[] args)
+        {
+            if (Startup.InstOffline)
+                return null;
+            if (method == "Instrument.ControlPanel.StartCommand")
+                return StartCommand(args.Length > 0 ? args[0] as string : null);
+            if (method == "Instrument.ControlPanel.Stop" || method == "Instrument.Cmd.Stop")
+                return Stop();
+            ITADataSet set = Find(method);
+            if (set == null)
+                return null;
+            if (args.Length >= 2 && args[0] is TACommandType type && type == TACommandType.Set && args[1] != null)
+            {
+                var sent = (ITADataSet)((ITADataSet)args[1]).Copy();
+                if (method == "Instrument.AutoSampler.Cmd.PanToFront")
+                    return PanToFront((TAIntSet)sent);
+                Clamp(sent, set);
+                set.Assign(sent);
+            }
+            return set.Copy();
+        }
+
+        private static void Clamp(ITADataSet sent, ITADataSet stored)
+        {
+            if (sent is TADoubleSet d && stored is TADoubleSet limits)
+                d.value = Math.Max(limits.min, Math.Min(limits.max, d.value));
+            if (sent is TAIntSet i && stored is TAIntSet intLimits)
+                i.value = Math.Max(intLimits.min, Math.Min(intLimits.max, i.value));
+        }
+
+        /// <summary>Runs a host command aimed at the instrument (a ribbon or panel button's Tag); false when it is none of them.</summary>
+        public bool HostCommand(string command)
+        {
+            var toggles = new Dictionary<string, TABoolSet>
+            {
+                { "FurnaceAction", Status.FurnaceOpen }, { "TGAEvent", Status.Event1State },
+                { "TGAAirCool", Status.AirCoolState }, { "TGAHeatExchanger", Status.HeatExchangerEnable },
+            };
+            if (toggles.TryGetValue(command, out TABoolSet toggle))
+            {
+                Run(command, () => toggle.Update(!toggle.value));
+                return true;
+            }
+            switch (command)
+            {
+                case "ResetAutoSampler":
+                case "ParkAutoSampler":
+                    Run(command == "ResetAutoSampler" ? "Reset" : "Park", () => LoadPan(0));
+                    return true;
+                case "ControlStop":
+                case "StopAfterRun":
+                    Stop();
+                    return true;
+            }
+            return false;
+        }
+
+        private bool StartCommand(string command)
+        {
+            if (command == null || !IsIdle)
+                return false;
+            string type = command.Substring(command.LastIndexOf('.') + 1);
+            var selected = Value<TAListSet<int>>("Instrument.ControlPanel.PanNumbers").selections;
+            switch (type)
+            {
+                case "Load":
+                    Run("Load", () => LoadPan(selected.Length > 0 ? selected[0] + 1 : 0));
+                    return true;
+                case "Unload":
+                    Run("Unload", () => LoadPan(0));
+                    return true;
+                case "Tare":
+                    var tare = Value<TAListSet<double>>("Instrument.ControlPanel.TareOffsetValues");
+                    RunPans("Tare", tare.selections, pan => Store(tare, pan, 0.001 * random.Next(1, 900)));
+                    return true;
+            }
+            return false;
+        }
+
+        private void Store(TAListSet<double> list, int pan, double value)
+        {
+            var items = (double[])list.items.Clone();
+            items[pan] = value;
+            var copy = (TAListSet<double>)list.Copy();
+            copy.items = items;
+            list.Assign(copy);
+        }
+
+        private bool Stop()
+        {
+            steps.Clear();
+            SetState("Idle");
+            return true;
+        }
+
+        /// <summary>A command of one step: the state shows its name, then the action, then idle.</summary>
+        private void Run(string state, Action action)
+        {
+            SetState(state);
+            steps.Enqueue(action);
+            steps.Enqueue(() => SetState("Idle"));
+            nextStep = DateTime.Now.AddMilliseconds(StepMilliseconds);
+        }
+
+        /// <summary>A command on the given zero-based pans, one after another: each is loaded, then done.</summary>
+        private void RunPans(string state, int[] pans, Action<int> done)
+        {
+            SetState(state);
+            foreach (int pan in pans)
+            {
+                steps.Enqueue(() => LoadPan(pan + 1));
+                steps.Enqueue(() => done(pan));
+            }
+            steps.Enqueue(() => LoadPan(0));
+            steps.Enqueue(() => SetState("Idle"));
+            nextStep = DateTime.Now.AddMilliseconds(StepMilliseconds);
+        }
+
+        private TAIntSet PanToFront(TAIntSet sent)
+        {
+            var stored = Value<TAIntSet>("Instrument.AutoSampler.Cmd.PanToFront");
+            if (sent.value >= stored.min && sent.value <= stored.max && IsIdle)
+                stored.Update(sent.value);
+            return (TAIntSet)stored.Copy();
+        }
+
+        private void LoadPan(int pan)
+        {
+            Status.SamplePanNumber.Update(pan);
+        }
+
+        private void SetState(string state)
+        {
+            Status.InstrumentState.Update(state);
+            Status.ProcedureStatus.Update(state);
+            Startup.InstrumentState = state == "Idle" ? ProcedureState.Idle : ProcedureState.Running;
+        }
+
+        /// <summary>One timer tick: the signals move, and the next step of a command runs when it is due.</summary>
+        public void Tick()
+        {
+            if (Startup.InstOffline)
+                return;
+            double Noise() { return (random.NextDouble() - 0.5) * 0.2; }
+            double Flow(string name) { return Value<TADoubleSet>(name).value; }
+            Signal("Signal.TGA.BalancePurgeFlow").Update(Flow("Instrument.GDM.USBSetting.Flow1Rate") + Noise());
+            Signal("Signal.TGA.SamplePurgeFlow").Update(Flow("Instrument.GDM.USBSetting.Flow2Rate") + Noise());
+            Signal("Signal.Common.FlowRateChannel3").Update(Flow("Instrument.GDM.USBSetting.Flow2Rate") * 0.5 + Noise());
+            Signal("Signal.Common.TotalBlendFlow").Update(Flow("Instrument.GDM.USBSetting.FlowTotalRate") + Noise());
+            Signal("Signal.Common.Temperature").Update(25 + Noise());
+            Signal("Signal.TGA.Weight").Update(Status.SamplePanNumber.value == 0 ? 0 : 10 + Noise() * 0.01);
+            Signal("Signal.Common.RuntimeInfoTime").Update(DateTime.Now.TimeOfDay.TotalSeconds);
+            if (steps.Count > 0 && DateTime.Now >= nextStep)
+            {
+                steps.Dequeue()();
+                nextStep = DateTime.Now.AddMilliseconds(StepMilliseconds);
+            }
+        }
+
+        public TADoubleSet Signal(string name)
+        {
+            return (TADoubleSet)RealTimeBlock.SignalList[RealTimeBlock.SignalList.Contains(name)].Data;
+        }
+    }
+
+    /// <summary>The host's RPC proxy to the instrument; here it calls the simulated instrument.</summary>
+    public static class TAXmlRpcProxyBase
+    {
+        public static object CallRemoteMethod(string method, Type resultType, InstrumentStartup startup, params object[] args)
+        {
+            if (args != null && args.Length == 1 && args[0] is object[] packed)
+                args = packed;
+            return startup?.Instrument?.Call(method, args ?? new object[0]);
+        }
+
+        public static object CallRemoteMethod(string method, InstrumentStartup startup)
+        {
+            return CallRemoteMethod(method, null, startup);
+        }
+    }
+}
