@@ -294,9 +294,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Options
             // 
             resources.ApplyResources(this.tableLayoutPanel2, "tableLayoutPanel2");
             this.tableLayoutPanel2.Controls.Add(this.labelGas3, 0, 3);
-            this.tableLayoutPanel2.Controls.Add(this.cmbGas3, 0, 3);
-            this.tableLayoutPanel2.Controls.Add(this.cmbGas4, 0, 4);
-            this.tableLayoutPanel2.Controls.Add(this.labelGas4, 0, 3);
+            this.tableLayoutPanel2.Controls.Add(this.cmbGas3, 1, 3);
+            this.tableLayoutPanel2.Controls.Add(this.cmbGas4, 1, 4);
+            this.tableLayoutPanel2.Controls.Add(this.labelGas4, 0, 4);
             this.tableLayoutPanel2.Controls.Add(this.cmbGas2, 1, 1);
             this.tableLayoutPanel2.Controls.Add(this.label2, 0, 1);
             this.tableLayoutPanel2.Controls.Add(this.cmbGas1, 1, 0);

@@ -106,6 +106,8 @@ namespace CalroVex.XmlRpc
             foreach (var signal in new[] { "Signal.Common.Temperature", "Signal.TGA.Weight", "Signal.TGA.BalancePurgeFlow", "Signal.TGA.SamplePurgeFlow",
                 "Signal.Common.FlowRateChannel3", "Signal.Common.TotalBlendFlow", "Signal.Common.RuntimeInfoTime" })
                 RealTimeBlock.SignalList.Add(new RealTimeSignal(signal, new TADoubleSet(0)));
+            status.InstrumentState.ValueChanged += (sender, e) =>
+                Startup.InstrumentState = e.NewValue == "Idle" ? ProcedureState.Idle : ProcedureState.Running;
             timer.Interval = 100;
             timer.Tick += (s, e) => Tick();
             timer.Start();
@@ -274,7 +276,6 @@ namespace CalroVex.XmlRpc
         {
             Status.InstrumentState.Update(state);
             Status.ProcedureStatus.Update(state);
-            Startup.InstrumentState = state == "Idle" ? ProcedureState.Idle : ProcedureState.Running;
         }
 
         /// <summary>One timer tick: the signals move, and the next step of a command runs when it is due.</summary>
