@@ -34,10 +34,19 @@ namespace CalroVex.Host
             CancelButton = cancel;
             ok.Click += (s, e) => { if (SaveAll()) { DialogResult = DialogResult.OK; Close(); } };
             FormClosed += (s, e) => { foreach (var sub in items) sub.DialogClosed(); };
+            // A modal dialog disables the other forms, the pages' embedded forms among them.
+            Shown += (s, e) => { foreach (Control form in page.Controls) foreach (var inner in form.Controls.OfType<Form>()) inner.Enabled = true; };
             pages.Items.AddRange(items.Select(i => (object)i.ComboListString).ToArray());
-            pages.SelectedIndexChanged += (s, e) => ShowPage(pages.SelectedIndex);
-            int index = Array.FindIndex(items, i => PanelName(i) == panelName);
-            pages.SelectedIndex = Math.Max(0, index);
+            foreach (var sub in items)
+            {
+                var form = sub.OptionForm;
+                form.Visible = false;
+                page.Controls.Add(form);
+            }
+            pages.SelectedIndexChanged += (s, e) => { if (pages.SelectedIndex >= 0) ShowPage(pages.SelectedIndex); };
+            int index = Math.Max(0, Array.FindIndex(items, i => panelName != null && PanelName(i) == panelName));
+            ShowPage(index);
+            Shown += (s, e) => ShowPage(index);
         }
 
         public IOptionSubForm Current { get { return pages.SelectedIndex < 0 ? null : items[pages.SelectedIndex]; } }
@@ -48,9 +57,17 @@ namespace CalroVex.Host
             var item = items[index];
             header.Text = item.LabelHeader;
             header.Image = item.PictureHeader;
-            page.Controls.Clear();
+            foreach (Control form in page.Controls)
+            {
+                // An options form embedded in a page is shown after its page, one at a time.
+                var inner = form.Controls.OfType<Form>().ToList();
+                inner.ForEach(f => f.Visible = false);
+                bool current = form == item.OptionForm;
+                form.Visible = current;
+                if (current)
+                    inner.ForEach(f => f.Visible = true);
+            }
             shown[item] = item.OptionForm;
-            page.Controls.Add(shown[item]);
         }
 
         /// <summary>Saves every page shown; false (the dialog stays) when a page refuses.</summary>

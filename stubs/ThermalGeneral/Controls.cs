@@ -44,11 +44,12 @@ namespace CalroVex.ThermalGeneral
         {
             TopLevel = false;
             FormBorderStyle = FormBorderStyle.None;
-            Dock = DockStyle.Fill;
+            Size = new Size(420, 120);
             var startup = instrument.Accessor.Startup;
             Controls.Add(new Label
             {
-                Dock = DockStyle.Fill,
+                AutoSize = true,
+                Location = new Point(12, 12),
                 Text = string.Format("Instrument: {0}\nSerial number: {1}\nAddress: {2}\nType: {3}\nConnection: {4}",
                     startup.InstName, startup.InstSerial, startup.InstDotIP, instrument.InstrumentType, startup.InstOffline ? "offline" : "online"),
             });
