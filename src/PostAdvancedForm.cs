@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using CalroVex.ThermalGeneral;
-using TAUtils;
 using CalroVex.CommonComponents.General;
-using Variant = CalroVex.ThermalGeneral.Variant;
 namespace CalroVex.ThermalInstruments.NGTGA
 {
     public partial class PostAdvancedForm : Form

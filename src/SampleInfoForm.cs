@@ -13,9 +13,7 @@ using CalroVex.ThermalInstruments.NGInstInterface;
 using CalroVex.ThermalResources.Properties;
 using CalroVex.UIComponents;
 using CalroVex.Utils;
-using CalroVex.Utils.MainApp;
-using CalroVex.ThermalGeneral.Colors;
-using CalroVex.ThermalGeneral.Attributes;
+using static CalroVex.Utils.MainApp;
 using System.Reflection;
 using CalroVex.PublicInterfaces.Guardian;
 using System.Globalization;
@@ -105,7 +103,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             buttonTokens.Click += new System.EventHandler(buttonTokens_Click);
 
             // Users without the file-path setting cannot edit the path or template panels.
-            if(!MainApp.App.Guardian.CurrentUser.IsEnabled(SettingConstants.SetFilePathInExperimentFormSettingGuid))
+            if(MainApp.App.Guardian != null && !MainApp.App.Guardian.CurrentUser.IsEnabled(SettingConstants.SetFilePathInExperimentFormSettingGuid))
             {
                 flowLayoutPanel2.Enabled = false;
                 flowLayoutPanel1.Enabled = false;

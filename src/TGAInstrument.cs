@@ -55,6 +55,16 @@ namespace CalroVex.ThermalInstruments.NGTGA
             get { return access.name; }
         }
 
+        public string Name
+        {
+            get { return NameOnly; }
+        }
+
+        public string InstrumentTypeName
+        {
+            get { return Accessor.Startup.InstType; }
+        }
+
         public string IPAddress
         {
             get { return Accessor.Startup.InstDotIP; }
@@ -99,6 +109,11 @@ namespace CalroVex.ThermalInstruments.NGTGA
         public IOptionItem CreateOptionItem()
         {
             return new NGTGAOptionsParameters(this);
+        }
+
+        public Form CreateSamplePane(Panel panel, Form experimentForm)
+        {
+            return new SampleInfoForm(panel, experimentForm, Accessor, this);
         }
     }
 }

@@ -12,10 +12,13 @@ namespace CalroVex.ThermalInstruments.NGTGA.Options
     /// user temperatures. A changed user temperature goes to the standards, which are saved to
     /// their file when the dialog closes.
     /// </summary>
-    class OptionTGAStandards : IOptionSubForm
+    class OptionTGAStandards : IOptionSubForm, IOptionsPanel
     {
+        /// <summary>The panel name the sample pane asks the options dialog for.</summary>
+        public static string panelName = "OptionDSCStandards";
+
         private readonly TGAInstrument instrument;
-        private Panel BasePanel;
+        private ThermalOptionBasePanel BasePanel;
 
         public OptionTGAStandards(TGAInstrument tga)
         {
@@ -43,11 +46,24 @@ namespace CalroVex.ThermalInstruments.NGTGA.Options
             {
                 if (BasePanel == null)
                 {
-                    BasePanel = new Panel { Dock = DockStyle.Fill };
+                    BasePanel = new ThermalOptionBasePanel { Size = new Size(460, 240), DerivedOptionPanel = this };
                     BasePanel.Controls.Add(CreateGrid());
                 }
                 return BasePanel;
             }
+        }
+
+        public bool Modified { get; set; }
+
+        public string PanelName
+        {
+            get { return panelName; }
+        }
+
+        /// <summary>The standards are saved when the dialog closes.</summary>
+        public bool SaveDataChanges(bool allPanelsBeforeSucceeded)
+        {
+            return true;
         }
 
         void IOptionSubForm.DialogClosed()

@@ -14,6 +14,7 @@ using CalroVex.PublicInterfaces.Utils.Enums;
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalCommonUI;
 using CalroVex.ThermalGeneral.XmlExport;
+using CalroVex.ThermalInstruments.NGInstInterface;
 using CalroVex.Utils;
 using CalroVex.XmlRpc;
 using CalroVex.XmlRpc.BaseInterface;
@@ -55,7 +56,7 @@ namespace CalroVex.Host
         public string DisplayFileName() { return Path.GetFileName(FileName); }
     }
 
-    public class HostApp : Form, IMainApp, IVariablesApp, IHasInstrument, ICmdConsumer
+    public class HostApp : Form, IMainApp, IVariablesApp, IHasInstrument, ICmdConsumer, IDocViewApp
     {
         private readonly TabControl documents = new TabControl { Dock = DockStyle.Fill };
         private readonly Panel side = new Panel { Dock = DockStyle.Left, Width = 300, AutoScroll = true };
@@ -75,6 +76,7 @@ namespace CalroVex.Host
             file.DropDownItems.Add("&Open results file...", null, (s, e) => { if (Pick(new OpenFileDialog(), out string f)) OpenResultsFile(f); });
             file.DropDownItems.Add("Save &As .tga...", null, (s, e) => { if (ActiveDoc != null && Pick(new SaveFileDialog { Filter = "TGA data (*.tga)|*.tga" }, out string f)) SaveResultsFile(ActiveDoc, f); });
             file.DropDownItems.Add("&Export XML...", null, (s, e) => { if (ActiveDoc != null && Pick(new SaveFileDialog { Filter = "XML (*.xml)|*.xml" }, out string f)) ExportXml(ActiveDoc, f); });
+            file.DropDownItems.Add("E&xperiment...", null, (s, e) => ShowExperiment());
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             menu.Items.Add(file);
             menu.Items.Add(SettingsMenu());
@@ -92,6 +94,7 @@ namespace CalroVex.Host
         public UserLevel UserLevel { get; set; } = UserLevel.Standard;
         public bool InvokeRequiredForUI { get { return InvokeRequired; } }
         public void BeginInvokeForUI(Delegate method, params object[] args) { BeginInvoke(method, args); }
+        public AppSettings Settings { get; } = new AppSettings();
         public Control Ribbon { get; private set; }
         public Control[] ControlPanels { get; private set; } = new Control[0];
         public SimulatedInstrument SimulatedInstrument { get { return (Instrument as IThermalInstrument)?.Accessor?.Instrument; } }
@@ -203,6 +206,20 @@ namespace CalroVex.Host
             }
             return text.ToString().Replace("\n", Environment.NewLine).Replace("\r\r", "\r");
         }
+
+        /// <summary>The experiment view (one window, kept while the host runs).</summary>
+        public NGExperimentForm ShowExperiment()
+        {
+            if (!(Instrument is IThermalInstrument thermal))
+                return null;
+            if (experiment == null)
+                experiment = new NGExperimentForm(thermal);
+            experiment.Show(this);
+            experiment.BringToFront();
+            return experiment;
+        }
+
+        private NGExperimentForm experiment;
 
         /// <summary>The commands of the module's ribbon and panels: the host's own, or else the instrument's.</summary>
         public bool HandleCmd(MenuItemWrapper item)

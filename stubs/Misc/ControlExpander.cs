@@ -26,8 +26,17 @@ namespace CalroVex.Misc.CustomControls
         public bool ExpandedState
         {
             get { return expanded; }
-            set { expanded = value; Apply(); }
+            set
+            {
+                bool changed = expanded != value;
+                expanded = value;
+                Apply();
+                if (changed)
+                    ExpandedStateChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
+
+        public event EventHandler ExpandedStateChanged;
 
         public string ExpanderText
         {

@@ -29,6 +29,10 @@ namespace CalroVex.ThermalGeneral
         Control CreateRibbon();
         /// <summary>The instrument's pages of the options dialog.</summary>
         CalroVex.Utils.IOptionItem CreateOptionItem();
+        /// <summary>The instrument's sample pane, in the experiment view's panel.</summary>
+        Form CreateSamplePane(Panel panel, Form experimentForm);
+        string InstrumentTypeName { get; }
+        string Name { get; }
     }
 
     /// <summary>The information options page: the instrument's name, serial number and address.</summary>
@@ -113,5 +117,27 @@ namespace CalroVex.ThermalGeneral
         public void UpdateDisplay() { folder.Enabled = enabled.Checked; }
 
         public BackupSettings GetModifiedBackupSettings() { return new BackupSettings { Enabled = enabled.Checked, Folder = folder.Text }; }
+    }
+}
+
+namespace CalroVex.ThermalGeneral
+{
+    /// <summary>A pane of the experiment view that follows the table view of the procedures.</summary>
+    public interface ITATableViewEvents
+    {
+        void HookTableViewEvent(TATableViewForm tableView);
+        void UnhookTableViewEvent(TATableViewForm tableView);
+        void BarButtonClicked(int buttonIndex);
+    }
+
+    /// <summary>The experiment view's table of procedures; tells when a procedure's data changed there.</summary>
+    public class TATableViewForm : Form
+    {
+        public event EventHandler<ProcedureContentChangedEventArgs> TableViewDataChanged;
+
+        public void RaiseTableViewDataChanged(object sender, string procedureGuid)
+        {
+            TableViewDataChanged?.Invoke(sender, new ProcedureContentChangedEventArgs(procedureGuid));
+        }
     }
 }

@@ -49,11 +49,13 @@ namespace CalroVex.ThermalGeneral
             return id != null && StandardsDic.TryGetValue(id, out TItem item) ? item : null;
         }
 
+        /// <summary>The standards' names in key order, then the entry that opens the standards options.</summary>
         public void FillStandardsComboBox(ComboBox box)
         {
             box.Items.Clear();
             foreach (var id in StandardsDic.Keys)
                 box.Items.Add(iiAccessor.GetInstString(id));
+            box.Items.Add(CalroVex.ThermalResources.Properties.Resources.SetupStandards);
         }
 
         /// <summary>Reads the standards file: a line "instrument type", then "id, reference temperature, heat of fusion, user temperature, user heat of fusion" per standard.</summary>

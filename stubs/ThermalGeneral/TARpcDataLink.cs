@@ -9,6 +9,16 @@ using CalroVex.XmlRpc.BaseInterface;
 
 namespace CalroVex.ThermalGeneral
 {
+    /// <summary>What the data link knows of one bound control.</summary>
+    public class TARpcControlInfo
+    {
+        public string FieldName { get; set; }
+        /// <summary>The field of the data object the control shows, when it is a plain object.</summary>
+        public System.Reflection.FieldInfo LinkedFieldInfo { get; set; }
+        /// <summary>The data object the control's value came from.</summary>
+        public object RpcMethodResult { get; set; }
+    }
+
     public class TARpcDataLink : Component
     {
         private readonly ErrorProvider errors = new ErrorProvider();
@@ -30,15 +40,15 @@ namespace CalroVex.ThermalGeneral
         public Control ParentForm { get; set; }
         public object Tag { get; set; }
 
-        /// <summary>Each bound control and its field name, e.g. "Instrument.GDM.USBSetting_Flow2Rate [TADoubleSet]".</summary>
-        public Dictionary<Control, string> ControlInfoDic { get; } = new Dictionary<Control, string>();
+        /// <summary>Each bound control and its field, e.g. "Instrument.GDM.USBSetting_Flow2Rate [TADoubleSet]".</summary>
+        public Dictionary<Control, TARpcControlInfo> ControlInfoDic { get; } = new Dictionary<Control, TARpcControlInfo>();
 
         public event EventHandler<EventArgs> GetServerDataCompleted;
         public event EventHandler<EventArgs> SetServerDataCompleted;
 
         public void SetRpcFieldName(Control control, string fieldName)
         {
-            ControlInfoDic[control] = fieldName;
+            ControlInfoDic[control] = new TARpcControlInfo { FieldName = fieldName };
             EventHandler changed = (s, e) => { if (!filling) modified.Add(control); };
             control.TextChanged += changed;
             if (control is CheckBox box)
@@ -51,7 +61,7 @@ namespace CalroVex.ThermalGeneral
         /// <summary>The value's name inside the object: the field name less the namespace and the type.</summary>
         private string FieldOf(Control control)
         {
-            string name = ControlInfoDic[control];
+            string name = ControlInfoDic[control].FieldName;
             int type = name.IndexOf(" [", StringComparison.Ordinal);
             if (type >= 0)
                 name = name.Substring(0, type);
@@ -72,7 +82,12 @@ namespace CalroVex.ThermalGeneral
             GetServerDataCompleted?.Invoke(this, EventArgs.Empty);
         }
 
-        public void GetDataFromAccessor(Control control) { Fill(control); }
+        public void GetDataFromAccessor(iiAccessor instAccessor, object obj, Control control, bool showError, bool refresh)
+        {
+            accessor = instAccessor;
+            source = obj;
+            Fill(control);
+        }
 
         public void SetControlValues() { foreach (var control in ControlInfoDic.Keys) Fill(control); }
 
@@ -94,8 +109,12 @@ namespace CalroVex.ThermalGeneral
         private void Fill(Control control)
         {
             object set = SetOf(control);
+            var info = ControlInfoDic[control];
+            info.RpcMethodResult = source;
+            info.LinkedFieldInfo = source?.GetType().GetField(FieldOf(control));
             if (set == null)
                 return;
+            control.Tag = ((ITADataSet)set).Copy();
             filling = true;
             errors.SetError(control, "");
             switch (set)
@@ -107,8 +126,12 @@ namespace CalroVex.ThermalGeneral
                     box.Checked = i.value != 0;
                     break;
                 case TAListSet<string> list when control is ComboBox combo:
-                    combo.Items.Clear();
-                    combo.Items.AddRange(list.items.Select(i => (object)iiAccessor.GetInstString(i)).ToArray());
+                    var names = list.items.Select(i => (object)iiAccessor.GetInstString(i)).ToArray();
+                    if (!names.SequenceEqual(combo.Items.Cast<object>()))
+                    {
+                        combo.Items.Clear();
+                        combo.Items.AddRange(names);
+                    }
                     combo.SelectedIndex = list.selections.Length > 0 && list.selections[0] < combo.Items.Count ? list.selections[0] : -1;
                     break;
                 case TAIntSet i when control is ComboBox combo:
@@ -137,6 +160,9 @@ namespace CalroVex.ThermalGeneral
         {
             if (!ControlInfoDic.ContainsKey(control) || !(SetOf(control) is ITADataSet stored))
                 return false;
+            // A control that changes while it is being filled holds the instrument's value already.
+            if (filling)
+                return true;
             var set = (ITADataSet)stored.Copy();
             string text = control.Text.Trim();
             string error = null;

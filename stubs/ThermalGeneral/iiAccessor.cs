@@ -105,11 +105,12 @@ namespace CalroVex.ThermalGeneral
                 set.Assign(newSet);
                 return;
             }
-            SetObjectProperty(name, target, value);
+            SetObjectProperty(name, target, new[] { value });
         }
 
-        public static void SetObjectProperty(string name, object target, object value)
+        public static void SetObjectProperty(string name, object target, object[] values)
         {
+            object value = values[0];
             var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             var property = target.GetType().GetProperty(name, flags);
             if (property != null)

@@ -40,7 +40,7 @@ namespace CalroVex.Utils
                     level == NotificationLevel.Error ? MessageBoxIcon.Error : level == NotificationLevel.Warning ? MessageBoxIcon.Warning : MessageBoxIcon.Information);
         }
 
-        public static void NotifyNoDialog(NotificationLevel level, int code, string message, Exception exception = null)
+        public static void NotifyNoDialog(NotificationLevel level, int code, string message, Exception exception = null, bool log = true)
         {
             Log.Add(string.Format("{0} {1}: {2}{3}", level, code, message, exception == null ? "" : " (" + exception.Message + ")"));
         }

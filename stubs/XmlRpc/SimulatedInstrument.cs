@@ -113,6 +113,51 @@ namespace CalroVex.XmlRpc
             timer.Start();
         }
 
+        public const string QueueGuid = "ExperimentQueue";
+
+        /// <summary>The sequences the instrument holds: its running queue.</summary>
+        public List<Sequence> Sequences { get; } = new List<Sequence> { new Sequence { Guid = QueueGuid } };
+        public List<Procedure> Queue { get { return Sequences[0].Procedures; } }
+
+        /// <summary>Where a run writes its data file when the procedure names no folder.</summary>
+        public static string DataFolder { get; set; } = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "calrovex", "data");
+
+        /// <summary>Adds a procedure to the running queue: a ramp, or a Curie-point standard procedure.</summary>
+        public Procedure AddProcedure(bool curiePoint = false)
+        {
+            var procedure = new Procedure();
+            if (curiePoint)
+            {
+                procedure.TestInfo.TemplateName.value = "TGA.StandardTypes.CuriePoint";
+                procedure.TestInfo._TestType = procedure.TestInfo.TestType.value = "Curie Point";
+                procedure.SampleInfo.Name.value = "Trios.TGA.Standard.Nickel";
+            }
+            procedure.SampleInfo.SamplePanNumber.value = Queue.Count + 1;
+            Queue.Add(procedure);
+            return procedure;
+        }
+
+        /// <summary>Runs each queued procedure that has not run, one after another: each writes its data file.</summary>
+        public bool StartRun()
+        {
+            var pending = Queue.Where(p => p.RunState == "").ToList();
+            if (!IsIdle || pending.Count == 0)
+                return false;
+            foreach (var procedure in pending)
+            {
+                steps.Enqueue(() => { procedure.RunState = "Running"; LoadPan(procedure.SampleInfo.SamplePanNumber.value); SetState("Test"); });
+                steps.Enqueue(() => { });
+                steps.Enqueue(() => { DataFiles.Add(RunData.Write(this, procedure)); procedure.RunState = "Done"; });
+            }
+            steps.Enqueue(() => LoadPan(0));
+            steps.Enqueue(() => SetState("Idle"));
+            nextStep = DateTime.Now.AddMilliseconds(StepMilliseconds);
+            return true;
+        }
+
+        /// <summary>The data files the runs wrote, newest last.</summary>
+        public List<string> DataFiles { get; } = new List<string>();
+
         public static readonly string[] Gases = { "Instrument.Gas.Nitrogen", "Instrument.Gas.Air", "Instrument.Gas.Oxygen", "Instrument.Gas.Argon", "Instrument.Gas.Helium" };
 
         /// <summary>How long one step of a command takes.</summary>
@@ -318,6 +363,16 @@ namespace CalroVex.XmlRpc
         public static object CallRemoteMethod(string method, InstrumentStartup startup)
         {
             return CallRemoteMethod(method, null, startup);
+        }
+
+        /// <summary>The fields of the instrument's procedure objects by name, e.g. "Instrument.Sequences.Procedures.SampleInfo.SampleSize".</summary>
+        public static Dictionary<string, System.Reflection.FieldInfo> GetInterfaceFieldInfoDic(string instType, bool isDataFile)
+        {
+            var fields = new Dictionary<string, System.Reflection.FieldInfo>();
+            foreach (var type in new[] { typeof(SampleInfo), typeof(TestInfo) })
+                foreach (var field in type.GetFields())
+                    fields["Instrument.Sequences.Procedures." + type.Name + "." + field.Name] = field;
+            return fields;
         }
     }
 }

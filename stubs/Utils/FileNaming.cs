@@ -1,0 +1,70 @@
+// Stand-in for the host application's file naming (CalroVex.Utils): data file names from a template of <tokens>.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using CalroVex.ThermalGeneral;
+using CalroVex.XmlRpc;
+
+namespace CalroVex.Utils
+{
+    public static class FileNamingHelper
+    {
+        public const string DefaultFileName = "Data";
+
+        /// <summary>The tokens a template may hold.</summary>
+        public static readonly string[] Tokens = { "<samplename>", "<pannumber>", "<holder>", "<operator>", "<project>", "<date>", "<time>" };
+
+        /// <summary>Replaces each token (any case) by the procedure's value or the time; an unknown token gives nothing.</summary>
+        public static string ResolveTokensToString(string template, object procedure, DateTime time)
+        {
+            var sample = (procedure as Procedure)?.SampleInfo;
+            return Regex.Replace(template ?? "", "<([^<>]*)>", match =>
+            {
+                string value;
+                switch (match.Groups[1].Value.ToLowerInvariant())
+                {
+                    case "samplename": value = iiAccessor.GetInstString(sample?.Name.value); break;
+                    case "pannumber": value = sample?.SamplePanNumber.value.ToString(CultureInfo.InvariantCulture); break;
+                    case "holder": value = sample == null ? "" : iiAccessor.GetInstString(sample.PanType.items.ElementAtOrDefault(sample.PanType.selections.FirstOrDefault())); break;
+                    case "operator": value = sample?.Operator.value; break;
+                    case "project": value = sample?.Project.value; break;
+                    case "date": value = time.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); break;
+                    case "time": value = time.ToString("HHmmss", CultureInfo.InvariantCulture); break;
+                    default: value = ""; break;
+                }
+                return FileUtils.RemoveInvalidPathChars(value ?? "", false);
+            });
+        }
+    }
+
+    public static class FileUtils
+    {
+        public static string RemoveInvalidPathChars(string text, bool keepSeparators)
+        {
+            var invalid = Path.GetInvalidFileNameChars().Concat(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' });
+            return new string(text.Where(c => !invalid.Contains(c) || (keepSeparators && (c == '\\' || c == '/'))).ToArray());
+        }
+    }
+
+    /// <summary>The host's preferences.</summary>
+    public class AppSettings
+    {
+        public Dictionary<string, object> Preferences { get; } = new Dictionary<string, object>
+        {
+            { "savepath", XmlRpc.SimulatedInstrument.DataFolder },
+            { "savefilenametemplate", "<samplename>" },
+            { "runNumber", 1 },
+        };
+
+        public object GetPreferenceValue(string name) { return Preferences.TryGetValue(name, out object value) ? value : ""; }
+    }
+
+    /// <summary>The host's documents and views.</summary>
+    public interface IDocViewApp
+    {
+        AppSettings Settings { get; }
+    }
+}

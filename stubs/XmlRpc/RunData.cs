@@ -1,0 +1,97 @@
+// Stand-in for the instrument: the data file a simulated run writes, with the procedure's sample and test and a plain temperature and weight signal that follows its segments.
+using System;
+using System.Linq;
+using CalroVex.CommonComponents.ResultsHandler;
+using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
+using CalroVex.CommonComponents.Variables;
+using CalroVex.ThermalCommon;
+using CalroVex.ThermalGeneral;
+using CalroVex.Utils;
+
+namespace CalroVex.XmlRpc
+{
+    public static class RunData
+    {
+        /// <summary>Writes the run of a procedure under its file path ("folder;template"); returns the file's name.</summary>
+        public static string Write(SimulatedInstrument instrument, Procedure procedure)
+        {
+            DateTime start = DateTime.Now;
+            var sample = procedure.SampleInfo;
+            string[] path = (sample.FilePath.value ?? "").Split(';');
+            string folder = path[0].Length > 0 ? path[0] : SimulatedInstrument.DataFolder;
+            string name = FileNamingHelper.ResolveTokensToString(path.Length > 1 ? path[1] : "", procedure, start).Trim();
+            string fileName = folder.TrimEnd('\\', '/') + "\\" + (name.Length > 0 ? name : FileNamingHelper.DefaultFileName) + ".tri";
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
+
+            var file = new ResultsFileThermalNG(InstrumentType.TGA) { OriginalFileName = fileName, RunDateTime = start };
+            file.Sample = new SampleThermal
+            {
+                Name = sample.Name.value,
+                SamplePanNumber = sample.SamplePanNumber.value,
+                PanType = iiAccessor.GetInstString(sample.PanType.items.ElementAtOrDefault(sample.PanType.selections.FirstOrDefault())),
+                Operator = sample.Operator.value,
+                Project = sample.Project.value,
+                Notes = sample.Comments.value,
+                FileName = fileName,
+                SampleSize = sample.SampleSize.value / 1e6,
+            };
+            file.DatafileInfo = new NGDataFileInfo { TestInfo = procedure.TestInfo, MethodName = iiAccessor.GetInstString(procedure.TestInfo.TemplateName.value) };
+            foreach (var segment in procedure.Test.Segments)
+                file.DatafileInfo.MethodSegments.Add(new SegmentInfo { Type = segment.Name, Parameters = string.Join(" ", segment.Parameters.Select(p => p.ValueText)) });
+            var startup = instrument.Startup;
+            file.ScalarPool[ScalarIds.InstrumentName].SetValue(startup.InstName ?? "");
+            file.ScalarPool[ScalarIds.InstrumentSerialNumber].SetValue(startup.InstSerial ?? "");
+            file.ScalarPool[ScalarIds.PurgeGas].SetValue(iiAccessor.GetInstString(instrument.Status.Gas1.value));
+            file.ScalarPool[ScalarIds.RunDateTime].SetValue(start);
+
+            var zone = file.AddZone(ProcedureType.Default, ResultsFile.AddDefaultVariables.No, false);
+            zone.Name = sample.Name.value;
+            Fill(zone.Matrix, procedure.Test, sample.SampleSize.value);
+            string error = new ResultsFileSaverUA(fileName, file, null, true) { FileTime = start }.Save();
+            if (error != null)
+                throw new System.IO.IOException(error);
+            return fileName;
+        }
+
+        /// <summary>Time, temperature and weight every 6 s: ramps and isothermals as the segments say, one weight loss around 400 °C.</summary>
+        private static void Fill(ResultsMatrix matrix, Test test, double sampleSize)
+        {
+            matrix.AddVariable(VariableConstants.ExperimentTimeSeconds);
+            matrix.AddVariable(ThermalVariableConstants.Temperature);
+            matrix.AddVariable(ThermalVariableConstants.Weight);
+            const double step = 6;
+            double time = 0, temperature = 30;
+            void Point()
+            {
+                matrix.AddPoint(1);
+                int row = matrix.PointCount - 1;
+                matrix.SetValue(VariableConstants.ExperimentTimeSeconds, row, time, FromExperiment.Yes);
+                matrix.SetValue(ThermalVariableConstants.Temperature, row, temperature, FromExperiment.Yes);
+                matrix.SetValue(ThermalVariableConstants.Weight, row, sampleSize * (1 - 0.3 / (1 + Math.Exp(-(temperature - 400) / 20))), FromExperiment.Yes);
+            }
+            Point();
+            foreach (var segment in test.Segments)
+            {
+                double Parameter(int i) => segment.Parameters.Count > i ? segment.Parameters[i].value : 0;
+                if (segment.Name.StartsWith("Ramp") && Parameter(0) > 0)
+                {
+                    double target = Parameter(1), rate = Parameter(0) / 60 * Math.Sign(target - temperature);
+                    while (rate != 0 && Math.Abs(target - temperature) > Math.Abs(rate * step) && matrix.PointCount < 5000)
+                    {
+                        time += step;
+                        temperature += rate * step;
+                        Point();
+                    }
+                }
+                else if (segment.Name.StartsWith("Isothermal"))
+                {
+                    for (double held = 0; held < Parameter(0) * 60 && matrix.PointCount < 5000; held += step)
+                    {
+                        time += step;
+                        Point();
+                    }
+                }
+            }
+        }
+    }
+}
