@@ -4,7 +4,6 @@ using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.PublicInterfaces.Utils.Enums;
 using CalroVex.ThermalGeneral;
 using CalroVex.Utils;
-using CommonComponents.ResultsHandler;
 using CalroVex.ThermalInstruments.NGTGA;
 using Strings = CalroVex.ThermalResources.Properties.Resources;
 

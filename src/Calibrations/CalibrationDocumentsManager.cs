@@ -1,7 +1,7 @@
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.ThermalGeneral.Calibrations;
-using CalroVex.Utils.MainApp;
+using static CalroVex.Utils.MainApp;
 
 namespace CalroVex.ThermalInstruments.NGTGA.Calibrations {
     public class CalibrationDocumentsManager : CalibrationDocumentsManagerBase {

@@ -15,8 +15,6 @@ using CalroVex.ThermalResources.Properties;
 
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalGeneral.Calibrations;
-using CalroVex.ThermalGeneral.Results;
-using CalroVex.ThermalGeneral.UI;
 
 using CalroVex.Utils;
 

@@ -1,26 +1,17 @@
 using System;
 using System.Windows.Forms;
 using CalroVex.Utils;
-using Calc = CalroVex.CommonComponents.Variables.VariableCalculator;
 using CalroVex.CommonComponents.Variables;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
-using CalroVex.ThermalCommonUI.FormUtilities;
-using CalroVex.ThermalResources.ViewTabInterfaces;
-using CalroVex.ThermalResources.SpecificInterfaces;
-using CalroVex.ThermalGeneral.SpecificInterfaces;
 using CalroVex.CommonComponents.General.FastSerialization;
 using CalroVex.CommonComponents.Analysis;
-using CalroVex.ThermalResources.ViewSettings;
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalGeneral.Calibrations;
 using CalroVex.Misc.CustomControls;
-using CalroVex.Misc.FormUtilities;
 using CalroVex.XmlRpc;
 using CalroVex.XmlRpc.BaseInterface;
-using CalroVex.Utils.Theme;
 using System.Linq;
 using CalroVex.ThermalResources;
-using CalroVex.ThermalInstruments.NGTGA.General;
 
 
 
@@ -219,7 +210,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 {
                 // The value is written to the local control panel object and also sent to the
                 // instrument.
-                iiAccessor.SetObjectField("PreWeighValues", CalibrationInstrumentHelper.InstControlPanel, value);
+                iiAccessor.SetObjectField("PreWeighValues", CalibrationInstrumentHelper.InstControlPanel, new object[] { value });
              TAXmlRpcProxyBase.CallRemoteMethod("Instrument.ControlPanel.PreWeighValues",
                  typeof(TAListSet<double>),
                  accessor.Startup,

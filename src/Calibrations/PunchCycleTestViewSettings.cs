@@ -2,7 +2,6 @@ using System;
 using System.IO;
 
 using CalroVex.CommonComponents.General.FastSerialization;
-using CalroVex.ThermalInstruments.TGA;
 using CalroVex.Utils;
 
 namespace CalroVex.ThermalInstruments.NGTGA.Calibrations

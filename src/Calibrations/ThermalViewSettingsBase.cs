@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Drawing.Design;
-using CalroVex.DocAnalyzer;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
-using CalroVex.ControlLib.Threads;
 using CalroVex.Utils;
 using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.General.FastSerialization;

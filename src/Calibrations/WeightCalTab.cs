@@ -10,14 +10,12 @@ using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.InstrumentGeneralUI;
 using CalroVex.PublicInterfaces.Utils.Enums;
 using CalroVex.ThermalGeneral;
-using CalroVex.ThermalGeneral.CalibrationResults;
 using CalroVex.ThermalGeneral.Calibrations;
 using CalroVex.ThermalInstruments.NGEGA.Original;
 using CalroVex.ThermalResources.Properties;
 using CalroVex.Utils;
 using CalroVex.XmlRpc.BaseInterface;
 
-using CommonComponents.ResultsHandler;
 using Strings = CalroVex.ThermalResources.Properties.Resources;
 #endregion using ...
 

@@ -3,14 +3,11 @@
 using System;
 using System.IO;
 using CalroVex.CommonComponents.General.FastSerialization;
-using CalroVex.CommonComponents.PublicInterfaces;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.Utils;
 using IAppViewSettings = CalroVex.Utils.IAppViewSettings;
 using Strings = CalroVex.ThermalResources.Properties.Resources;
-using CommonComponents.ResultsHandler;
 using CalroVex.PublicInterfaces.Utils.Enums;
-using CalroVex.ThermalGeneral.ToPrint;
 using CalroVex.ThermalGeneral;
 
 #endregion using ...

@@ -42,7 +42,9 @@ namespace CalroVex.CommonComponents.ResultsHandler
     public interface IResultsDoc
     {
         ResultsFile Results { get; }
-        string FileName { get; }
+        string FileName { get; set; }
+        /// <summary>Saves the results to FileName; false when it fails.</summary>
+        bool Save(object options);
         VariablePreferences VariablePreferences { get; }
         string DisplayFileName();
     }

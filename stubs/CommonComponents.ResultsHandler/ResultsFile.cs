@@ -18,6 +18,8 @@ namespace CalroVex.CommonComponents.ResultsHandler
         public static readonly Guid InstrumentSerialNumber = new Guid("6f1c0001-0000-4000-8000-000000000003");
         public static readonly Guid PurgeGas = new Guid("6f1c0001-0000-4000-8000-000000000004");
         public static readonly Guid SoftwareVersion = new Guid("6f1c0001-0000-4000-8000-000000000005");
+        /// <summary>Heating rate in °C/s.</summary>
+        public static readonly Guid HeatingRate = new Guid("6f1c0001-0000-4000-8000-000000000006");
     }
 
     public class Scalar
@@ -26,6 +28,8 @@ namespace CalroVex.CommonComponents.ResultsHandler
         public Guid Id { get; }
         public object Value { get; private set; }
         public void SetValue(object value) { Value = value; }
+        public string GetString() { return ToString(); }
+        public double GetNumericValue() { return Value is IConvertible c && !(Value is string) ? c.ToDouble(null) : double.NaN; }
         public override string ToString() { return Value == null ? "" : Value.ToString(); }
     }
 
@@ -45,6 +49,9 @@ namespace CalroVex.CommonComponents.ResultsHandler
         }
 
         public IEnumerable<Scalar> Scalars { get { return scalars.Values.Where(s => s.Value != null); } }
+
+        /// <summary>The pool's scalars that hold a value.</summary>
+        public ScalarBucket MainBucket { get { return new ScalarBucket(this); } }
 
         public event EventHandler Changed;
         public void RaiseChanged() { Changed?.Invoke(this, EventArgs.Empty); }
@@ -85,6 +92,27 @@ namespace CalroVex.CommonComponents.ResultsHandler
         }
     }
 
+    /// <summary>The scalars of a pool that hold a value.</summary>
+    public class ScalarBucket : IEnumerable<Scalar>
+    {
+        private readonly ScalarPool pool;
+        public ScalarBucket(ScalarPool pool) { this.pool = pool; }
+        public int Count { get { return pool.Scalars.Count(); } }
+        public bool Contains(Guid id) { return pool.Scalars.Any(s => s.Id == id); }
+        public Scalar this[Guid id] { get { return pool[id]; } }
+        public IEnumerator<Scalar> GetEnumerator() { return pool.Scalars.GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>A change of a results file made as one.</summary>
+    public sealed class Transaction : IDisposable
+    {
+        private readonly ResultsFile file;
+        private Transaction(ResultsFile file) { this.file = file; }
+        public static Transaction On(ResultsFile file) { return new Transaction(file); }
+        public void Dispose() { file.RaiseChanged(); }
+    }
+
     /// <summary>A table of values: one column per variable, one row per point.</summary>
     public class ResultsMatrix
     {
@@ -92,7 +120,18 @@ namespace CalroVex.CommonComponents.ResultsHandler
         private readonly List<double[]> rows = new List<double[]>();
 
         public IList<Guid> Variables { get { return variables.AsReadOnly(); } }
-        public int PointCount { get { return rows.Count; } }
+        /// <summary>The number of points; setting it adds or drops rows at the end.</summary>
+        public int PointCount
+        {
+            get { return rows.Count; }
+            set
+            {
+                if (value < rows.Count)
+                    rows.RemoveRange(value, rows.Count - value);
+                else
+                    AddPoint(value - rows.Count);
+            }
+        }
 
         public void AddVariable(Guid variable)
         {
@@ -167,6 +206,8 @@ namespace CalroVex.CommonComponents.ResultsHandler
     public class ResultsZone
     {
         public ResultsZone(ProcedureType procedureType) { ProcedureType = procedureType; }
+        public Guid Id { get; } = Guid.NewGuid();
+        public ResultsFile File { get; internal set; }
         public string Name { get; set; }
         public ProcedureType ProcedureType { get; }
         public ResultsMatrix Matrix { get; } = new ResultsMatrix();
@@ -203,11 +244,17 @@ namespace CalroVex.CommonComponents.ResultsHandler
         public ScalarPool ScalarPool { get; private set; } = new ScalarPool();
         public Sample Sample { get; set; }
         public IList<ResultsZone> Zones { get { return zones; } }
+        public ResultsZone this[int index] { get { return zones[index]; } }
+        public string Name { get; set; }
+        /// <summary>The document the file is open in.</summary>
+        public CalroVex.Utils.IAppDoc Doc { get; set; }
+        public event EventHandler Changed;
+        public void RaiseChanged() { Changed?.Invoke(this, EventArgs.Empty); }
         public virtual bool CanSaveAsUA { get { return true; } }
 
         public ResultsZone AddZone(ProcedureType procedureType, AddDefaultVariables addDefaultVariables, bool isCalculated, bool isHidden = false)
         {
-            var zone = new ResultsZone(procedureType) { Name = "Zone " + (zones.Count + 1) };
+            var zone = new ResultsZone(procedureType) { Name = "Zone " + (zones.Count + 1), File = this };
             zones.Add(zone);
             return zone;
         }
@@ -282,7 +329,7 @@ namespace CalroVex.CommonComponents.ResultsHandler
             for (int n = reader.ReadInt32(); n > 0; n--)
             {
                 string name = reader.ReadString();
-                var zone = new ResultsZone((ProcedureType)reader.ReadInt32()) { Name = name };
+                var zone = new ResultsZone((ProcedureType)reader.ReadInt32()) { Name = name, File = this };
                 zone.ScalarPool.Read(reader);
                 zone.Matrix.Read(reader);
                 zones.Add(zone);

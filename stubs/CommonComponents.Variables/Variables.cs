@@ -15,6 +15,8 @@ namespace CalroVex.CommonComponents.Variables
         public static readonly Guid HeatFlowNormalized = new Guid("7a2d0001-0000-4000-8000-000000000005");
     }
 
+    public class VariablePreferenceEventArgs : EventArgs { }
+
     public class VariablePreferences
     {
         public string NumberFormat { get; set; } = "0.###";

@@ -42,7 +42,8 @@ namespace CalroVex.Host
         public void Add(string message, FastSerializationLogEventType type, object source) { Messages.Add(type + ": " + message); }
     }
 
-    public class ResultsDoc : IResultsDoc
+    /// <summary>An open results file: a document whose view shows its zones and the instrument's parameters for it.</summary>
+    public class ResultsDoc : IResultsDoc, IAppDoc
     {
         public ResultsDoc(ResultsFile results, string fileName)
         {
@@ -54,6 +55,36 @@ namespace CalroVex.Host
         public string FileName { get; set; }
         public VariablePreferences VariablePreferences { get; } = new VariablePreferences();
         public string DisplayFileName() { return Path.GetFileName(FileName); }
+
+        public bool Save(object options)
+        {
+            return new CalroVex.ThermalGeneral.ResultsFileSaverUA(FileName, Results, VariablePreferences, true) { FileTime = DateTime.Now }.Save() == null;
+        }
+
+        public Guid Id { get; } = Guid.NewGuid();
+        public bool Valid { get { return true; } }
+        public List<IAppViewSettings> Views { get; } = new List<IAppViewSettings>();
+        public List<IAppView> PhysicalViews { get; } = new List<IAppView>();
+        public IAppViewSettings ActiveView { get; set; }
+
+        public IDocTab CreateView()
+        {
+            var view = new ResultsView(this);
+            PhysicalViews.Add(view);
+            return view;
+        }
+    }
+
+    /// <summary>The plain results view: a file's zones (variables, points, values) and its sample and procedure parameters.</summary>
+    public class ResultsView : DocTabBase
+    {
+        public ResultsView(ResultsDoc doc) : base(doc, new ThermalGeneral.PlainViewSettings((int)AppViewType.Results))
+        {
+            Title = doc.DisplayFileName();
+            Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9), Text = ((HostApp)MainApp.App).Describe(doc) });
+        }
+
+        public override void RefreshFromSettings() { }
     }
 
     public class HostApp : Form, IMainApp, IVariablesApp, IHasInstrument, ICmdConsumer, IDocViewApp
@@ -74,8 +105,8 @@ namespace CalroVex.Host
             var menu = new MenuStrip();
             var file = new ToolStripMenuItem("&File");
             file.DropDownItems.Add("&Open results file...", null, (s, e) => { if (Pick(new OpenFileDialog(), out string f)) OpenResultsFile(f); });
-            file.DropDownItems.Add("Save &As .tga...", null, (s, e) => { if (ActiveDoc != null && Pick(new SaveFileDialog { Filter = "TGA data (*.tga)|*.tga" }, out string f)) SaveResultsFile(ActiveDoc, f); });
-            file.DropDownItems.Add("&Export XML...", null, (s, e) => { if (ActiveDoc != null && Pick(new SaveFileDialog { Filter = "XML (*.xml)|*.xml" }, out string f)) ExportXml(ActiveDoc, f); });
+            file.DropDownItems.Add("Save &As .tga...", null, (s, e) => { if (ActiveDoc is ResultsDoc doc && Pick(new SaveFileDialog { Filter = "TGA data (*.tga)|*.tga" }, out string f)) SaveResultsFile(doc, f); });
+            file.DropDownItems.Add("&Export XML...", null, (s, e) => { if (ActiveDoc is ResultsDoc doc && Pick(new SaveFileDialog { Filter = "XML (*.xml)|*.xml" }, out string f)) ExportXml(doc, f); });
             file.DropDownItems.Add("E&xperiment...", null, (s, e) => ShowExperiment());
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             menu.Items.Add(file);
@@ -101,7 +132,33 @@ namespace CalroVex.Host
         public VariablesHandler VariablesHandler { get; } = new VariablesHandler();
         public IInstrument Instrument { get; private set; }
         public HostLog Log { get; } = new HostLog();
-        public ResultsDoc ActiveDoc { get { return documents.SelectedTab?.Tag as ResultsDoc; } }
+        /// <summary>The document of the selected tab; setting it selects that document's tab, made from its view when new.</summary>
+        public IAppDoc ActiveDoc
+        {
+            get { return (documents.SelectedTab?.Tag as IDocTab)?.Doc; }
+            set
+            {
+                var page = documents.TabPages.Cast<TabPage>().FirstOrDefault(p => ((IDocTab)p.Tag).Doc == value);
+                if (page == null)
+                {
+                    var view = value.CreateView();
+                    page = new TabPage(view.Title ?? value.FileName) { Tag = view };
+                    var control = (Control)view;
+                    control.Dock = DockStyle.Fill;
+                    page.Controls.Add(control);
+                    documents.TabPages.Add(page);
+                }
+                documents.SelectedTab = page;
+            }
+        }
+
+        public IAppDoc OpenDocument(string fileName) { return OpenResultsFile(fileName); }
+
+        public void AddGraphView(IAppDoc doc, List<Guid> zones, CalroVex.ThermalGeneral.Analysis.GraphAxisDefaultsCollection axes)
+        {
+        }
+
+        public IDocTab ActiveView { get { return documents.SelectedTab?.Tag as IDocTab; } }
 
         /// <summary>Asks the module's factory for the instrument of the given access; the host says so when there is none.</summary>
         public IInstrument Connect(IInstrumentFactory factory, INST_ACCESS access)
@@ -148,11 +205,7 @@ namespace CalroVex.Host
                 return null;
             }
             var doc = new ResultsDoc(results, fileName);
-            var view = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Font = new System.Drawing.Font("Monospace", 9), Text = Describe(doc) };
-            var page = new TabPage(doc.DisplayFileName()) { Tag = doc };
-            page.Controls.Add(view);
-            documents.TabPages.Add(page);
-            documents.SelectedTab = page;
+            ActiveDoc = doc;
             return doc;
         }
 

@@ -1,15 +1,17 @@
 // Stand-in for the host application's public interfaces (CalroVex.PublicInterfaces): enums, user roles and the Guardian.
 using System;
 using System.Collections.Generic;
-using CalroVex.Utils;
 
 namespace CalroVex.PublicInterfaces.Utils.Enums
 {
-    public enum NotificationLevel { Information, Warning, Error }
+    public enum NotificationLevel { Information, Info = Information, DebugPlus, Warning, Alarm, Error, Fatal }
 }
 
 namespace CalroVex.PublicInterfaces.Guardian
 {
+    /// <summary>User levels; a lower value may do more.</summary>
+    public enum UserLevel { Service, Advanced, Standard, Restricted }
+
     public static class UserRoles
     {
         public const UserLevel ServiceLevel = UserLevel.Service;

@@ -23,6 +23,9 @@ namespace CalroVex.ThermalCommon
         public static readonly Guid AutoSamplerSerialNumber = new Guid("8b3e0002-0000-4000-8000-000000000002");
         public static readonly Guid PanPunched = new Guid("8b3e0002-0000-4000-8000-000000000003");
         public static readonly Guid PanDetected = new Guid("8b3e0002-0000-4000-8000-000000000004");
+        public static readonly Guid ExperimentId = new Guid("8b3e0002-0000-4000-8000-000000000005");
+        public static readonly Guid PanTypeId = new Guid("8b3e0002-0000-4000-8000-000000000006");
+        public static readonly Guid GasTypeId = new Guid("8b3e0002-0000-4000-8000-000000000007");
     }
 
     public class ResultsMatrixCalculatorThermal : ResultsMatrixCalculator

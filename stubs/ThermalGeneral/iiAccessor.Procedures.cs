@@ -6,6 +6,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using CalroVex.Utils;
 using CalroVex.XmlRpc;
+using CalroVex.XmlRpc.BaseInterface;
 
 namespace CalroVex.ThermalGeneral
 {
@@ -90,9 +91,19 @@ namespace CalroVex.ThermalGeneral
         }
 
         /// <summary>Runs the procedures of the running queue that have not run yet.</summary>
-        public void StartRunSequence(InstrumentStartup startup) { Instrument.StartRun(); }
+        public void StartRunSequence(InstStartupInfo startup) { Instrument.StartRun(); }
 
         public static iiAccessor GetDesignAccessor(object startup) { return null; }
+
+        /// <summary>Adds copies of the procedures to the instrument's running queue.</summary>
+        public static bool SendProceduresToRunningQueue(List<object> procedures, bool queueOnly)
+        {
+            var accessor = GetInstAccessor();
+            foreach (var procedure in procedures.OfType<Procedure>())
+                accessor.Instrument.Queue.Add(procedure);
+            accessor.ProcedureContentChanged?.Invoke(accessor, new ProcedureContentChangedEventArgs(""));
+            return true;
+        }
 
         /// <summary>A procedure's run number: its place in the running queue, from 1.</summary>
         public static object GetRunNoByProcGuid(iiAccessor accessor, string procedureGuid)

@@ -15,7 +15,7 @@ namespace CalroVex.ThermalGeneral
         /// <summary>Connects to the instrument at the access's address (the simulated instrument there), or works offline.</summary>
         public iiAccessor(INST_ACCESS access)
         {
-            Startup = new InstrumentStartup
+            Startup = new InstStartupInfo
             {
                 InstOffline = access.offline,
                 InstDotIP = access.address,
@@ -35,7 +35,7 @@ namespace CalroVex.ThermalGeneral
         /// <summary>The folder of the instrument's own files on this computer (standards, punch-force files).</summary>
         public static string InstMiscPath { get; set; } = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "CalroVex", "Instruments", "Misc");
 
-        public InstrumentStartup Startup { get; }
+        public InstStartupInfo Startup { get; }
         public SimulatedInstrument Instrument { get { return Startup.Instrument; } }
         public RealTimeBlock RealTimeBlock { get { return Instrument.RealTimeBlock; } }
         public object Instance { get { return null; } }
@@ -80,8 +80,8 @@ namespace CalroVex.ThermalGeneral
         public static int LoadedSamplePanNumber { get { return StatusBlockParameters.SamplePanNumber.value; } }
 
         public static object GetStatusObject(string name) { return GetObjectField(name, StatusBlockParameters); }
-        public static object GetStatusValue(string name) { return GetObjectProperty("value", GetStatusObject(name)); }
-        public static object GetActualStatusValue(string name) { return GetStatusValue(name); }
+        public static string GetStatusValue(string name) { return GetObjectProperty("value", GetStatusObject(name))?.ToString(); }
+        public static object GetActualStatusValue(string name) { return GetObjectProperty("value", GetStatusObject(name)); }
 
         /// <summary>A field of an object by name: an instrument object's value, or a field or property.</summary>
         public static object GetObjectField(string name, object target)

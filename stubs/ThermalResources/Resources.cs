@@ -187,6 +187,12 @@ namespace CalroVex.ThermalResources.Properties
         public static string Tempoffset_CommitFailed => "Failed to commit the temperature calibration to instrument {0}.";
         public static string Test => "Test";
         public static string TestName => "Test Name";
+        public static string TgaCalInfoForm_Apply => "Apply";
+        public static string TgaCalInfoForm_Cancel => "Cancel";
+        public static string TgaCalInfoForm_NewCalibration => "New calibration...";
+        public static string TgaCalInfoForm_NoCalibration => "(no calibration)";
+        public static string TgaCalInfoForm_UseLatest => "Use latest";
+        public static string TgaCalInfoForm_WeightDetails => "Name: {0}\nDate: {1}\nSlope: {2}\nBias: {3}\nKnown weight: {4} mg";
         public static string TGAGeneralForm_HookupStatusValueChangedEvent_Unimplemented_data_type => "Unimplemented data type.";
         public static string TGAOptionAutoSampler => "Autosampler";
         public static string TGAOptionAutoSamplerText => "Autosampler Settings";

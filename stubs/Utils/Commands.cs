@@ -12,6 +12,9 @@ namespace CalroVex.Utils
         }
 
         public object Sender { get; }
+        public string MenuCmd { get { return Command; } }
+        /// <summary>Whether the menu item is enabled; a view's TweakMenuItem sets it.</summary>
+        public bool Enabled { get; set; }
         public string Tag { get; }
 
         /// <summary>The command: the Tag up to the separator.</summary>

@@ -40,6 +40,16 @@ namespace CalroVex.Utils
         }
     }
 
+    public static class CheckArgument
+    {
+        public static void EnsureNotNull(object[] arguments)
+        {
+            for (int i = 0; i < arguments.Length; i++)
+                if (arguments[i] == null)
+                    throw new ArgumentNullException("argument " + i);
+        }
+    }
+
     public static class FileUtils
     {
         public static string RemoveInvalidPathChars(string text, bool keepSeparators)
@@ -66,5 +76,11 @@ namespace CalroVex.Utils
     public interface IDocViewApp
     {
         AppSettings Settings { get; }
+        /// <summary>The document whose view is shown; setting it shows that document's view.</summary>
+        IAppDoc ActiveDoc { get; set; }
+        /// <summary>Opens a results file as File > Open does; null when it cannot.</summary>
+        IAppDoc OpenDocument(string fileName);
+        /// <summary>Adds a graph of a document's zones (by id) with the variables on the axes, as its last view.</summary>
+        void AddGraphView(IAppDoc doc, List<Guid> zones, CalroVex.ThermalGeneral.Analysis.GraphAxisDefaultsCollection axes);
     }
 }

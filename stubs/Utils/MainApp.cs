@@ -2,13 +2,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.PublicInterfaces.Utils.Enums;
 
 namespace CalroVex.Utils
 {
-    /// <summary>User levels; a lower value may do more.</summary>
-    public enum UserLevel { Service, Advanced, Standard, Restricted }
-
     /// <summary>What every module reads of the running application.</summary>
     public interface IMainApp
     {
@@ -32,7 +30,7 @@ namespace CalroVex.Utils
         public static bool ShowDialogs { get; set; } = true;
         public static List<string> Log { get; } = new List<string>();
 
-        public static void NotifyDialog(NotificationLevel level, int code, string message, Exception exception = null)
+        public static void NotifyDialog(NotificationLevel level, int code, string message, Exception exception = null, bool log = true, bool modal = true, object owner = null)
         {
             NotifyNoDialog(level, code, message, exception);
             if (ShowDialogs)

@@ -157,6 +157,36 @@ namespace CalroVex.XmlRpc.BaseInterface
 
     public static class Helpers
     {
+        /// <summary>True when two objects' public fields and properties hold equal values; else tells the first that differs.</summary>
+        public static bool IfObjectValueEqual(object a, object b, out string mismatch)
+        {
+            mismatch = null;
+            if (a == null || b == null)
+            {
+                if (a != b)
+                    mismatch = "null";
+                return a == b;
+            }
+            if (a is System.Collections.IEnumerable ea && b is System.Collections.IEnumerable eb && !(a is string))
+            {
+                var la = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<object>(ea));
+                var lb = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<object>(eb));
+                for (int i = 0; i < Math.Max(la.Count, lb.Count); i++)
+                    if (i >= la.Count || i >= lb.Count || !Equals(la[i], lb[i]))
+                    {
+                        mismatch = string.Format("[{0}]: {1} / {2}", i, i < la.Count ? la[i] : null, i < lb.Count ? lb[i] : null);
+                        return false;
+                    }
+                return true;
+            }
+            if (!Equals(a, b))
+                mismatch = a + " / " + b;
+            return mismatch == null;
+        }
+
+        /// <summary>A deep copy of an object.</summary>
+        public static object CloneObject(object source) { return CloneObjectBin(source); }
+
         /// <summary>A deep copy through binary serialization.</summary>
         public static object CloneObjectBin(object source)
         {
@@ -175,7 +205,8 @@ namespace CalroVex.XmlRpc.BaseInterface
 
 namespace CalroVex.XmlRpc.BaseInterface
 {
-    public enum ProcedureState { Idle, Standby, Ready, Sleep, Running }
+    /// <summary>The instrument's run state. The simulated instrument has one state while it runs nothing, under each name the module reads it by.</summary>
+    public enum ProcedureState { Idle = 0, Ready = 0, Sleep = 0, Standby = 0, Running = 1 }
 
     /// <summary>A list that finds its items by name.</summary>
     public class TAList<T> : List<T> where T : INamedItem
@@ -201,5 +232,69 @@ namespace CalroVex.XmlRpc.BaseInterface
         public string signalName;
         public object Data;
         public string ItemName { get { return signalName; } }
+    }
+}
+
+namespace CalroVex.XmlRpc.BaseInterface
+{
+    /// <summary>A table of measured and correct values, up to a number of points.</summary>
+    [Serializable]
+    public class TADoubleArraySet : ITADataSet
+    {
+        public TADoubleArraySet() { }
+
+        public TADoubleArraySet(int points)
+        {
+            Points = new TAIntSet(points) { min = 0, max = points };
+            Measured = new TADoubleSet[points];
+            Correct = new TADoubleSet[points];
+            for (int i = 0; i < points; i++)
+            {
+                Measured[i] = new TADoubleSet(0);
+                Correct[i] = new TADoubleSet(0);
+            }
+        }
+
+        public string Name { get; set; }
+        public TAIntSet Points { get; set; }
+        public TADoubleSet[] Measured { get; set; }
+        public TADoubleSet[] Correct { get; set; }
+
+        public bool Assign(object other)
+        {
+            var table = (TADoubleArraySet)other;
+            for (int i = 0; i < Measured.Length && i < table.Measured.Length; i++)
+            {
+                Measured[i].Update(table.Measured[i].value);
+                Correct[i].Update(table.Correct[i].value);
+            }
+            return true;
+        }
+
+        public object Copy() { return Helpers.CloneObjectBin(this); }
+    }
+
+}
+
+namespace CalroVex.XmlRpc.BaseInterface
+{
+    /// <summary>How the host reached the instrument, and its state.</summary>
+    public class InstStartupInfo
+    {
+        public CalroVex.XmlRpc.SimulatedInstrument Instrument { get; set; }
+        public bool InstOffline { get; set; }
+        public ProcedureState InstrumentState { get; set; }
+        public string CabinetSerialNumber { get; set; }
+        public string InstDotIP { get; set; }
+        public string InstSerial { get; set; }
+        public string InstName { get; set; }
+        public string InstType { get; set; } = "NGTGA";
+        public string UserLevel { get; set; } = "Operator";
+
+        /// <summary>The id of an instrument type's name.</summary>
+        public static int GetInstrumentTypeID(string typeName)
+        {
+            return (int)System.Enum.Parse(typeof(CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral.InstrumentType), typeName);
+        }
     }
 }

@@ -19,8 +19,13 @@ namespace CalroVex.XmlRpc
             var sample = procedure.SampleInfo;
             string[] path = (sample.FilePath.value ?? "").Split(';');
             string folder = path[0].Length > 0 ? path[0] : SimulatedInstrument.DataFolder;
-            string name = FileNamingHelper.ResolveTokensToString(path.Length > 1 ? path[1] : "", procedure, start).Trim();
-            string fileName = folder.TrimEnd('\\', '/') + "\\" + (name.Length > 0 ? name : FileNamingHelper.DefaultFileName) + ".tri";
+            // An empty template is the host's default one; a name already taken gets a number.
+            string template = path.Length > 1 && path[1].Length > 0 ? path[1] : "<samplename>";
+            string name = FileNamingHelper.ResolveTokensToString(template, procedure, start).Trim();
+            string baseName = folder.TrimEnd('\\', '/') + "\\" + (name.Length > 0 ? name : FileNamingHelper.DefaultFileName);
+            string fileName = baseName + ".tri";
+            for (int n = 1; System.IO.File.Exists(fileName); n++)
+                fileName = baseName + "_" + n + ".tri";
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
 
             var file = new ResultsFileThermalNG(InstrumentType.TGA) { OriginalFileName = fileName, RunDateTime = start };

@@ -7,20 +7,6 @@ using CalroVex.XmlRpc.BaseInterface;
 
 namespace CalroVex.XmlRpc
 {
-    /// <summary>How the host reached the instrument, and its state.</summary>
-    public class InstrumentStartup
-    {
-        public SimulatedInstrument Instrument { get; set; }
-        public bool InstOffline { get; set; }
-        public ProcedureState InstrumentState { get; set; }
-        public string CabinetSerialNumber { get; set; }
-        public string InstDotIP { get; set; }
-        public string InstSerial { get; set; }
-        public string InstName { get; set; }
-        public string InstType { get; set; } = "NGTGA";
-        public string UserLevel { get; set; } = "Operator";
-    }
-
     /// <summary>The instrument's status parameters, as public fields.</summary>
     public class StatusParameters
     {
@@ -69,13 +55,15 @@ namespace CalroVex.XmlRpc
     public class SimulatedInstrument
     {
         public const int TraySize = 25;
+        /// <summary>A pan's pre-weigh or tare value when it has none.</summary>
+        public const double NoValue = -999;
         private readonly Dictionary<string, ITADataSet> values = new Dictionary<string, ITADataSet>();
         private readonly Queue<Action> steps = new Queue<Action>();
         private readonly Timer timer = new Timer();
         private readonly Random random = new Random(1);
         private DateTime nextStep;
 
-        public SimulatedInstrument(InstrumentStartup startup)
+        public SimulatedInstrument(InstStartupInfo startup)
         {
             Startup = startup;
             startup.Instrument = this;
@@ -85,8 +73,8 @@ namespace CalroVex.XmlRpc
             Add("Instrument.AutoSampler.USBSetting.AutoSamplerCalMode", new TAIntSet(0));
             Add("Instrument.AutoSampler.Cmd.LoadSamplePan", new TAIntSet(0) { min = 1, max = TraySize });
             Add("Instrument.AutoSampler.Cmd.PanToFront", new TAIntSet(0) { min = 1, max = TraySize });
-            Add("Instrument.ControlPanel.TareOffsetValues", new TAListSet<double>(new double[TraySize]));
-            Add("Instrument.ControlPanel.PreWeighValues", new TAListSet<double>(new double[TraySize]));
+            Add("Instrument.ControlPanel.TareOffsetValues", new TAListSet<double>(Enumerable.Repeat(NoValue, TraySize).ToArray()));
+            Add("Instrument.ControlPanel.PreWeighValues", new TAListSet<double>(Enumerable.Repeat(NoValue, TraySize).ToArray()));
             Add("Instrument.ControlPanel.PanNumbers", new TAListSet<int>(Enumerable.Range(1, TraySize).ToArray()));
             Add("Instrument.GDM.USBSetting.BlendingLinePresent", new TAIntSet(1));
             Add("Instrument.GDM.USBSetting.BlendFlow2Percent", new TAIntSet(50) { min = 0, max = 100 });
@@ -100,6 +88,9 @@ namespace CalroVex.XmlRpc
             Add("Instrument.Preferences.StopOnFlowError", new TABoolSet(true));
             for (int gas = 1; gas <= 4; gas++)
                 Add("Instrument.Preferences.Gas" + gas + "Type", new TAListSet<string>(Gases) { selections = new[] { gas - 1 } });
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal.Slope", new TADoubleSet(1.0002));
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal.Bias", new TADoubleSet(-0.0031) { units = "mg" });
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal.KnownWeight", new TADoubleSet(100) { units = "mg" });
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.BalanceHse.Temperature", new TADoubleSet(40) { min = 30, max = 50, units = "°C" });
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.ExhaustHtr.ExHtrEnable", new TABoolSet(true));
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.ExhaustHtr.ExHtrPercent", new TADoubleSet(50) { min = 0, max = 100, units = "%" });
@@ -155,6 +146,18 @@ namespace CalroVex.XmlRpc
             return true;
         }
 
+        /// <summary>The calibration set the instrument applies: one slot, the Curie-point calibration (a GUID or a marker).</summary>
+        public string[] CalibrationSet { get; set; } = { "Common.Strings.CalGuidNone" };
+
+        /// <summary>The procedure the next run starts at.</summary>
+        public string ScheduledProcedure { get; set; }
+
+        /// <summary>The instrument's errors and warnings, newest last.</summary>
+        public List<string> ErrorsAndWarnings { get; } = new List<string> { "Warning: the furnace thermocouple was recalibrated.", "Error: autosampler pan 14 was not detected." };
+
+        /// <summary>When the queue is scheduled to start, if it is.</summary>
+        public DateTime? ScheduledStart { get; set; }
+
         /// <summary>The data files the runs wrote, newest last.</summary>
         public List<string> DataFiles { get; } = new List<string>();
 
@@ -163,7 +166,7 @@ namespace CalroVex.XmlRpc
         /// <summary>How long one step of a command takes.</summary>
         public static int StepMilliseconds { get; set; } = 400;
 
-        public InstrumentStartup Startup { get; }
+        public InstStartupInfo Startup { get; }
         public StatusBlock StatusBlock { get; } = new StatusBlock();
         public RealTimeBlock RealTimeBlock { get; } = new RealTimeBlock();
         public StatusParameters Status { get { return StatusBlock.StatusParameters; } }
@@ -353,14 +356,14 @@ namespace CalroVex.XmlRpc
     /// <summary>The host's RPC proxy to the instrument; here it calls the simulated instrument.</summary>
     public static class TAXmlRpcProxyBase
     {
-        public static object CallRemoteMethod(string method, Type resultType, InstrumentStartup startup, params object[] args)
+        public static object CallRemoteMethod(string method, Type resultType, InstStartupInfo startup, params object[] args)
         {
             if (args != null && args.Length == 1 && args[0] is object[] packed)
                 args = packed;
             return startup?.Instrument?.Call(method, args ?? new object[0]);
         }
 
-        public static object CallRemoteMethod(string method, InstrumentStartup startup)
+        public static object CallRemoteMethod(string method, InstStartupInfo startup)
         {
             return CallRemoteMethod(method, null, startup);
         }
