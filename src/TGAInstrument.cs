@@ -6,6 +6,9 @@ using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.ThermalCommonUI;
 using CalroVex.ThermalGeneral;
+using CalroVex.ThermalGeneral.Calibrations;
+using CalroVex.ThermalInstruments.NGTGA.Calibrations;
+using CalroVex.ThermalInstruments.NGTGA.Diagnostics;
 using CalroVex.ThermalInstruments.NGTGA.ControlPanels;
 using CalroVex.ThermalInstruments.NGTGA.Options;
 using CalroVex.Utils;
@@ -109,6 +112,16 @@ namespace CalroVex.ThermalInstruments.NGTGA
         public IOptionItem CreateOptionItem()
         {
             return new NGTGAOptionsParameters(this);
+        }
+
+        public ICalibrationDocuments[] CreateCalibrationDocuments()
+        {
+            return new ICalibrationDocuments[] { new CalibrationDocumentsManager(), new DiagnosticsDocumentManager() };
+        }
+
+        public ThermalAppViewFactory CreateViewFactory()
+        {
+            return new TgaAppViewFactory();
         }
 
         public Form CreateSamplePane(Panel panel, Form experimentForm)

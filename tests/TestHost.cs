@@ -20,19 +20,25 @@ namespace Tests
     public static class TestHost
     {
         private static readonly string folder = Path.Combine(Path.GetTempPath(), "ngtga-tests-" + Guid.NewGuid().ToString("N"));
+        private static readonly System.Collections.Generic.List<Exception> uiExceptions = new System.Collections.Generic.List<Exception>();
         private static readonly HostApp host = Start();
 
         public static HostApp Host { get { return host; } }
+        public static System.Collections.Generic.List<Exception> UIExceptions { get { return uiExceptions; } }
         public static SimulatedInstrument Instrument { get { return UI(() => host.SimulatedInstrument); } }
 
         private static HostApp Start()
         {
             HostApp started = null;
             string misc = Path.Combine(folder, "misc");
+            var exceptions = uiExceptions;
             var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                // An exception on the UI thread is kept for the test that caused it, and the host goes on.
+                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+                Application.ThreadException += (s, e) => exceptions.Add(e.Exception);
                 MainAppNotify.ShowDialogs = false;
                 SimulatedInstrument.StepMilliseconds = 20;
                 iiAccessor.InstMiscPath = misc;
@@ -65,16 +71,32 @@ namespace Tests
             }
         }
 
-        /// <summary>A private field of a module object (a form's control, ...).</summary>
-        public static T Field<T>(object target, string name)
+        /// <summary>A private field of a module object (a form's control, ...), or a static one of a type.</summary>
+        public static T Field<T>(object target, string name) { return Field<T>(target, target.GetType(), name); }
+
+        public static T Field<T>(object target, Type of, string name)
         {
-            for (var type = target.GetType(); type != null; type = type.BaseType)
+            for (var type = of; type != null; type = type.BaseType)
             {
                 var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
                 if (field != null)
                     return (T)field.GetValue(target);
             }
             throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        public static void SetField(object target, string name, object value, Type of = null)
+        {
+            for (var type = of ?? target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null)
+                {
+                    field.SetValue(target, value);
+                    return;
+                }
+            }
+            throw new MissingFieldException(name);
         }
 
         /// <summary>Clicks a control or tool strip item as the user would.</summary>

@@ -13,6 +13,7 @@ using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.PublicInterfaces.Utils.Enums;
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalCommonUI;
+using CalroVex.ThermalGeneral.Calibrations;
 using CalroVex.ThermalGeneral.XmlExport;
 using CalroVex.ThermalInstruments.NGInstInterface;
 using CalroVex.Utils;
@@ -108,8 +109,10 @@ namespace CalroVex.Host
             file.DropDownItems.Add("Save &As .tga...", null, (s, e) => { if (ActiveDoc is ResultsDoc doc && Pick(new SaveFileDialog { Filter = "TGA data (*.tga)|*.tga" }, out string f)) SaveResultsFile(doc, f); });
             file.DropDownItems.Add("&Export XML...", null, (s, e) => { if (ActiveDoc is ResultsDoc doc && Pick(new SaveFileDialog { Filter = "XML (*.xml)|*.xml" }, out string f)) ExportXml(doc, f); });
             file.DropDownItems.Add("E&xperiment...", null, (s, e) => ShowExperiment());
+            file.DropDownItems.Add("&Print", null, (s, e) => HandleCmd(new MenuItemWrapper(new { Tag = "FilePrint" })));
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             menu.Items.Add(file);
+            menu.Items.Add(new ToolStripMenuItem("&Calibrate...", null, (s, e) => HandleCmd(new MenuItemWrapper(new { Tag = "Calibrate" }))));
             menu.Items.Add(SettingsMenu());
             var statusStrip = new StatusStrip();
             statusStrip.Items.Add(status);
@@ -121,8 +124,6 @@ namespace CalroVex.Host
         }
 
         public Form MainForm { get { return this; } }
-        public Guardian Guardian { get; set; }
-        public UserLevel UserLevel { get; set; } = UserLevel.Standard;
         public bool InvokeRequiredForUI { get { return InvokeRequired; } }
         public void BeginInvokeForUI(Delegate method, params object[] args) { BeginInvoke(method, args); }
         public AppSettings Settings { get; } = new AppSettings();
@@ -182,6 +183,9 @@ namespace CalroVex.Host
                     side.Controls.Add(panel);
                 }
                 optionItem = thermal.CreateOptionItem();
+                // The ribbon's own Calibrate button has no handler of the module's: the host gives it its command.
+                foreach (var button in RibbonButtons(Ribbon).Where(b => (b.Tag as string) == "Calibrate"))
+                    button.Activate += (s, e) => HandleCmd(new MenuItemWrapper(s));
             }
             return Instrument;
         }
@@ -273,6 +277,33 @@ namespace CalroVex.Host
         }
 
         private NGExperimentForm experiment;
+        private ICalibrationDocuments[] calibrationDocuments;
+
+        /// <summary>The Calibrate list of the instrument's documents, as the user's settings allow (made anew when they change).</summary>
+        public CalibrateDialog ShowCalibrate()
+        {
+            var thermal = Instrument as IThermalInstrument;
+            if (thermal == null)
+                return null;
+            if (calibrationDocuments == null)
+                calibrationDocuments = thermal.CreateCalibrationDocuments();
+            return new CalibrateDialog(calibrationDocuments);
+        }
+
+        public Guardian Guardian
+        {
+            get { return guardian; }
+            set { guardian = value; calibrationDocuments = null; }
+        }
+
+        public UserLevel UserLevel
+        {
+            get { return userLevel; }
+            set { userLevel = value; calibrationDocuments = null; }
+        }
+
+        private Guardian guardian;
+        private UserLevel userLevel = UserLevel.Standard;
 
         /// <summary>The commands of the module's ribbon and panels: the host's own, or else the instrument's.</summary>
         public bool HandleCmd(MenuItemWrapper item)
@@ -282,6 +313,13 @@ namespace CalroVex.Host
                 case "ToolsOptions":
                     ShowOptions(item.Parameter);
                     return true;
+                case "Calibrate":
+                    var calibrate = ShowCalibrate();
+                    if (calibrate != null && MainAppNotify.ShowDialogs)
+                        calibrate.ShowDialog(this);
+                    return calibrate != null;
+                case "FilePrint":
+                    return ActiveView != null && ActiveView.HandleCmd(item);
                 case null:
                     return false;
             }
@@ -338,6 +376,12 @@ namespace CalroVex.Host
             if (mayCalibrate)
                 guardian.CurrentUser.Enabled.Add(SettingConstants.CalibrateInstrumentSettingGuid);
             return guardian;
+        }
+
+        private static IEnumerable<Divelements.SandRibbon.WidgetBase> RibbonButtons(Control ribbon)
+        {
+            return ribbon.Controls.OfType<Divelements.SandRibbon.RibbonTab>().SelectMany(t => t.Chunks.Cast<Divelements.SandRibbon.WidgetBase>())
+                .SelectMany(c => (c as Divelements.SandRibbon.RibbonChunk)?.Items.Cast<Divelements.SandRibbon.WidgetBase>() ?? Enumerable.Empty<Divelements.SandRibbon.WidgetBase>());
         }
 
         private static bool Pick(FileDialog dialog, out string fileName)

@@ -13,6 +13,7 @@ namespace CalroVex.ThermalGeneral.ExperimentHistory
     {
         public const string None = "Common.Strings.CalGuidNone";
         public const string Latest = "Common.Strings.CalGuidLatest";
+        private const string CuriePoint = "TGA.CalibrationTypes.CuriePoint";
 
         public static event EventHandler newCalSetSaved;
 
@@ -28,7 +29,8 @@ namespace CalroVex.ThermalGeneral.ExperimentHistory
         {
             var instrument = Instrument;
             var history = Records(instrument.Startup.InstSerial);
-            instrument.CalibrationSet = guids.Select(g => g == Latest || g == None || history.Any(r => Guid(r) == g) ? g : None).ToArray();
+            // Latest needs a record of the Curie-point type; a GUID must be one of the history's.
+            instrument.CalibrationSet = guids.Select(g => g == None || history.Any(r => Guid(r) == g) || (g == Latest && history.Any(r => Type(r) == CuriePoint)) ? g : None).ToArray();
             return GetCalibrationSetFromInstrument();
         }
 

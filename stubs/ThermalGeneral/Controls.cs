@@ -29,6 +29,10 @@ namespace CalroVex.ThermalGeneral
         Control CreateRibbon();
         /// <summary>The instrument's pages of the options dialog.</summary>
         CalroVex.Utils.IOptionItem CreateOptionItem();
+        /// <summary>The instrument's calibration and diagnostics documents, for the host's Calibrate list.</summary>
+        CalroVex.ThermalGeneral.Calibrations.ICalibrationDocuments[] CreateCalibrationDocuments();
+        /// <summary>The instrument's view factory.</summary>
+        ThermalAppViewFactory CreateViewFactory();
         /// <summary>The instrument's sample pane, in the experiment view's panel.</summary>
         Form CreateSamplePane(Panel panel, Form experimentForm);
         string InstrumentTypeName { get; }

@@ -73,7 +73,8 @@ namespace CalroVex.ThermalGeneral
             return id.Substring(id.LastIndexOf('.') + 1);
         }
 
-        public static iiAccessor GetInstAccessor(object instrument = null) { return current; }
+        /// <summary>The accessor of the connected instrument; null when it is offline.</summary>
+        public static iiAccessor GetInstAccessor(object instrument = null) { return current != null && !current.Startup.InstOffline ? current : null; }
 
         public static StatusBlock StatusBlock { get { return current.Instrument.StatusBlock; } }
         public static StatusParameters StatusBlockParameters { get { return StatusBlock.StatusParameters; } }

@@ -58,6 +58,31 @@ namespace CalroVex.XmlRpc
             return fileName;
         }
 
+        /// <summary>Writes a diagnostic test's data file into the instrument's share: the bulb's signal over the test.</summary>
+        public static string WriteDiagnostic(SimulatedInstrument instrument, string test)
+        {
+            DateTime start = DateTime.Now;
+            System.IO.Directory.CreateDirectory(instrument.ShareFolder);
+            string fileName = System.IO.Path.Combine(instrument.ShareFolder, "Trios_" + test + "_" + start.ToString("yyyyMMddHHmmssfff", System.Globalization.CultureInfo.InvariantCulture) + ".dsk");
+            var file = new ResultsFileThermalNG(InstrumentType.TGA) { OriginalFileName = fileName, RunDateTime = start };
+            file.DatafileInfo = new NGDataFileInfo { MethodName = iiAccessor.GetInstString(test) };
+            file.ScalarPool[ScalarIds.InstrumentSerialNumber].SetValue(instrument.Startup.InstSerial ?? "");
+            var zone = file.AddZone(ProcedureType.Default, ResultsFile.AddDefaultVariables.No, false);
+            zone.Name = iiAccessor.GetInstString(test);
+            zone.Matrix.AddVariable(VariableConstants.ExperimentTimeSeconds);
+            zone.Matrix.AddVariable(ThermalVariableConstants.Weight);
+            zone.Matrix.AddPoint(60);
+            for (int i = 0; i < 60; i++)
+            {
+                zone.Matrix.SetValue(VariableConstants.ExperimentTimeSeconds, i, i, FromExperiment.Yes);
+                zone.Matrix.SetValue(ThermalVariableConstants.Weight, i, i < 10 || i >= 50 ? 0 : 5 + 0.01 * Math.Sin(i), FromExperiment.Yes);
+            }
+            string error = new ResultsFileSaverUA(fileName, file, null, true) { FileTime = start }.Save();
+            if (error != null)
+                throw new System.IO.IOException(error);
+            return fileName;
+        }
+
         /// <summary>Time, temperature and weight every 6 s: ramps and isothermals as the segments say, one weight loss around 400 °C.</summary>
         private static void Fill(ResultsMatrix matrix, Test test, double sampleSize)
         {

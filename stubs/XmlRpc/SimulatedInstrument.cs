@@ -12,7 +12,7 @@ namespace CalroVex.XmlRpc
     {
         public TAIntSet SamplePanNumber = new TAIntSet(0);
         public TAStringSet InstrumentState = new TAStringSet("Idle");
-        public TAStringSet ProcedureStatus = new TAStringSet("Idle");
+        public TAStringSet ProcedureStatus = new TAStringSet("Common.Procedure.State.Idle");
         public TAStringSet DiagnosticsStatus = new TAStringSet("Common.Diagnostics.State.Idle");
         public TAStringSet Gas1 = new TAStringSet("Instrument.Gas.Nitrogen");
         public TAStringSet Gas2 = new TAStringSet("Instrument.Gas.Air");
@@ -76,6 +76,7 @@ namespace CalroVex.XmlRpc
             Add("Instrument.ControlPanel.TareOffsetValues", new TAListSet<double>(Enumerable.Repeat(NoValue, TraySize).ToArray()));
             Add("Instrument.ControlPanel.PreWeighValues", new TAListSet<double>(Enumerable.Repeat(NoValue, TraySize).ToArray()));
             Add("Instrument.ControlPanel.PanNumbers", new TAListSet<int>(Enumerable.Range(1, TraySize).ToArray()));
+            Add("Instrument.Diagnostics.TestType", new TAListSet<string>("TGA.Diagnostics.Test.Transducer.BulbCheck", "TGA.Diagnostics.Test.AutoSampler.Cycle") { selections = new[] { 0 } });
             Add("Instrument.GDM.USBSetting.BlendingLinePresent", new TAIntSet(1));
             Add("Instrument.GDM.USBSetting.BlendFlow2Percent", new TAIntSet(50) { min = 0, max = 100 });
             Add("Instrument.GDM.USBSetting.GasSelectorSetting", new TAIntSet(0) { min = 0, max = 1 });
@@ -88,6 +89,16 @@ namespace CalroVex.XmlRpc
             Add("Instrument.Preferences.StopOnFlowError", new TABoolSet(true));
             for (int gas = 1; gas <= 4; gas++)
                 Add("Instrument.Preferences.Gas" + gas + "Type", new TAListSet<string>(Gases) { selections = new[] { gas - 1 } });
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.ThermocoupleSerialNumber", new TAStringSet("TC-1001"));
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.BalanceSerialNumber", new TAStringSet("BAL-2002"));
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.FurnaceSerialNumber", new TAStringSet("FUR-3003"));
+            Add("Instrument.CustomDataObjs.AutoSampler.SerialNumber", new TAStringSet("AS-4004"));
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.RoomTempCal.HeaterCalTemp", new TADoubleSet(0) { min = -50, max = 50, units = "°C" });
+            Add("Instrument.CustomDataObjs.Transducer.USBSetting.RoomTempCal.SampleCalTemp", new TADoubleSet(0) { min = -50, max = 50, units = "°C" });
+            Add("Instrument.CustomDataObjs.Transducer.TGAThermoTypeList", new TAListSet<string>("TGA.ThermocoupleType.K", "TGA.ThermocoupleType.N", "TGA.ThermocoupleType.S") { selections = new[] { 0 } });
+            Add("Instrument.Hub.USBSetting.TransducerSerialNumber", new TAStringSet("TR-5005"));
+            Add("Instrument.AutoSampler.PunchForceCalibration.Table", new TADoubleArraySet(2));
+            Add("Instrument.AutoSampler.USBSetting.AutoSamplerlastPunchedPan", new TAIntSet(0));
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal.Slope", new TADoubleSet(1.0002));
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal.Bias", new TADoubleSet(-0.0031) { units = "mg" });
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal.KnownWeight", new TADoubleSet(100) { units = "mg" });
@@ -197,6 +208,8 @@ namespace CalroVex.XmlRpc
                 return StartCommand(args.Length > 0 ? args[0] as string : null);
             if (method == "Instrument.ControlPanel.Stop" || method == "Instrument.Cmd.Stop")
                 return Stop();
+            if (method == "Instrument.Diagnostics.StartCommand")
+                return StartDiagnostics(args.Length > 0 ? args[0] as string : null);
             ITADataSet set = Find(method);
             if (set == null)
                 return null;
@@ -280,8 +293,34 @@ namespace CalroVex.XmlRpc
         private bool Stop()
         {
             steps.Clear();
+            if (Status.DiagnosticsStatus.value == "Common.Diagnostics.State.Test")
+                Status.DiagnosticsStatus.Update("Common.Diagnostics.State.Aborted");
             SetState("Idle");
             return true;
+        }
+
+        /// <summary>A diagnostic test: the diagnostics state is Test, the test writes its data file to the instrument's share, then Complete.</summary>
+        private bool StartDiagnostics(string test)
+        {
+            var types = Value<TAListSet<string>>("Instrument.Diagnostics.TestType");
+            int index = Array.IndexOf(types.items, test);
+            if (!IsIdle || index < 0)
+                return false;
+            types.selections = new[] { index };
+            SetState("Test");
+            Status.DiagnosticsStatus.Update("Common.Diagnostics.State.Test");
+            steps.Enqueue(() => { });
+            steps.Enqueue(() => { });
+            steps.Enqueue(() => { DataFiles.Add(RunData.WriteDiagnostic(this, test)); Status.DiagnosticsStatus.Update("Common.Diagnostics.State.Complete"); });
+            steps.Enqueue(() => SetState("Idle"));
+            nextStep = DateTime.Now.AddMilliseconds(StepMilliseconds);
+            return true;
+        }
+
+        /// <summary>The instrument's share folder of data files, as the host reaches it on this computer.</summary>
+        public string ShareFolder
+        {
+            get { return string.Format(@"\\{0}\TAShare\DataFiles\", Startup.InstDotIP).Replace('\\', System.IO.Path.DirectorySeparatorChar); }
         }
 
         /// <summary>A command of one step: the state shows its name, then the action, then idle.</summary>
@@ -323,7 +362,7 @@ namespace CalroVex.XmlRpc
         private void SetState(string state)
         {
             Status.InstrumentState.Update(state);
-            Status.ProcedureStatus.Update(state);
+            Status.ProcedureStatus.Update("Common.Procedure.State." + state);
         }
 
         /// <summary>One timer tick: the signals move, and the next step of a command runs when it is due.</summary>

@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CalroVex.Host;
+using CalroVex.InstrumentGeneralUI;
+using CalroVex.Instruments;
+using CalroVex.PublicInterfaces.Guardian;
+using CalroVex.ThermalGeneral;
+using CalroVex.ThermalGeneral.ExperimentHistory;
+using CalroVex.ThermalInstruments.NGEGA.Original;
+using CalroVex.ThermalInstruments.NGTGA;
+using CalroVex.ThermalInstruments.NGTGA.Calibrations;
+using CalroVex.ThermalInstruments.NGTGA.Diagnostics;
+using CalroVex.ThermalResources.Properties;
+using CalroVex.Utils;
+using CalroVex.XmlRpc.BaseInterface;
+using Xunit;
+using static Tests.TestHost;
+
+namespace Tests
+{
+    [Collection("host")]
+    public class CalibrationTests
+    {
+        /// <summary>Opens a document from the Calibrate list, as the user does; returns its tab.</summary>
+        private static IDocTab Open(string title)
+        {
+            return UI(() =>
+            {
+                var list = Host.ShowCalibrate();
+                list.Open(list.Titles.IndexOf(title));
+                return Host.ActiveView;
+            });
+        }
+
+        private static T WithSettings<T>(UserLevel level, Guardian guardian, Func<T> action)
+        {
+            UI(() => { Host.UserLevel = level; Host.Guardian = guardian; });
+            try { return action(); }
+            finally { UI(() => { Host.UserLevel = UserLevel.Standard; Host.Guardian = null; }); }
+        }
+
+        [Fact]
+        public void CalibrateListsDocumentsByGuardianAndUserLevel()
+        {
+            var always = new[] { GeneralTitle, PreweighTitle, TareTitle, BulbTitle };
+            Assert.Equal(always, UI(() => Host.ShowCalibrate().Titles));
+            var mayCalibrate = WithSettings(UserLevel.Standard, HostApp.GuardianWith(true), () => UI(() => Host.ShowCalibrate().Titles));
+            Assert.Equal(new[] { GeneralTitle, ExperimentTitle, WeightTitle, PreweighTitle, TareTitle, BulbTitle }, mayCalibrate);
+            Assert.DoesNotContain(ExperimentTitle, WithSettings(UserLevel.Standard, HostApp.GuardianWith(false), () => UI(() => Host.ShowCalibrate().Titles)));
+            var advanced = WithSettings(UserLevel.Advanced, null, () => UI(() => Host.ShowCalibrate().Titles));
+            Assert.Equal(new[] { GeneralTitle, PreweighTitle, TareTitle, PunchTitle, ServiceTitle, BulbTitle }, advanced);
+        }
+
+        private static string GeneralTitle { get { return Title("GeneralCalibrationDoc"); } }
+        private static string ExperimentTitle { get { return Title("ExperimentCalibrationDoc"); } }
+        private static string WeightTitle { get { return Title("WeightCalDoc"); } }
+        private static string PreweighTitle { get { return Title("PreweighCalDoc"); } }
+        private static string TareTitle { get { return Title("TareDoc"); } }
+        private static string PunchTitle { get { return Title("PunchCycleTestDoc"); } }
+        private static string ServiceTitle { get { return Title("ServiceCalibrationDoc"); } }
+        private static string BulbTitle { get { return (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Diagnostics.IRBulbCheckDoc").GetProperty("DocumentTitle").GetValue(null); } }
+
+        [Fact]
+        public void EachDocumentOpensItsTabAndChoosingItAgainBringsItBack()
+        {
+            var expected = new (string Title, Type Tab)[]
+            {
+                (GeneralTitle, typeof(GeneralCalibrationTab)), (ExperimentTitle, typeof(ExperimentCalibrationTab)), (WeightTitle, typeof(WeightCalTab)),
+                (PreweighTitle, typeof(PreweighCalTab)), (TareTitle, typeof(TareTab)), (PunchTitle, typeof(PunchCycleTestTab)),
+                (ServiceTitle, typeof(ServiceCalibrationTab)), (BulbTitle, typeof(IRBulbCheckTab)),
+            };
+            WithSettings(UserLevel.Advanced, HostApp.GuardianWith(true), () =>
+            {
+                var views = expected.Select(e => Open(e.Title)).ToList();
+                for (int i = 0; i < views.Count; i++)
+                    Assert.IsType(expected[i].Tab, views[i]);
+                int tabs = UI(() => Host.Controls.OfType<TabControl>().First().TabPages.Count);
+                Assert.Same(views[0], Open(expected[0].Title));
+                Assert.Same(views[7], Open(expected[7].Title));
+                Assert.Equal(tabs, UI(() => Host.Controls.OfType<TabControl>().First().TabPages.Count));
+                return 0;
+            });
+        }
+
+        /// <summary>Opens documents from fresh managers while the instrument is offline (as the host set to offline does).</summary>
+        private static IDocTab OpenOffline(string title)
+        {
+            var online = Field<iiAccessor>(null, typeof(iiAccessor), "current");
+            var instrument = Host.Instrument;
+            var offline = new InstrumentFactory().CreateInstrument(new INST_ACCESS { type = "TGA", address = "127.0.0.1", serialNumber = "OFF-1", name = "Offline", offline = true });
+            SetField(Host, "<Instrument>k__BackingField", offline);
+            try
+            {
+                Host.UserLevel = UserLevel.Advanced;
+                Host.Guardian = HostApp.GuardianWith(true);
+                var list = Host.ShowCalibrate();
+                list.Open(list.Titles.IndexOf(title));
+                return Host.ActiveView;
+            }
+            finally
+            {
+                SetField(Host, "<Instrument>k__BackingField", instrument);
+                SetField(null, "current", online, typeof(iiAccessor));
+                Host.UserLevel = UserLevel.Standard;
+                Host.Guardian = null;
+            }
+        }
+
+        [Fact]
+        public void OfflineEachTabShowsItsOfflineState()
+        {
+            UI(() =>
+            {
+                Assert.Contains(Field<Label>(OpenOffline(GeneralTitle), "lblOfflineMessage"), Field<Panel>(Host.ActiveView, "pnlLayout").Controls.Cast<Control>());
+                Assert.Contains(Field<Label>(OpenOffline(ExperimentTitle), "lblOfflineMessage"), Field<Panel>(Host.ActiveView, "pnlLayout").Controls.Cast<Control>());
+                foreach (var title in new[] { WeightTitle, PreweighTitle, TareTitle, PunchTitle })
+                    Assert.EndsWith(Resources.NotAllowedWhenOffline, Field<TriosHeaderControl>(OpenOffline(title), "triosHeaderControl1").HeaderText);
+                Assert.False(Field<Button>(OpenOffline(BulbTitle), "buttonStart").Enabled);
+            });
+        }
+
+        [Fact]
+        public void GeneralCalibrationShowsAndSetsTheInstrumentsCalibration()
+        {
+            string serial = Host.Instrument is TGAInstrument tga ? tga.SerialNumber : null;
+            var tab = (GeneralCalibrationTab)Open(GeneralTitle);
+            var useAll = Field<CheckBox>(tab, "chkUseAllLatest");
+            UI(() => useAll.Checked = true);
+            Assert.Equal("Common.Strings.CalGuidNone", UI(() => Instrument.CalibrationSet[0]));
+            Assert.Equal(Resources.FailedToSetCalibrationTitle + ": " + Resources.CalibrationNotSetCorrectly, TAMessageBox.Shown.Last());
+
+            var record = new dbCuriePtCalData();
+            string guid = UI(() => CalibrationAccessor.SaveCalibrationResultsToHistory(serial, record, false));
+            UI(() => { useAll.Checked = false; useAll.Checked = true; });
+            Assert.Equal("Common.Strings.CalGuidLatest", UI(() => Instrument.CalibrationSet[0]));
+            var view = Field<TgaCalInfoForm>(null, typeof(GeneralCalibrationTab), "_tempView");
+            Assert.Equal(guid, UI(() => Field<string>(view.DataObject, "calibrationGuid")));
+
+            UI(() => Instrument.Status.InstrumentState.Update("Test"));
+            Assert.False(UI(() => useAll.Enabled));
+            UI(() => Instrument.Status.InstrumentState.Update("Idle"));
+            Assert.True(UI(() => useAll.Enabled));
+
+            UI(() => Host.HandleCmd(new MenuItemWrapper(new { Tag = "FilePrint" })));
+            var printed = PrintableDocTabFromStringBase.LastPrinted;
+            Assert.Contains(HostSettings.InstrumentName, printed);
+            Assert.Contains(HostSettings.InstrumentAddress, printed);
+            Assert.Contains(serial, printed);
+        }
+
+        [Fact]
+        public void WeightCalibrationShowsTheFormOnlineAndIsRefusedOffline()
+        {
+            var tab = WithSettings(UserLevel.Standard, HostApp.GuardianWith(true), () => Open(WeightTitle));
+            Assert.Single(UI(() => ((Control)tab).Controls.OfType<WeightCalForm>().ToList()));
+            var offline = UI(() => OpenOffline(WeightTitle));
+            Assert.Empty(UI(() => ((Control)offline).Controls.OfType<WeightCalForm>().ToList()));
+        }
+
+        [Fact]
+        public void BulbCheckRunsShowsItsResultAndItsData()
+        {
+            string share = UI(() => Instrument.ShareFolder);
+            if (Directory.Exists(share))
+                Directory.Delete(share, true);
+            var tab = Open(BulbTitle);
+            Click(Field<Button>(tab, "buttonViewData"));
+            Assert.StartsWith(Resources.String_No_Files_Found, TAMessageBox.Shown.Last());
+
+            UI(() => Instrument.Value<TAIntSet>("Instrument.AutoSampler.USBSetting.AutoSamplerCalMode").Update(1));
+            Click(Field<Button>(tab, "buttonStart"));
+            UI(() => Instrument.Value<TAIntSet>("Instrument.AutoSampler.USBSetting.AutoSamplerCalMode").Update(0));
+            Assert.Contains(Resources.AS_In_Cal_Mode, TAMessageBox.Shown.Last());
+            Assert.True(UI(() => Instrument.IsIdle));
+
+            WaitFor(() => Instrument.IsIdle);
+            Click(Field<Button>(tab, "buttonStart"));
+            WaitFor(() => Field<Button>(tab, "buttonStop").Visible);
+            WaitFor(() => Field<Label>(tab, "labelCompletedStatus").Text == Resources.BulbCheckSuccess && Instrument.IsIdle);
+            Click(Field<Button>(tab, "buttonViewData"));
+            Assert.StartsWith("Trios_TGA.Diagnostics.Test.Transducer.BulbCheck_", Path.GetFileName(UI(() => Host.ActiveDoc.FileName)));
+
+            Open(BulbTitle);
+            Click(Field<Button>(tab, "buttonStart"));
+            WaitFor(() => Field<Button>(tab, "buttonStop").Visible);
+            Click(Field<Button>(tab, "buttonStop"));
+            WaitFor(() => Field<Label>(tab, "labelCompletedStatus").Text == Resources.BulbCheckFailed);
+        }
+
+        private static string Title(string doc)
+        {
+            return (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Calibrations." + doc).GetProperty("DocumentTitle").GetValue(null);
+        }
+    }
+}
