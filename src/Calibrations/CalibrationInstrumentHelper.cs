@@ -14,10 +14,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             get { return iiAccessor.GetStatusValue("InstrumentState") as string ?? ""; }
         }
 
-        /// <summary>The pan on the balance, 0 for none.</summary>
+        /// <summary>The tray index (from 0) of the pan on the balance, -1 for none.</summary>
         public static int CurrentPanLoaded
         {
-            get { return iiAccessor.LoadedSamplePanNumber; }
+            get { return iiAccessor.LoadedSamplePanNumber - 1; }
         }
 
         /// <summary>The instrument's control panel values (pan numbers, pre-weigh and tare values).</summary>

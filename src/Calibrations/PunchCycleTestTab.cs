@@ -53,12 +53,13 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
             accessor = iiAccessor.GetInstAccessor();
 
-            // With no instrument accessor, the tray is disabled so that no remote call can be
-            // attempted through a null Startup.
+            // With no instrument accessor, the tray and the clear-file button are disabled so that no
+            // remote call can be attempted through a null Startup.
             if (accessor == null)
             {
                 triosHeaderControl1.HeaderText += Resources.NotAllowedWhenOffline;
                 progressTray.Enabled = false;
+                buttonClearFile.Enabled = false;
             }
             
 

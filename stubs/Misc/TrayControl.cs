@@ -9,8 +9,9 @@ namespace CalroVex.Misc.CustomControls
     /// <summary>One pan of the tray: whether the user chose it, and what the instrument did with it.</summary>
     public class PanState
     {
-        public enum Actionstate { Idle, Empty, Reserved, Unreserved, InProgress, Tared, Running, Punching, Punched }
-        public enum Selectedstate { None, Empty, Selected, NotSelected }
+        /// <summary>What was done with a pan; the names the module spells two ways are one value.</summary>
+        public enum Actionstate { Idle, Empty, Unreserved = Empty, Reserved, InProgress, Running = InProgress, Tared, Punching, Punched }
+        public enum Selectedstate { None, Empty = None, NotSelected = None, Selected }
 
         public Actionstate ActionState { get; set; } = Actionstate.Idle;
         public Selectedstate SelectedState { get; set; } = Selectedstate.None;
@@ -31,7 +32,7 @@ namespace CalroVex.Misc.CustomControls
     /// <summary>The tray: pans in a circle (clicking one checks or unchecks it) around a centre button.</summary>
     public class TrayControl : Control
     {
-        public enum StartButtonState { Start, Stop, Run, Idle, NoCheckItemSelected }
+        public enum StartButtonState { Start, Run = Start, Stop, Idle, NoCheckItemSelected }
 
         private StartButtonState buttonState = StartButtonState.Idle;
         private TimeSpan timeRemaining;
@@ -105,7 +106,7 @@ namespace CalroVex.Misc.CustomControls
                 switch (Pans[i].ActionState)
                 {
                     case PanState.Actionstate.Reserved: case PanState.Actionstate.Tared: case PanState.Actionstate.Punched: fill = Color.LightGreen; break;
-                    case PanState.Actionstate.InProgress: case PanState.Actionstate.Running: case PanState.Actionstate.Punching: fill = Color.Orange; break;
+                    case PanState.Actionstate.InProgress: case PanState.Actionstate.Punching: fill = Color.Orange; break;
                     case PanState.Actionstate.Empty: fill = Color.White; break;
                     default: fill = Color.Gainsboro; break;
                 }

@@ -208,6 +208,10 @@ namespace CalroVex.XmlRpc
                 return StartCommand(args.Length > 0 ? args[0] as string : null);
             if (method == "Instrument.ControlPanel.Stop" || method == "Instrument.Cmd.Stop")
                 return Stop();
+            if (method == "Instrument.Transducer.Cmd.TGATareResetAll")
+                return ResetTare();
+            if (method == "Instrument.AutoSampler.Cmd.ResetPunchForceFile")
+                return PunchForceFile.Reset(this);
             if (method == "Instrument.Diagnostics.StartCommand")
                 return StartDiagnostics(args.Length > 0 ? args[0] as string : null);
             ITADataSet set = Find(method);
@@ -277,8 +281,27 @@ namespace CalroVex.XmlRpc
                     var tare = Value<TAListSet<double>>("Instrument.ControlPanel.TareOffsetValues");
                     RunPans("Tare", tare.selections, pan => Store(tare, pan, 0.001 * random.Next(1, 900)));
                     return true;
+                case "PreWeigh":
+                    var weights = Value<TAListSet<double>>("Instrument.ControlPanel.PreWeighValues");
+                    RunPans("PreWeigh", weights.selections, pan => Store(weights, pan, 5 + 0.01 * random.Next(0, 1500)));
+                    return true;
+                case "Punch":
+                    RunPans("Punch", selected, pan =>
+                    {
+                        PunchForceFile.Append(this, pan + 1, random);
+                        Value<TAIntSet>("Instrument.AutoSampler.USBSetting.AutoSamplerlastPunchedPan").Update(pan + 1);
+                    });
+                    return true;
             }
             return false;
+        }
+
+        private bool ResetTare()
+        {
+            var tare = Value<TAListSet<double>>("Instrument.ControlPanel.TareOffsetValues");
+            for (int pan = 0; pan < tare.items.Length; pan++)
+                Store(tare, pan, NoValue);
+            return true;
         }
 
         private void Store(TAListSet<double> list, int pan, double value)
