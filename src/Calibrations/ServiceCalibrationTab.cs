@@ -504,6 +504,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     btnApplySampleTemp.Visible = !CustomDataLink.ValidateAndSave(txtHeaterTemp, true);
                     if (!btnApplySampleTemp.Visible)
                         btnApplySampleTemp.Visible = !CustomDataLink.ValidateAndSave(txtSampleTemp, true);
+                    b1 = !btnApplySampleTemp.Visible;
                 }
                 else if (name == "btnApplyFrncSNo")
                 {
@@ -534,9 +535,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     }
                 }
 
-                // b1 stays false for btnApplySampleTemp, which hides or shows itself before this
-                // line and is then shown again here. Every other apply button is hidden only when
-                // its save succeeded.
+                // Every apply button is hidden only when its save succeeded.
                 b.Visible = !b1;
             }
         }

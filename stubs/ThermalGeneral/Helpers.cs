@@ -44,6 +44,9 @@ namespace CalroVex.Utils
         public static void NotifyClearCacheAndShutdown()
         {
             ShutdownRequested = true;
+            var accessor = CalroVex.ThermalGeneral.iiAccessor.GetInstAccessor();
+            if (accessor != null)
+                accessor.Startup.InstOffline = true;
             TAMessageBox.Show(MainApp.App?.MainForm, "Restart", "The instrument's settings changed. The connection to the instrument closes; connect again to go on.", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }

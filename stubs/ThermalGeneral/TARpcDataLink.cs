@@ -15,7 +15,7 @@ namespace CalroVex.ThermalGeneral
         public string FieldName { get; set; }
         /// <summary>The field of the data object the control shows, when it is a plain object.</summary>
         public System.Reflection.FieldInfo LinkedFieldInfo { get; set; }
-        /// <summary>The data object the control's value came from.</summary>
+        /// <summary>The instrument value the control shows.</summary>
         public object RpcMethodResult { get; set; }
     }
 
@@ -110,7 +110,7 @@ namespace CalroVex.ThermalGeneral
         {
             object set = SetOf(control);
             var info = ControlInfoDic[control];
-            info.RpcMethodResult = source;
+            info.RpcMethodResult = set;
             info.LinkedFieldInfo = source?.GetType().GetField(FieldOf(control));
             if (set == null)
                 return;

@@ -289,7 +289,8 @@ namespace CalroVex.XmlRpc.BaseInterface
         public string InstSerial { get; set; }
         public string InstName { get; set; }
         public string InstType { get; set; } = "NGTGA";
-        public string UserLevel { get; set; } = "Operator";
+        /// <summary>The host user's level, as its name ("Service", ...).</summary>
+        public string UserLevel { get { return CalroVex.Utils.MainApp.App?.UserLevel.ToString() ?? ""; } }
 
         /// <summary>The id of an instrument type's name.</summary>
         public static int GetInstrumentTypeID(string typeName)

@@ -62,6 +62,7 @@ namespace CalroVex.XmlRpc
         private readonly Timer timer = new Timer();
         private readonly Random random = new Random(1);
         private DateTime nextStep;
+        private double balanceOffset;
 
         public SimulatedInstrument(InstStartupInfo startup)
         {
@@ -96,7 +97,7 @@ namespace CalroVex.XmlRpc
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.RoomTempCal.HeaterCalTemp", new TADoubleSet(0) { min = -50, max = 50, units = "°C" });
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.RoomTempCal.SampleCalTemp", new TADoubleSet(0) { min = -50, max = 50, units = "°C" });
             Add("Instrument.CustomDataObjs.Transducer.TGAThermoTypeList", new TAListSet<string>("TGA.ThermocoupleType.K", "TGA.ThermocoupleType.N", "TGA.ThermocoupleType.S") { selections = new[] { 0 } });
-            Add("Instrument.Hub.USBSetting.TransducerSerialNumber", new TAStringSet("TR-5005"));
+            Add("Instrument.Hub.USBSetting.TransducerSerialNumber", new TAStringSet(startup.InstSerial));
             Add("Instrument.AutoSampler.PunchForceCalibration.Table", new TADoubleArraySet(2));
             Add("Instrument.AutoSampler.USBSetting.AutoSamplerlastPunchedPan", new TAIntSet(0));
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal.Slope", new TADoubleSet(1.0002));
@@ -208,6 +209,12 @@ namespace CalroVex.XmlRpc
                 return StartCommand(args.Length > 0 ? args[0] as string : null);
             if (method == "Instrument.ControlPanel.Stop" || method == "Instrument.Cmd.Stop")
                 return Stop();
+            if (method == "Instrument.Transducer.Cmd.WeightAutoZero" || method == "Instrument.Transducer.Cmd.WeightClearOffset")
+            {
+                // Auto-zero takes the balance's present reading as its zero; clear offset drops that zero.
+                balanceOffset = method.EndsWith("AutoZero") ? balanceOffset + Signal("Signal.TGA.Weight").value : 0;
+                return true;
+            }
             if (method == "Instrument.Transducer.Cmd.TGATareResetAll")
                 return ResetTare();
             if (method == "Instrument.AutoSampler.Cmd.ResetPunchForceFile")
@@ -400,7 +407,7 @@ namespace CalroVex.XmlRpc
             Signal("Signal.Common.FlowRateChannel3").Update(Flow("Instrument.GDM.USBSetting.Flow2Rate") * 0.5 + Noise());
             Signal("Signal.Common.TotalBlendFlow").Update(Flow("Instrument.GDM.USBSetting.FlowTotalRate") + Noise());
             Signal("Signal.Common.Temperature").Update(25 + Noise());
-            Signal("Signal.TGA.Weight").Update(Status.SamplePanNumber.value == 0 ? 0 : 10 + Noise() * 0.01);
+            Signal("Signal.TGA.Weight").Update((Status.SamplePanNumber.value == 0 ? 0 : 10 + Noise() * 0.01) - balanceOffset);
             Signal("Signal.Common.RuntimeInfoTime").Update(DateTime.Now.TimeOfDay.TotalSeconds);
             if (steps.Count > 0 && DateTime.Now >= nextStep)
             {
