@@ -200,7 +200,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 dataGridView1.Rows[rowInd].Tag = expInd;
                 // The name is editable only for custom items in detail view.
                 dataGridView1[iName, rowInd].ReadOnly = bUnLocked | !isCustom;      // ID doesn't change for predefined.
-                dataGridView1[iTmRef, rowInd].ReadOnly = !tempItem.IsManualOffset;      // no ref value, no measurement.
+                dataGridView1[iTmRef, rowInd].ReadOnly = bUnLocked | !tempItem.IsManualOffset;      // no ref value, no measurement.
                 dataGridView1[iTmMeas, rowInd].ReadOnly = bUnLocked;
                 dataGridView1[iOff, rowInd].ReadOnly = bUnLocked;
 

@@ -80,11 +80,12 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 // Every button enable or disable after this depends on the settings' validity
                 // event; SpecialDispose removes the handler again.
                 vs.OnResultsChanged += new ThermalViewSettingsBase.ResultsChanged(vs_OnResultsChanged);
+                vs.ConnectView(this);
                 if (MainApp.App is IHasInstrument)
                 {
-                    // tga is set only for the TGA_EXPLORER instrument type; otherwise it stays
-                    // null and checkCommit reports an instrument mismatch.
-                    if ((MainApp.App as IHasInstrument).Instrument.InstrumentType == InstrumentType.TGA_EXPLORER)
+                    // tga is set only for the TGA instrument type; otherwise it stays null and
+                    // checkCommit reports an instrument mismatch.
+                    if ((MainApp.App as IHasInstrument).Instrument.InstrumentType == InstrumentType.TGA)
                         tga = (MainApp.App as IHasInstrument).Instrument as TGAInstrument;
                 }
                 tempSetPanel.ViewSettings = vs;
@@ -146,6 +147,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 double heatRate = secPerMin * (sb.Contains(ScalarIds.HeatingRate) ? sb[ScalarIds.HeatingRate].GetNumericValue() : 0.0);
                 heatRateBox.Text = DoubleFormatter.Format(heatRate, DoubleFormatter.DoubleFormat.Fixed, 8, 2, false);
 
+                // Runs before the check, so the average rebuild raising OnResultsChanged cannot
+                // re-enable buttons the check disables.
+                vs.RefreshCalSet();
+
                 string failMsg;
                 // On failure the description box is reused to show the reason in bold, so that
                 // text is what a later commit would store as the description.
@@ -156,10 +161,6 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     commitApplyBtn.Enabled = false;
                     commitBtn.Enabled = false;
                 }
-
-                // Runs last, so the average rebuild raises OnResultsChanged, which can re-enable
-                // the buttons disabled just above.
-                vs.RefreshCalSet();
             }
         }
 
@@ -218,7 +219,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             // in the constructor. This runs from Dispose as well, so it may run twice; removing an
             // absent handler does nothing.
             if (vs != null)
+            {
                 vs.OnResultsChanged -= new ThermalViewSettingsBase.ResultsChanged(vs_OnResultsChanged);
+                vs.DisconnectView();
+            }
         }
 
         /// <summary>
@@ -227,11 +231,11 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         public static IAppViewSettings CreateDefaultViewSettings()
         {
             var vs = new TempCalSetViewSettingsTGA();
-            // Takes the set left by the last transform and then clears the shared slot, so only
-            // one view picks up a given set.
+            // Takes the set left by the last transform and then clears that slot, so only one view
+            // picks up a given set.
             vs.CalSet = TGATempCalSetTransform.LastCalSet;
             vs.RefreshCalSet();
-            TempCalSetTransform.LastCalSet = null;
+            TGATempCalSetTransform.LastCalSet = null;
             return vs;
         }
 

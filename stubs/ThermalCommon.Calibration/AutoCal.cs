@@ -1,5 +1,4 @@
 // Stand-in for the host application's calibration support (CalroVex.ThermalCommon.Calibration): what a calibration run asks its results document to do when its view opens.
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using CalroVex.Utils;
 
@@ -22,11 +21,5 @@ namespace CalroVex.ThermalCommon.Calibration
             modes.Remove(doc);
             modes.Add(doc, mode);
         }
-    }
-
-    /// <summary>The host's general temperature-calibration transform: its last set of points.</summary>
-    public static class TempCalSetTransform
-    {
-        public static List<object> LastCalSet { get; set; }
     }
 }

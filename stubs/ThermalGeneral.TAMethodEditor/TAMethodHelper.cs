@@ -24,7 +24,7 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
         /// <summary>The layout a data object keeps: its controls as XML.</summary>
         public static List<ControlObj> GetLayoutObjects(object dataObj)
         {
-            string xml = LayoutOf(dataObj)?.value;
+            string xml = LayoutOf(dataObj)?.value?.TrimStart('\uFEFF');
             if (string.IsNullOrEmpty(xml))
                 return new List<ControlObj>();
             using (var reader = new StringReader(xml))

@@ -99,8 +99,12 @@ namespace CalroVex.ThermalGeneral
         public static bool SendProceduresToRunningQueue(List<object> procedures, bool queueOnly)
         {
             var accessor = GetInstAccessor();
+            // The instrument gives each procedure it receives a GUID of its own.
             foreach (var procedure in procedures.OfType<Procedure>())
+            {
+                procedure.Guid = Guid.NewGuid().ToString();
                 accessor.Instrument.Queue.Add(procedure);
+            }
             accessor.ProcedureContentChanged?.Invoke(accessor, new ProcedureContentChangedEventArgs(""));
             return true;
         }

@@ -75,10 +75,7 @@ namespace CalroVex.XmlRpc
     public class Test
     {
         public TAStringSet Layout = new TAStringSet("");
-        public List<Segment> Segments = new List<Segment>
-        {
-            new Segment("Ramp", new TADoubleSet(20) { Name = "Rate", units = "°C/min", min = 0.1, max = 100 }, new TADoubleSet(600) { Name = "Temperature", units = "°C", min = 25, max = 1200 }),
-        };
+        public List<Segment> Segments = new List<Segment>();
     }
 
     [Serializable]
@@ -86,9 +83,17 @@ namespace CalroVex.XmlRpc
     {
         public Procedure() : this(true, null) { }
 
+        /// <summary>A new procedure; given a procedure, a copy of its test, sample and test information.</summary>
         public Procedure(bool isNew, object procedureType)
         {
             Guid = System.Guid.NewGuid().ToString();
+            if (procedureType is Procedure source)
+            {
+                var copy = (Procedure)Helpers.CloneObjectBin(source);
+                Test = copy.Test;
+                SampleInfo = copy.SampleInfo;
+                TestInfo = copy.TestInfo;
+            }
         }
 
         public string Guid;

@@ -129,6 +129,7 @@ namespace CalroVex.XmlRpc
         public Procedure AddProcedure(bool curiePoint = false)
         {
             var procedure = new Procedure();
+            procedure.Test.Segments.Add(new Segment("Ramp", new TADoubleSet(20) { Name = "Rate", units = "°C/min", min = 0.1, max = 100 }, new TADoubleSet(600) { Name = "Temperature", units = "°C", min = 25, max = 1200 }));
             if (curiePoint)
             {
                 procedure.TestInfo.TemplateName.value = "TGA.StandardTypes.CuriePoint";
