@@ -2302,7 +2302,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
         {
             if (tgaInstrument != null)
             {
-                tgaInstrument.Standards.FillStandardsComboBox(cmbStandards);
+                tgaInstrument.Standards.FillStandardsComboBox((ComboBox)sender);
             }
         }
 
@@ -2324,11 +2324,13 @@ namespace CalroVex.ThermalInstruments.NGTGA
         #region file path events
 
         /// <summary>
-        /// After clearing, the next ResolveFileName call falls back to the "savepath" preference.
+        /// After clearing, the file name is resolved again, falling back to the "savepath"
+        /// preference.
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
             textBoxDefaultPath.Text = "";
+            ResolveFileName();
         }
         /// <summary>
         /// Uses the path box text, or the "savepath" preference when the box is empty, and appends

@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CalroVex.Host;
+using CalroVex.PublicInterfaces.Guardian;
+using CalroVex.ThermalGeneral.Scheduling;
+using CalroVex.ThermalInstruments.NGTGA;
+using CalroVex.ThermalInstruments.NGTGA.Calibrations;
+using CalroVex.Utils;
+using CalroVex.XmlRpc;
+using Xunit;
+using static Tests.TestHost;
+
+namespace Tests
+{
+    [Collection("host")]
+    public class ExperimentCalibrationTests : IDisposable
+    {
+        public ExperimentCalibrationTests() { WaitFor(() => Instrument.IsIdle); }
+
+        public void Dispose()
+        {
+            TAMessageBox.Answer = null;
+            UI(() => { Host.UserLevel = UserLevel.Standard; Host.Guardian = null; });
+        }
+
+        /// <summary>Opens Experiment calibration from a fresh Calibrate list, answering the last-set-up question so; returns its set-up form.</summary>
+        private static ProcedureTemplate OpenSetUp(DialogResult useLast)
+        {
+            TAMessageBox.Answer = useLast;
+            return UI(() =>
+            {
+                Host.Guardian = HostApp.GuardianWith(true);
+                var list = Host.ShowCalibrate();
+                string title = (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Calibrations.ExperimentCalibrationDoc").GetProperty("DocumentTitle").GetValue(null);
+                list.Open(list.Titles.IndexOf(title));
+                return Field<Panel>(Host.ActiveView, "pnlLayout").Controls.OfType<ProcedureTemplate>().Single();
+            });
+        }
+
+        private static T Control<T>(ProcedureTemplate form, string name) where T : Control { return (T)Field<Panel>(form, "pnlTest").Controls[name]; }
+
+        private static void Call(object form, string method, params object[] args)
+        {
+            form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(form, args);
+        }
+
+        /// <summary>Picks a standard for the first row from the grid's standards list, as the user does.</summary>
+        private static void PickStandard(ProcedureTemplate form, string name)
+        {
+            var combo = Field<ComboBox>(form, "cmbStandards");
+            Call(form, "cmbStandards_DropDown", combo, EventArgs.Empty);
+            combo.SelectedIndex = combo.FindStringExact(name);
+            Call(form, "cmbStandards_SelectionChangeCommitted", combo, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void CalLimitFollowsTheStandardAndTheRampWithinItsRange()
+        {
+            var nickel = UI(() => new CalLimit("Trios.TGA.Standard.Nickel", 10));
+            Assert.Equal(new[] { 310.0, 410.0 }, new double[] { nickel.LowerLimit, nickel.UpperLimit });
+            var fast = UI(() => new CalLimit("Trios.TGA.Standard.Nickel", 20));
+            Assert.Equal(new[] { 260.0, 460.0 }, new double[] { fast.LowerLimit, fast.UpperLimit });
+            var cobalt = UI(() => new CalLimit("Trios.TGA.Standard.Colbalt", 20));
+            Assert.Equal(1200.0, (double)cobalt.UpperLimit);
+            var slow = UI(() => new CalLimit("Trios.TGA.Standard.Alumel", 0.5f));
+            Assert.Equal(150.0, (double)slow.LowerLimit);
+            Assert.Throws<TargetInvocationException>(() => UI(() => new CalLimit("Trios.TGA.Standard.Unobtainium", 10)));
+        }
+
+        [Fact]
+        public void SetUpGridAddsRemovesPicksAndFollowsTheRamp()
+        {
+            var form = OpenSetUp(DialogResult.No);
+            var grid = Control<DataGridView>(form, "C_DataGrid");
+            Assert.Equal(1, UI(() => grid.RowCount));
+            Assert.Equal("Alumel", UI(() => form.tempCalLimits[0].ReferenceMaterial));
+            Assert.Equal("10", UI(() => Control<TextBox>(form, "C_3_0").Text));
+            UI(() => Control<Button>(form, "C_RemoveExperiment").PerformClick());
+            Assert.Equal(1, UI(() => grid.RowCount));
+            UI(() => Control<Button>(form, "C_AddExperiment").PerformClick());
+            Assert.Equal(2, UI(() => grid.RowCount));
+            UI(() => Control<Button>(form, "C_RemoveExperiment").PerformClick());
+            Assert.Equal(1, UI(() => grid.RowCount));
+
+            UI(() => PickStandard(form, "Nickel"));
+            Assert.Equal(358.2f, UI(() => form.tempCalLimits[0].MeltTemp));
+            Assert.Equal(310.0, UI(() => (double)form.tempCalLimits[0].LowerLimit));
+            UI(() => { var ramp = Control<TextBox>(form, "C_3_0"); ramp.Text = "20"; form.RampRateChanged(ramp, EventArgs.Empty); });
+            Assert.Equal(260.0, UI(() => (double)form.tempCalLimits[0].LowerLimit));
+
+            var args = UI(() => (DataGridViewCellValidatingEventArgs)Activator.CreateInstance(typeof(DataGridViewCellValidatingEventArgs),
+                BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { grid.Columns["LowerLimit"].Index, 0, "low" }, null));
+            UI(() => Call(form, "dataGridView1_CellValidating", grid, args));
+            Assert.True(args.Cancel);
+        }
+
+        [Fact]
+        public void QueueRunAndScheduleOneProcedurePerRowIntoTheDataFolder()
+        {
+            var form = OpenSetUp(DialogResult.No);
+            string folder = PathOf("curie");
+            UI(() =>
+            {
+                Field<RichTextBox>(form, "textBoxDefaultPath").Text = folder;
+                form.ResolveFileName();
+                Control<Button>(form, "C_AddExperiment").PerformClick();
+                PickStandard(form, "Nickel");
+                Control<CheckBox>(form, "C_VerifyCheckBox").Checked = true;
+                Call(form, "CalibrateVerifyCheckBoxPress", Control<CheckBox>(form, "C_VerifyCheckBox"), EventArgs.Empty);
+            });
+            Assert.NotNull(UI(() => Control<DataGridView>(form, "C_DataGrid2")));
+            int before = UI(() => Instrument.Queue.Count);
+            UI(() => Field<Button>(form, "queueButton").PerformClick());
+            var queued = UI(() => Instrument.Queue.Skip(before).ToList());
+            Assert.Equal(3, queued.Count);
+            Assert.Equal(new[] { "Trios.TGA.Standard.Nickel", "Trios.TGA.Standard.Alumel", "Trios.TGA.Standard.Alumel" }, queued.Select(p => p.SampleInfo.Name.value));
+            Assert.All(queued, p => Assert.Equal(folder, p.SampleInfo.FilePath.value));
+            Assert.Equal("TGA.StandardTypes.CuriePoint", queued[2].TestInfo.TemplateName.value);
+            Assert.Equal(310.0, queued[0].Test.Segments[0].Parameters[0].value);
+            Assert.Equal(410.0, queued[0].Test.Segments[3].Parameters[1].value);
+            Assert.Contains(queued[0].Guid, UI(() => Host.ShowExperiment().Accessor.procedureGUIDs));
+
+            UI(() => { foreach (var p in Instrument.Queue.Take(before)) p.RunState = "Done"; });
+            UI(() => Field<Button>(form, "runButton").PerformClick());
+            WaitFor(() => Instrument.Queue.All(p => p.RunState == "Done") && Instrument.IsIdle, 30000);
+            Assert.True(Directory.GetFiles(folder, "*.tri").Length >= 3);
+
+            UI(() => Field<Button>(form, "scheduleButton").PerformClick());
+            Assert.Equal(3, ScheduleForm.LastScheduled.Count);
+        }
+
+        [Fact]
+        public void ReopeningAsksToUseTheLastSetUp()
+        {
+            var form = OpenSetUp(DialogResult.No);
+            UI(() =>
+            {
+                Control<Button>(form, "C_AddExperiment").PerformClick();
+                Control<Button>(form, "C_AddExperiment").PerformClick();
+                Field<Button>(form, "queueButton").PerformClick();
+            });
+            var restored = OpenSetUp(DialogResult.Yes);
+            Assert.Equal(3, UI(() => Control<DataGridView>(restored, "C_DataGrid").RowCount));
+            var shipped = OpenSetUp(DialogResult.No);
+            Assert.Equal(1, UI(() => Control<DataGridView>(shipped, "C_DataGrid").RowCount));
+        }
+    }
+}
