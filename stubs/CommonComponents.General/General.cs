@@ -20,7 +20,7 @@ namespace CalroVex.CommonComponents.General
         ResultsFileThermalQS = 12544,
         ResultsFileCalroVexTGAPunchForce = 12548,
         ResultsFileDataImport = 12554,
-        AppViewTabTempCalSetTGA = 12800,
+        AppViewTabTempCalSetTGA = 12549,
     }
 }
 

@@ -13,6 +13,8 @@ using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.PublicInterfaces.Utils.Enums;
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalCommonUI;
+using CalroVex.ThermalCommon.Calibration;
+using CalroVex.ThermalGeneral;
 using CalroVex.ThermalGeneral.Calibrations;
 using CalroVex.ThermalGeneral.XmlExport;
 using CalroVex.ThermalInstruments.NGInstInterface;
@@ -50,16 +52,53 @@ namespace CalroVex.Host
         {
             Results = results;
             FileName = fileName;
+            if (results != null)
+                results.Doc = this;
         }
 
         public ResultsFile Results { get; }
         public string FileName { get; set; }
+        /// <summary>When the file was written, as it was opened.</summary>
+        public DateTime Opened { get; set; }
         public VariablePreferences VariablePreferences { get; } = new VariablePreferences();
         public string DisplayFileName() { return Path.GetFileName(FileName); }
 
+        /// <summary>Saves the results with the document's views that can be saved after them.</summary>
         public bool Save(object options)
         {
-            return new CalroVex.ThermalGeneral.ResultsFileSaverUA(FileName, Results, VariablePreferences, true) { FileTime = DateTime.Now }.Save() == null;
+            if (new CalroVex.ThermalGeneral.ResultsFileSaverUA(FileName, Results, VariablePreferences, true) { FileTime = DateTime.Now }.Save() != null)
+                return false;
+            var saved = Views.OfType<AppViewSettingsBase>().ToList();
+            using (var writer = new BinaryWriter(new FileStream(FileName, FileMode.Append)))
+            {
+                writer.Write(saved.Count);
+                foreach (var view in saved)
+                    view.FastWrite(writer, null);
+            }
+            return true;
+        }
+
+        /// <summary>Reads the views saved after the results, through the instrument's view factory.</summary>
+        public void ReadViews(CalroVex.ThermalGeneral.ThermalAppViewFactory factory, IFastSerializationLog log)
+        {
+            using (var reader = new BinaryReader(File.OpenRead(FileName)))
+            {
+                reader.BaseStream.Position = CalroVex.ThermalGeneral.NGDataFileInfo.Magic.Length + 16;
+                reader.ReadInt16();
+                reader.ReadByte();
+                reader.BaseStream.Position += reader.ReadInt32() + sizeof(int);
+                if (reader.BaseStream.Length - reader.BaseStream.Position < sizeof(int))
+                    return;
+                for (int n = reader.ReadInt32(); n > 0; n--)
+                {
+                    long start = reader.BaseStream.Position;
+                    var view = factory?.CreateViewSettings(reader.ReadInt16()) as AppViewSettingsBase;
+                    reader.BaseStream.Position = start;
+                    if (view == null || !view.FastRead(reader, log, null))
+                        return;
+                    Views.Add(view);
+                }
+            }
         }
 
         public Guid Id { get; } = Guid.NewGuid();
@@ -68,9 +107,12 @@ namespace CalroVex.Host
         public List<IAppView> PhysicalViews { get; } = new List<IAppView>();
         public IAppViewSettings ActiveView { get; set; }
 
+        /// <summary>The document's first view: the instrument's view of its view settings, else the results view.</summary>
         public IDocTab CreateView()
         {
-            var view = new ResultsView(this);
+            var factory = ((MainApp.App as IHasInstrument)?.Instrument as IThermalInstrument)?.CreateViewFactory();
+            IDocTab view = Views.Count > 0 ? factory?.CreateView(this, Views[0]) : null;
+            view = view ?? new ResultsView(this);
             PhysicalViews.Add(view);
             return view;
         }
@@ -118,6 +160,7 @@ namespace CalroVex.Host
             statusStrip.Items.Add(status);
             Controls.Add(documents);
             Controls.Add(side);
+            documents.SelectedIndexChanged += (s, e) => (ActiveView as PrintableDocTabFromStringBase)?.OnViewActivated(true);
             Controls.Add(menu);
             Controls.Add(statusStrip);
             MainMenuStrip = menu;
@@ -150,13 +193,43 @@ namespace CalroVex.Host
                     documents.TabPages.Add(page);
                 }
                 documents.SelectedTab = page;
+                (page.Tag as PrintableDocTabFromStringBase)?.OnViewActivated(true);
             }
         }
 
         public IAppDoc OpenDocument(string fileName) { return OpenResultsFile(fileName); }
 
+        public IEnumerable<IAppDoc> Documents { get { return documents.TabPages.Cast<TabPage>().Select(p => ((IDocTab)p.Tag).Doc).Distinct(); } }
+
+        public IAppDoc NewDocument(ResultsFile results, string name, IAppViewSettings view)
+        {
+            var doc = new ResultsDoc(results, name);
+            doc.Views.Add(view);
+            Show(doc);
+            return doc;
+        }
+
+        /// <summary>Shows a results document; one whose results ask for automatic calibration gets that mode first.</summary>
+        private void Show(ResultsDoc doc)
+        {
+            if (Enum.TryParse(doc.Results.ScalarPool[AutoCalThermalFactory.AutoCalScalar].Value as string, out AutoCalAction autoCal))
+                AutoCalThermalFactory.SetAnalysisMode(doc, autoCal);
+            ActiveDoc = doc;
+        }
+
+        /// <summary>A graph of a zone (found among the open documents) shown as a tab of the document.</summary>
         public void AddGraphView(IAppDoc doc, List<Guid> zones, CalroVex.ThermalGeneral.Analysis.GraphAxisDefaultsCollection axes)
         {
+            var zone = Documents.OfType<ResultsDoc>().SelectMany(d => d.Results.Zones).FirstOrDefault(z => zones.Contains(z.Id));
+            if (zone == null)
+                return;
+            var view = new GraphView(doc, zone, axes.Axes[0], axes.Axes[2]);
+            doc.PhysicalViews.Add(view);
+            doc.Views.Add(view.Settings);
+            var page = new TabPage(view.Title) { Tag = view };
+            page.Controls.Add(view);
+            documents.TabPages.Add(page);
+            documents.SelectedTab = page;
         }
 
         public IDocTab ActiveView { get { return documents.SelectedTab?.Tag as IDocTab; } }
@@ -201,6 +274,14 @@ namespace CalroVex.Host
         /// <summary>File > Open: the module's loader reads the file; a failure shows what the log says.</summary>
         public ResultsDoc OpenResultsFile(string fileName)
         {
+            // A file already open, and not changed since, is shown again.
+            var open = Documents.OfType<ResultsDoc>().FirstOrDefault(d => d.Opened == File.GetLastWriteTime(fileName)
+                && string.Equals(Path.GetFullPath(d.FileName.Replace('\\', '/')), Path.GetFullPath(fileName.Replace('\\', '/')), StringComparison.Ordinal));
+            if (open != null)
+            {
+                ActiveDoc = open;
+                return open;
+            }
             int before = Log.Messages.Count;
             ResultsFile results = loader.LoadResultsFile(fileName, Log);
             if (results == null)
@@ -208,8 +289,9 @@ namespace CalroVex.Host
                 MainAppNotify.NotifyDialog(NotificationLevel.Error, 0, "Could not open " + fileName + Environment.NewLine + string.Join(Environment.NewLine, Log.Messages.Skip(before)));
                 return null;
             }
-            var doc = new ResultsDoc(results, fileName);
-            ActiveDoc = doc;
+            var doc = new ResultsDoc(results, fileName) { Opened = File.GetLastWriteTime(fileName) };
+            doc.ReadViews((Instrument as IThermalInstrument)?.CreateViewFactory(), Log);
+            Show(doc);
             return doc;
         }
 
@@ -320,6 +402,11 @@ namespace CalroVex.Host
                     return calibrate != null;
                 case "FilePrint":
                     return ActiveView != null && ActiveView.HandleCmd(item);
+                case "ResultsManagerTGATempCalSetTransformation":
+                    // A results-manager transformation is the instrument's type of that name, less "ation".
+                    var transform = Instrument?.GetType().Assembly.GetTypes().FirstOrDefault(t => "ResultsManager" + t.Name + "ation" == item.Command);
+                    transform?.GetMethod("Transform")?.Invoke(null, null);
+                    return transform != null;
                 case null:
                     return false;
             }

@@ -11,6 +11,9 @@ namespace CalroVex.ThermalCommon.Calibration
     {
         private static readonly ConditionalWeakTable<IAppDoc, object> modes = new ConditionalWeakTable<IAppDoc, object>();
 
+        /// <summary>The scalar of a run's results file that names its automatic calibration action.</summary>
+        public static readonly System.Guid AutoCalScalar = new System.Guid("5d7e0001-0000-4000-8000-000000000001");
+
         public static AutoCalAction GetAnalysisMode(IAppDoc doc)
         {
             return doc != null && modes.TryGetValue(doc, out object mode) ? (AutoCalAction)mode : AutoCalAction.None;

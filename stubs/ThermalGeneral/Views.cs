@@ -42,6 +42,23 @@ namespace CalroVex.ThermalGeneral
 
         public virtual void OnViewActivated(bool activated) { }
 
+        public override bool TweakMenuItem(MenuItemWrapper item)
+        {
+            if (item.MenuCmd != "FilePrint")
+                return false;
+            item.Enabled = true;
+            return true;
+        }
+
+        /// <summary>FilePrint prints the tab's text.</summary>
+        public override bool HandleCmd(MenuItemWrapper item)
+        {
+            if (item.MenuCmd != "FilePrint")
+                return false;
+            OnPrint();
+            return true;
+        }
+
         protected void OnPrint()
         {
             LastPrinted = PrintString;

@@ -214,6 +214,7 @@ namespace CalroVex.ThermalResources.Properties
         public static string TGATareItemName => "Tare";
         public static string TGATareTitle => "TGA Tare";
         public static string TGATempCal_GotoDocument => "Go to the calibration document";
+        public static string TGATempCalSetTransform_NoRuns => "Open the data files of Curie-point calibration runs first.";
         public static string TGAWeightCalDescription => "Calibrate the balance with reference weights.";
         public static string TGAWeightCalItemName => "Weight Calibration";
         public static string TGAWeightCalTitle => "TGA Weight Calibration";

@@ -80,6 +80,10 @@ namespace CalroVex.Utils
         IAppDoc ActiveDoc { get; set; }
         /// <summary>Opens a results file as File > Open does; null when it cannot.</summary>
         IAppDoc OpenDocument(string fileName);
+        /// <summary>The open documents.</summary>
+        IEnumerable<IAppDoc> Documents { get; }
+        /// <summary>Opens a new results document with a view of those settings.</summary>
+        IAppDoc NewDocument(CalroVex.CommonComponents.ResultsHandler.ResultsFile results, string name, IAppViewSettings view);
         /// <summary>Adds a graph of a document's zones (by id) with the variables on the axes, as its last view.</summary>
         void AddGraphView(IAppDoc doc, List<Guid> zones, CalroVex.ThermalGeneral.Analysis.GraphAxisDefaultsCollection axes);
     }

@@ -48,10 +48,19 @@ namespace CalroVex.XmlRpc
             file.ScalarPool[ScalarIds.InstrumentSerialNumber].SetValue(startup.InstSerial ?? "");
             file.ScalarPool[ScalarIds.PurgeGas].SetValue(iiAccessor.GetInstString(instrument.Status.Gas1.value));
             file.ScalarPool[ScalarIds.RunDateTime].SetValue(start);
+            var ramp = procedure.Test.Segments.FirstOrDefault(s => s.Name.StartsWith("Ramp"));
+            file.ScalarPool[ScalarIds.HeatingRate].SetValue(ramp == null ? 0 : ramp.Parameters[0].value / 60);
+            file.ScalarPool[ThermalScalarIds.PanTypeId].SetValue(sample.PanType.items.ElementAtOrDefault(sample.PanType.selections.FirstOrDefault()));
+            file.ScalarPool[ThermalScalarIds.GasTypeId].SetValue(instrument.Status.Gas1.value);
+            file.ScalarPool[ThermalScalarIds.ExperimentId].SetValue(procedure.Guid);
+            // A run whose layout asks for automatic calibration tells its results document so.
+            bool calibration = procedure.TestInfo.TemplateName.value.StartsWith("TGA.CalibrationTypes");
+            if (CalroVex.ThermalGeneral.TAMethodEditor.TAMethodHelper.GetLayoutObjects(procedure.Test).Any(c => c.Name == "C_DoAutoCal" && c.Checked))
+                file.ScalarPool[CalroVex.ThermalCommon.Calibration.AutoCalThermalFactory.AutoCalScalar].SetValue(calibration ? "Apply" : "Commit");
 
             var zone = file.AddZone(ProcedureType.Default, ResultsFile.AddDefaultVariables.No, false);
             zone.Name = sample.Name.value;
-            Fill(zone.Matrix, procedure.Test, sample.SampleSize.value);
+            Fill(zone.Matrix, procedure.Test, sample.SampleSize.value, CurieTemperature(procedure));
             string error = new ResultsFileSaverUA(fileName, file, null, true) { FileTime = start }.Save();
             if (error != null)
                 throw new System.IO.IOException(error);
@@ -83,8 +92,23 @@ namespace CalroVex.XmlRpc
             return fileName;
         }
 
-        /// <summary>Time, temperature and weight every 6 s: ramps and isothermals as the segments say, one weight loss around 400 °C.</summary>
-        private static void Fill(ResultsMatrix matrix, Test test, double sampleSize)
+        /// <summary>
+        /// A Curie-point run's transition: in the middle of its limits (the first segment's temperature and the ramp's end),
+        /// 3 °C above it, as this simulated furnace reads; NaN for other runs.
+        /// </summary>
+        private static double CurieTemperature(Procedure procedure)
+        {
+            var segments = procedure.Test.Segments;
+            if (!procedure.TestInfo.TemplateName.value.EndsWith("Types.CuriePoint") || segments.Count < 4 || segments[3].Parameters.Count < 2)
+                return double.NaN;
+            return (segments[0].Parameters[0].value + segments[3].Parameters[1].value) / 2 + 3;
+        }
+
+        /// <summary>
+        /// Time, temperature and weight every 6 s: equilibrations, ramps and isothermals as the segments say; the weight has
+        /// one loss around 400 °C, or for a Curie-point run the step of the magnet's pull at the transition.
+        /// </summary>
+        private static void Fill(ResultsMatrix matrix, Test test, double sampleSize, double curie)
         {
             matrix.AddVariable(VariableConstants.ExperimentTimeSeconds);
             matrix.AddVariable(ThermalVariableConstants.Temperature);
@@ -97,13 +121,20 @@ namespace CalroVex.XmlRpc
                 int row = matrix.PointCount - 1;
                 matrix.SetValue(VariableConstants.ExperimentTimeSeconds, row, time, FromExperiment.Yes);
                 matrix.SetValue(ThermalVariableConstants.Temperature, row, temperature, FromExperiment.Yes);
-                matrix.SetValue(ThermalVariableConstants.Weight, row, sampleSize * (1 - 0.3 / (1 + Math.Exp(-(temperature - 400) / 20))), FromExperiment.Yes);
+                double weight = double.IsNaN(curie) ? sampleSize * (1 - 0.3 / (1 + Math.Exp(-(temperature - 400) / 20))) : sampleSize + 0.5 / (1 + Math.Exp((temperature - curie) / 1.5));
+                matrix.SetValue(ThermalVariableConstants.Weight, row, weight, FromExperiment.Yes);
             }
             Point();
             foreach (var segment in test.Segments)
             {
                 double Parameter(int i) => segment.Parameters.Count > i ? segment.Parameters[i].value : 0;
-                if (segment.Name.StartsWith("Ramp") && Parameter(0) > 0)
+                if (segment.Name.StartsWith("Equilibrate"))
+                {
+                    time += step;
+                    temperature = Parameter(0);
+                    Point();
+                }
+                else if (segment.Name.StartsWith("Ramp") && Parameter(0) > 0)
                 {
                     double target = Parameter(1), rate = Parameter(0) / 60 * Math.Sign(target - temperature);
                     while (rate != 0 && Math.Abs(target - temperature) > Math.Abs(rate * step) && matrix.PointCount < 5000)
