@@ -152,6 +152,19 @@ namespace Tests
         }
 
         [Fact]
+        public void CuriePointReportNamesTheGasAndPanNotTheirIds()
+        {
+            var record = new dbCuriePtCalData();
+            SetField(record, "datetime", new DateTime(2026, 12, 14, 15, 4, 5));
+            SetField(record, "purgeGas", "Common.Strings.Nitrogen");
+            SetField(record, "panType", "TGA.PanTypes.Platinum");
+            SetField(record, "experimentGuid", "a|b");
+            string report = record.ToString();
+            Assert.Contains("Purge gas:\tNitrogen\n", report);
+            Assert.Contains("Pan type:\tPlatinum\n", report);
+        }
+
+        [Fact]
         public void WeightCalibrationShowsTheFormOnlineAndIsRefusedOffline()
         {
             var tab = WithSettings(UserLevel.Standard, HostApp.GuardianWith(true), () => Open(WeightTitle));

@@ -202,12 +202,8 @@ public class dbCuriePtCalData : dbBaseCalData
             ret = ret.Replace("<AMPM>", time);
             ret = ret.Replace("<NAME>", this.name);
             ret = ret.Replace("<DESC>", this.description);
-            ret = ret.Replace("<PGAS>", this.purgeGas);
-            ret = ret.Replace("<PANTYPE>", this.panType);
             ret = ret.Replace("<HRATE>", $"{this.heatingRate:0.00}");
             ret = ret.Replace("<TABLE>", this.temperatureTable.ToString());
-            // These lines match nothing, because <PGAS> and <PANTYPE> were already replaced above
-            // with the raw values.
             ret = ret.Replace("<PGAS>", iiAccessor.GetInstString(this.purgeGas));
             ret = ret.Replace("<PANTYPE>", iiAccessor.GetInstString(this.panType));
 
