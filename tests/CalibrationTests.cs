@@ -61,7 +61,7 @@ namespace Tests
         private static string TareTitle { get { return Title("TareDoc"); } }
         private static string PunchTitle { get { return Title("PunchCycleTestDoc"); } }
         private static string ServiceTitle { get { return Title("ServiceCalibrationDoc"); } }
-        private static string BulbTitle { get { return (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Diagnostics.IRBulbCheckDoc").GetProperty("DocumentTitle").GetValue(null); } }
+        private static string BulbTitle { get { return DocumentTitle("Diagnostics.IRBulbCheckDoc"); } }
 
         [Fact]
         public void EachDocumentOpensItsTabAndChoosingItAgainBringsItBack()
@@ -203,9 +203,6 @@ namespace Tests
             WaitFor(() => Field<Label>(tab, "labelCompletedStatus").Text == Resources.BulbCheckFailed);
         }
 
-        private static string Title(string doc)
-        {
-            return (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Calibrations." + doc).GetProperty("DocumentTitle").GetValue(null);
-        }
+        private static string Title(string doc) { return DocumentTitle("Calibrations." + doc); }
     }
 }

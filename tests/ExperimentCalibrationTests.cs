@@ -33,10 +33,7 @@ namespace Tests
             return UI(() =>
             {
                 Host.Guardian = HostApp.GuardianWith(true);
-                var list = Host.ShowCalibrate();
-                string title = (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Calibrations.ExperimentCalibrationDoc").GetProperty("DocumentTitle").GetValue(null);
-                list.Open(list.Titles.IndexOf(title));
-                return Field<Panel>(Host.ActiveView, "pnlLayout").Controls.OfType<ProcedureTemplate>().Single();
+                return Field<Panel>(OpenFromCalibrate("Calibrations.ExperimentCalibrationDoc"), "pnlLayout").Controls.OfType<ProcedureTemplate>().Single();
             });
         }
 

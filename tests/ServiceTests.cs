@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CalroVex.Host;
 using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.ThermalGeneral;
-using CalroVex.ThermalInstruments.NGTGA;
 using CalroVex.ThermalResources.Properties;
 using CalroVex.Utils;
 using CalroVex.XmlRpc;
@@ -27,10 +26,7 @@ namespace Tests
             tab = UI(() =>
             {
                 Host.UserLevel = UserLevel.Service;
-                var list = Host.ShowCalibrate();
-                string title = (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Calibrations.ServiceCalibrationDoc").GetProperty("DocumentTitle").GetValue(null);
-                list.Open(list.Titles.IndexOf(title));
-                return (Control)Host.ActiveView;
+                return OpenFromCalibrate("Calibrations.ServiceCalibrationDoc");
             });
         }
 

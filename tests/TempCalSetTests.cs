@@ -46,10 +46,7 @@ namespace Tests
                 {
                     foreach (var done in Instrument.Queue) done.RunState = "Done";
                     Host.Guardian = HostApp.GuardianWith(true);
-                    var list = Host.ShowCalibrate();
-                    string title = (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Calibrations.ExperimentCalibrationDoc").GetProperty("DocumentTitle").GetValue(null);
-                    list.Open(list.Titles.IndexOf(title));
-                    var form = Field<Panel>(Host.ActiveView, "pnlLayout").Controls.OfType<ProcedureTemplate>().Single();
+                    var form = Field<Panel>(OpenFromCalibrate("Calibrations.ExperimentCalibrationDoc"), "pnlLayout").Controls.OfType<ProcedureTemplate>().Single();
                     Field<RichTextBox>(form, "textBoxDefaultPath").Text = folder;
                     form.ResolveFileName();
                     ((Button)Field<Panel>(form, "pnlTest").Controls["C_AddExperiment"]).PerformClick();

@@ -110,6 +110,20 @@ namespace Tests
             });
         }
 
+        /// <summary>The title the module's document of that type (below its namespace) is listed under.</summary>
+        public static string DocumentTitle(string type)
+        {
+            return (string)typeof(CalroVex.ThermalInstruments.NGTGA.TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA." + type).GetProperty("DocumentTitle").GetValue(null);
+        }
+
+        /// <summary>Opens the document of that type from a fresh Calibrate list, as the user does (on the UI thread); returns its tab.</summary>
+        public static Control OpenFromCalibrate(string type)
+        {
+            var list = host.ShowCalibrate();
+            list.Open(list.Titles.IndexOf(DocumentTitle(type)));
+            return (Control)host.ActiveView;
+        }
+
         public static string PathOf(string name)
         {
             Directory.CreateDirectory(folder);

@@ -39,10 +39,7 @@ namespace Tests
                 Host.UserLevel = level;
                 Host.UserLevel = level == UserLevel.Standard ? UserLevel.Advanced : UserLevel.Standard;
                 Host.UserLevel = level;
-                var list = Host.ShowCalibrate();
-                string title = (string)typeof(TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.Calibrations." + document).GetProperty("DocumentTitle").GetValue(null);
-                list.Open(list.Titles.IndexOf(title));
-                var tab = (Control)Host.ActiveView;
+                var tab = OpenFromCalibrate("Calibrations." + document);
                 return (tab, Field<ProgressTrayControl>(tab, "progressTray").Tray);
             });
         }

@@ -68,7 +68,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             DataObject = data;
             calibrationType = data.calibrationType;
             lblTitle.Text = iiAccessor.GetInstString(calibrationType);
-            txtDetails.Text = Describe(data).Replace("\r\n", "\n").Replace("\n", "\r\n");
+            txtDetails.Text = Describe(data);
             history = CalibrationAccessor.GetCalibrationGuidsByType(accessor.Startup.InstSerial, calibrationType, null);
             cmbHistory.Items.Clear();
             cmbHistory.Items.Add(Resources.TgaCalInfoForm_NoCalibration);
@@ -97,17 +97,18 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             int row = cmbHistory.SelectedIndex - 1;
             SelectedCalGuid = row >= 0 ? history[row, 0] : null;
             if (row >= 0)
-                txtDetails.Text = Describe(CalibrationAccessor.GetCalibrationResultsFromHistory(accessor.Startup.InstSerial, SelectedCalGuid) as dbBaseTCalData).Replace("\r\n", "\n").Replace("\n", "\r\n");
+                txtDetails.Text = Describe(CalibrationAccessor.GetCalibrationResultsFromHistory(accessor.Startup.InstSerial, SelectedCalGuid) as dbBaseTCalData);
             UpdateApplyCancelButtons();
         }
 
-        /// <summary>A record as text: the Curie-point report, or the weight calibration's values.</summary>
+        /// <summary>A record as text, in Windows lines: the Curie-point report, or the weight calibration's values.</summary>
         private static string Describe(dbBaseTCalData data)
         {
             var weight = data as dbWeightCalData;
-            if (weight == null)
-                return data == null ? "" : data.ToString();
-            return string.Format(CultureInfo.CurrentCulture, Resources.TgaCalInfoForm_WeightDetails, weight.name, weight.datetime, weight.slope, weight.bias, weight.knownweightmg);
+            string text = weight != null
+                ? string.Format(CultureInfo.CurrentCulture, Resources.TgaCalInfoForm_WeightDetails, weight.name, weight.datetime, weight.slope, weight.bias, weight.knownweightmg)
+                : data == null ? "" : data.ToString();
+            return text.Replace("\r\n", "\n").Replace("\n", "\r\n");
         }
     }
 }
