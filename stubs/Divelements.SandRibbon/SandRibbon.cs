@@ -276,16 +276,7 @@ namespace Divelements.SandRibbon
     {
         public SuperToolTip(string title, string text, Image image, bool option)
         {
-            Title = title;
-            Text = text;
-            Image = image;
-            Option = option;
         }
-
-        public string Title { get; }
-        public string Text { get; }
-        public Image Image { get; }
-        public bool Option { get; }
     }
 
     /// <summary>The ribbon: a tab control whose pages are RibbonTabs.</summary>
@@ -302,12 +293,6 @@ namespace Divelements.SandRibbon
                 chunkAreaSize = value;
                 Height = value + 50;
             }
-        }
-
-        /// <summary>The ribbon's tabs, in order.</summary>
-        public ReadOnlyCollection<RibbonTab> Tabs
-        {
-            get { return new ReadOnlyCollection<RibbonTab>(TabPages.OfType<RibbonTab>().ToList()); }
         }
 
         public QuickAccessToolBar ToolBar { get; set; }

@@ -29,7 +29,6 @@ namespace CalroVex.Host
         }
 
         public bool UseUIThreadForNextAnalysis { get; set; }
-        public IReadOnlyList<Endset2Model> Analyses { get { return analyses; } }
 
         public AnalysisModel CreateAndInitializeAnalysis(Analysis analysis)
         {

@@ -11,7 +11,6 @@ using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.CommonComponents.Variables;
 using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.PublicInterfaces.Utils.Enums;
-using CalroVex.ThermalGeneral;
 using CalroVex.ThermalCommonUI;
 using CalroVex.ThermalCommon.Calibration;
 using CalroVex.ThermalGeneral;
@@ -126,8 +125,6 @@ namespace CalroVex.Host
             Title = doc.DisplayFileName();
             Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9), Text = ((HostApp)MainApp.App).Describe(doc) });
         }
-
-        public override void RefreshFromSettings() { }
     }
 
     public class HostApp : Form, IMainApp, IVariablesApp, IHasInstrument, ICmdConsumer, IDocViewApp
@@ -390,7 +387,7 @@ namespace CalroVex.Host
         /// <summary>The commands of the module's ribbon and panels: the host's own, or else the instrument's.</summary>
         public bool HandleCmd(MenuItemWrapper item)
         {
-            switch (item.Command)
+            switch (item.MenuCmd)
             {
                 case "ToolsOptions":
                     ShowOptions(item.Parameter);
@@ -404,14 +401,14 @@ namespace CalroVex.Host
                     return ActiveView != null && ActiveView.HandleCmd(item);
                 case "ResultsManagerTGATempCalSetTransformation":
                     // A results-manager transformation is the instrument's type of that name, less "ation".
-                    var transform = Instrument?.GetType().Assembly.GetTypes().FirstOrDefault(t => "ResultsManager" + t.Name + "ation" == item.Command);
+                    var transform = Instrument?.GetType().Assembly.GetTypes().FirstOrDefault(t => "ResultsManager" + t.Name + "ation" == item.MenuCmd);
                     transform?.GetMethod("Transform")?.Invoke(null, null);
                     return transform != null;
                 case null:
                     return false;
             }
-            bool done = SimulatedInstrument != null && SimulatedInstrument.HostCommand(item.Command);
-            status.Text = (done ? "Sent " : "Not available in this host: ") + item.Command;
+            bool done = SimulatedInstrument != null && SimulatedInstrument.HostCommand(item.MenuCmd);
+            status.Text = (done ? "Sent " : "Not available in this host: ") + item.MenuCmd;
             return done;
         }
 

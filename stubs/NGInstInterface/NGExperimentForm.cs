@@ -56,7 +56,6 @@ namespace CalroVex.ThermalInstruments.NGInstInterface
         public bool EditingMode { get; set; }
         public Form SamplePane { get; }
         public iiAccessor Accessor { get { return instrument.Accessor; } }
-        public ListBox Procedures { get { return procedures; } }
 
         /// <summary>Adds a procedure to the instrument's queue and selects it.</summary>
         public void Add(bool curiePoint)

@@ -7,18 +7,15 @@ namespace CalroVex.Utils
 
         public MenuItemWrapper(object sender)
         {
-            Sender = sender;
             Tag = sender?.GetType().GetProperty("Tag")?.GetValue(sender) as string;
         }
 
-        public object Sender { get; }
-        public string MenuCmd { get { return Command; } }
         /// <summary>Whether the menu item is enabled; a view's TweakMenuItem sets it.</summary>
         public bool Enabled { get; set; }
         public string Tag { get; }
 
         /// <summary>The command: the Tag up to the separator.</summary>
-        public string Command { get { return Tag == null ? null : Tag.Split(ParameterSeperator[0])[0]; } }
+        public string MenuCmd { get { return Tag == null ? null : Tag.Split(ParameterSeperator[0])[0]; } }
 
         /// <summary>The parameter after the separator, or null.</summary>
         public string Parameter
