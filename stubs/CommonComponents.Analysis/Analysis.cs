@@ -132,10 +132,7 @@ namespace CalroVex.ThermalGeneral.Analysis
         public System.Collections.Generic.Dictionary<int, Guid> Axes { get; } = new System.Collections.Generic.Dictionary<int, Guid>();
         public void AddVariable(int axis, Guid variable) { Axes[axis] = variable; }
     }
-}
 
-namespace CalroVex.ThermalGeneral.Analysis
-{
     /// <summary>One point of a temperature calibration: a standard, its reference and measured temperature; saved with fast serialization.</summary>
     [Serializable]
     public class tempCalItem

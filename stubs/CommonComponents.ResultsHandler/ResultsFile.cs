@@ -54,7 +54,6 @@ namespace CalroVex.CommonComponents.ResultsHandler
         public ScalarBucket MainBucket { get { return new ScalarBucket(this); } }
 
         public event EventHandler Changed;
-        public void RaiseChanged() { Changed?.Invoke(this, EventArgs.Empty); }
 
         internal void Write(BinaryWriter w)
         {

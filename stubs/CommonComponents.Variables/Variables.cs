@@ -86,8 +86,6 @@ namespace CalroVex.CommonComponents.Variables
 
         public static VariablesManager Instance { get; } = new VariablesManager();
 
-        public IEnumerable<Variable> Variables { get { return variables.Values; } }
-
         public Variable Register(Variable variable)
         {
             variables[variable.Id] = variable;

@@ -201,10 +201,7 @@ namespace CalroVex.XmlRpc.BaseInterface
             }
         }
     }
-}
 
-namespace CalroVex.XmlRpc.BaseInterface
-{
     /// <summary>The instrument's run state. The simulated instrument has one state while it runs nothing, under each name the module reads it by.</summary>
     public enum ProcedureState { Idle = 0, Ready = 0, Sleep = 0, Standby = 0, Running = 1 }
 
@@ -233,10 +230,7 @@ namespace CalroVex.XmlRpc.BaseInterface
         public object Data;
         public string ItemName { get { return signalName; } }
     }
-}
 
-namespace CalroVex.XmlRpc.BaseInterface
-{
     /// <summary>A table of measured and correct values, up to a number of points.</summary>
     [Serializable]
     public class TADoubleArraySet : ITADataSet
@@ -274,10 +268,6 @@ namespace CalroVex.XmlRpc.BaseInterface
         public object Copy() { return Helpers.CloneObjectBin(this); }
     }
 
-}
-
-namespace CalroVex.XmlRpc.BaseInterface
-{
     /// <summary>How the host reached the instrument, and its state.</summary>
     public class InstStartupInfo
     {

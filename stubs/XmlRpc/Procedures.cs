@@ -1,7 +1,6 @@
 // Stand-in for the instrument: the simulated TGA's procedures (sequence, procedure, sample info, test info, segments, pre/post-test parameters), read by reflection under these exact names.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using CalroVex.XmlRpc.BaseInterface;
 

@@ -28,12 +28,13 @@ namespace CalroVex.XmlRpc
                 fileName = baseName + "_" + n + ".tri";
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName.Replace('\\', System.IO.Path.DirectorySeparatorChar)));
 
+            string panType = sample.PanType.items.ElementAtOrDefault(sample.PanType.selections.FirstOrDefault());
             var file = new ResultsFileThermalNG(InstrumentType.TGA) { OriginalFileName = fileName, RunDateTime = start };
             file.Sample = new SampleThermal
             {
                 Name = sample.Name.value,
                 SamplePanNumber = sample.SamplePanNumber.value,
-                PanType = iiAccessor.GetInstString(sample.PanType.items.ElementAtOrDefault(sample.PanType.selections.FirstOrDefault())),
+                PanType = iiAccessor.GetInstString(panType),
                 Operator = sample.Operator.value,
                 Project = sample.Project.value,
                 Notes = sample.Comments.value,
@@ -50,7 +51,7 @@ namespace CalroVex.XmlRpc
             file.ScalarPool[ScalarIds.RunDateTime].SetValue(start);
             var ramp = procedure.Test.Segments.FirstOrDefault(s => s.Name.StartsWith("Ramp"));
             file.ScalarPool[ScalarIds.HeatingRate].SetValue(ramp == null ? 0 : ramp.Parameters[0].value / 60);
-            file.ScalarPool[ThermalScalarIds.PanTypeId].SetValue(sample.PanType.items.ElementAtOrDefault(sample.PanType.selections.FirstOrDefault()));
+            file.ScalarPool[ThermalScalarIds.PanTypeId].SetValue(panType);
             file.ScalarPool[ThermalScalarIds.GasTypeId].SetValue(instrument.Status.Gas1.value);
             file.ScalarPool[ThermalScalarIds.ExperimentId].SetValue(procedure.Guid);
             // A run whose layout asks for automatic calibration tells its results document so.
