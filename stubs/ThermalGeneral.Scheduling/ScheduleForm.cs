@@ -32,9 +32,8 @@ namespace CalroVex.ThermalGeneral.Scheduling
         public static void ScheduleSequence(List<object> procedures)
         {
             LastScheduled = procedures;
-            var form = new ScheduleForm(procedures);
             if (CalroVex.Utils.MainAppNotify.ShowDialogs)
-                form.Show(CalroVex.Utils.MainApp.App?.MainForm);
+                new ScheduleForm(procedures).Show(CalroVex.Utils.MainApp.App?.MainForm);
         }
 
         /// <summary>Queues the procedures on the instrument, to start at the time given.</summary>

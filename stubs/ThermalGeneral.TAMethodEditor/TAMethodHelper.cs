@@ -179,7 +179,7 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
         public int LastTopIndex { get; set; }
         public ListViewColumnSorter LvColumnSorter { get; set; }
         public bool MethodModified { get; set; }
-        public new Form ParentForm { get; set; }
+        public Form ParentForm { get; set; }
         public PictureBox PbDropGuidLine { get; set; }
         public int SelectedInstIndex { get; set; }
         public Color SelectedRowColor { get; set; }

@@ -138,10 +138,5 @@ namespace CalroVex.ThermalGeneral
     public class TATableViewForm : Form
     {
         public event EventHandler<ProcedureContentChangedEventArgs> TableViewDataChanged;
-
-        public void RaiseTableViewDataChanged(object sender, string procedureGuid)
-        {
-            TableViewDataChanged?.Invoke(sender, new ProcedureContentChangedEventArgs(procedureGuid));
-        }
     }
 }

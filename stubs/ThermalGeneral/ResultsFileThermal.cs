@@ -117,7 +117,6 @@ namespace CalroVex.ThermalGeneral
         /// <summary>The instrument type stored in a data file's header; Unknown for any other file.</summary>
         public InstrumentType GetFileInstrumentType(string fileName, out int version, out bool isFlash)
         {
-            version = 0;
             isFlash = false;
             using (var reader = new BinaryReader(File.OpenRead(fileName)))
             {

@@ -76,8 +76,7 @@ namespace CalroVex.ThermalGeneral
         {
             accessor = instAccessor;
             source = obj;
-            foreach (var control in ControlInfoDic.Keys)
-                Fill(control);
+            SetControlValues();
             modified.Clear();
             GetServerDataCompleted?.Invoke(this, EventArgs.Empty);
         }

@@ -67,7 +67,7 @@ namespace CalroVex.ThermalGeneral
         /// <summary>Opens data files in the host as File > Open does.</summary>
         public static void OpenDataFilesInResultsPane(string[] files, int count, Form owner)
         {
-            foreach (var file in files.Take(Math.Max(count, files.Length)))
+            foreach (var file in files)
                 (MainApp.App as IDocViewApp)?.OpenDocument(file);
         }
 

@@ -63,7 +63,7 @@ namespace CalroVex.ThermalGeneral
         /// <summary>The instrument's text for one of its ids: the part after the last dot.</summary>
         public string GetInstString(object value)
         {
-            return GetInstString(value as string ?? value?.ToString(), Startup);
+            return GetInstString(value?.ToString(), Startup);
         }
 
         public static string GetInstString(string id, object context = null)
@@ -81,7 +81,7 @@ namespace CalroVex.ThermalGeneral
         public static int LoadedSamplePanNumber { get { return StatusBlockParameters.SamplePanNumber.value; } }
 
         public static object GetStatusObject(string name) { return GetObjectField(name, StatusBlockParameters); }
-        public static string GetStatusValue(string name) { return GetObjectProperty("value", GetStatusObject(name))?.ToString(); }
+        public static string GetStatusValue(string name) { return GetActualStatusValue(name)?.ToString(); }
         public static object GetActualStatusValue(string name) { return GetObjectProperty("value", GetStatusObject(name)); }
 
         /// <summary>A field of an object by name: an instrument object's value, or a field or property.</summary>
@@ -100,13 +100,12 @@ namespace CalroVex.ThermalGeneral
         /// <summary>Sets a field of an object: an instrument value takes the new value (and tells), anything else is assigned.</summary>
         public static void SetObjectField(string name, object target, object[] values)
         {
-            object value = values[0];
-            if (GetObjectField(name, target) is ITADataSet set && value is ITADataSet newSet)
+            if (GetObjectField(name, target) is ITADataSet set && values[0] is ITADataSet newSet)
             {
                 set.Assign(newSet);
                 return;
             }
-            SetObjectProperty(name, target, new[] { value });
+            SetObjectProperty(name, target, values);
         }
 
         public static void SetObjectProperty(string name, object target, object[] values)
