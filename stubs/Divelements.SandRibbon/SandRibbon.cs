@@ -211,22 +211,8 @@ namespace Divelements.SandRibbon
     }
 
     /// <summary>Widgets laid in a row, or in a column when LayoutDirection is Up.</summary>
-    public class StripLayout : WidgetBase, IWidgetContainer
+    public class StripLayout : ButtonGroup
     {
-        private LayoutDirection layoutDirection;
-
-        public StripLayout()
-        {
-            Items = new WidgetCollection((sender, e) => OnChanged());
-        }
-
-        public WidgetCollection Items { get; }
-
-        public LayoutDirection LayoutDirection
-        {
-            get { return layoutDirection; }
-            set { layoutDirection = value; OnChanged(); }
-        }
     }
 
     /// <summary>A group of menu items: a sub-menu when it has a Text, otherwise a section of its pop-up.</summary>
@@ -376,7 +362,7 @@ namespace Divelements.SandRibbon
         {
             if (widget is IWidgetContainer container)
             {
-                LayoutDirection direction = (widget as StripLayout)?.LayoutDirection ?? (widget as ButtonGroup)?.LayoutDirection ?? LayoutDirection.Up;
+                LayoutDirection direction = (widget as ButtonGroup)?.LayoutDirection ?? LayoutDirection.Up;
                 Forms.FlowLayoutPanel panel = CreateFlowPanel(container.Items,
                     direction == LayoutDirection.Up ? Forms.FlowDirection.TopDown : Forms.FlowDirection.LeftToRight);
                 panel.Tag = widget;

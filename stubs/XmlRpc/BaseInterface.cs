@@ -157,7 +157,7 @@ namespace CalroVex.XmlRpc.BaseInterface
 
     public static class Helpers
     {
-        /// <summary>True when two objects' public fields and properties hold equal values; else tells the first that differs.</summary>
+        /// <summary>True when two values are equal, lists element by element; else tells the first difference.</summary>
         public static bool IfObjectValueEqual(object a, object b, out string mismatch)
         {
             mismatch = null;
