@@ -133,6 +133,8 @@ namespace Tests
             UI(() => Field<Button>(tab, "commitApplyBtn").PerformClick());
             string guid = UI(() => Instrument.CalibrationSet[0]);
             Assert.True(Guid.TryParse(guid, out _));
+            string report = UI(() => CalibrationAccessor.GetCalibrationResultsFromHistory(HostSettings.InstrumentSerialNumber, guid).ToString());
+            Assert.Contains(UI(() => Field<TextBox>(tab, "calNameBox").Text), report);
             Assert.False(UI(() => Field<Button>(tab, "commitBtn").Enabled));
             Assert.Contains(MainAppNotify.Log, m => m.Contains("10903"));
             string file = UI(() => tab.Doc.FileName);

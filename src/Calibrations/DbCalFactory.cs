@@ -217,6 +217,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 			calBase.experimentGuid			= expId;
 			calBase.calibrationGuid			= calId;
 
+			calBase.datetime				= DateTime.Now;
 			calBase.name					= nameStr;
 			calBase.description				= descStr;
 
