@@ -178,7 +178,7 @@ namespace CalroVex.ThermalResources.Properties
         public static string TemperatureCalTemplate => "Temperature Calibration\nName: <NAME>\nDescription: <DESC>\nCell serial number: <SERIAL>\nPan type: <PTYPE>\nHeating rate: <HRATE>\nPurge gas: <PGAS>\n\n<TABLE>";
         public static string TemperatureHeader => "Temperature Calibration [<MONTH>/<DAY>/<YEAR> <HOUR>:<MINUTE>:<SECOND> <AMPM>]\\nName:\\t<NAME>\\nDescription:\\t<DESC>\\nPurge gas:\\t<PGAS>\\nPan type:\\t<PANTYPE>\\nHeating rate:\\t<HRATE>\\nSource files:\\n<SOURCEFILES>\\n\\n<TABLE>";
         public static string TemperatureTableEntry => "<NAME>\\t<OVALUE>\\t<CT1>";
-        public static string TemperatureTableHeader => "Standard\\tObserved temperature\\tCurie temperature\\n";
+        public static string TemperatureTableHeader => "Standard\\tTheoretical temperature\\tMeasured temperature\\n";
         public static string TempKCell_CalName => "temperature calibration";
         public static string TempKCell_MaxExceedPrompt => "The maximum number of standards was exceeded. Only {0} standards are used.";
         public static string TempKCell_MaxExceedTitle => "Maximum Standards Exceeded";
