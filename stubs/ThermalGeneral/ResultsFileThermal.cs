@@ -28,6 +28,8 @@ namespace CalroVex.ThermalGeneral
         {
             this.typeId = typeId;
             InstrumentType = type;
+            // The thermal variables (temperature, weight, ...) are known wherever a thermal file is.
+            ThermalVariablesLoader.Instance.EnsureLoaded();
         }
 
         public override InstrumentRange InstrumentRange { get { return InstrumentRange.TGA; } }
