@@ -98,10 +98,13 @@ namespace Tests
         {
             var tab = Transform();
             var nickel = Settings(tab).CalSet.First(p => p.Name.EndsWith("Nickel"));
+            double measured = nickel.TMelt;
+            nickel.TMelt = double.NaN;
             var panel = Field<TempCalSetPanelTGA>(tab, "tempSetPanel");
             UI(() => panel.GetType().GetMethod("showExperiment", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { nickel }));
             Assert.IsType<GraphView>(UI(() => Host.ActiveView));
             WaitFor(() => nickel.TMelt > 358.2 && nickel.TMelt < 375);
+            Assert.Equal(measured, nickel.TMelt, 9);
             Assert.Equal(nickel.TMelt - nickel.TMeltRef, nickel.Offset, 6);
         }
 
@@ -174,11 +177,20 @@ namespace Tests
         }
 
         [Fact]
-        public void ARunQueuedWithAutomaticCalibrationCommitsWhenItsSetOpens()
+        public void RunsQueuedWithAutomaticCalibrationCommitAndApplyTheirAnalysedEndsetsWhenTheirSetOpens()
         {
             int before = UI(() => CalibrationAccessor.GetCalibrationGuidsByType(HostSettings.InstrumentSerialNumber, "TGA.CalibrationTypes.CuriePoint", null).GetLength(0));
-            Transform(true);
+            var set = Settings(Transform(true)).AvgSet;
             Assert.Equal(before + 1, UI(() => CalibrationAccessor.GetCalibrationGuidsByType(HostSettings.InstrumentSerialNumber, "TGA.CalibrationTypes.CuriePoint", null).GetLength(0)));
+            var record = UI(() => CalibrationAccessor.GetCalibrationResultsFromHistory(HostSettings.InstrumentSerialNumber, Instrument.CalibrationSet[0]));
+            var values = Field<dbCuriePtCalData.tempTableStruct>(record, "temperatureTable").tempValues;
+            for (int i = 0; i < set.Count; i++)
+            {
+                Assert.Equal((float)set[i].TMeltRef, values[0, i, 0]);
+                Assert.Equal((float)set[i].TMelt, values[0, i, 1]);
+                Assert.InRange(values[0, i, 1] - values[0, i, 0], 1, 10);
+            }
+            Assert.Empty(UIExceptions);
         }
     }
 }

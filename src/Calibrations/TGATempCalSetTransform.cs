@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using CalroVex.CommonComponents.Analysis.Models;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.PublicInterfaces.Utils.Enums;
@@ -15,7 +16,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 {
     /// <summary>
     /// Builds a temperature calibration set from the Curie-point runs open in the host: one point
-    /// per run, left for the set view that opens on a new results document.
+    /// per run, measured in its run, left for the set view that opens on a new results document.
     /// </summary>
     public static class TGATempCalSetTransform
     {
@@ -50,6 +51,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 point.LeftPt[0] = point.TMeltRef - beforeTransition;
                 point.RightPt[0] = point.TMeltRef + afterTransition;
                 point.RightPt[1] = point.TMeltRef + baseline;
+                measure(point);
                 return (itempCalTGA)point;
             }).ToList();
 
@@ -66,6 +68,19 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
             var settings = new TgaAppViewFactory().CreateViewSettings(AppViewType.TempCalSetTGA);
             return app.NewDocument(results, results.Name, settings);
+        }
+
+        /// <summary>
+        /// The point's measured temperature: the endset Go To places on its run's graph, computed
+        /// by the host's analysis on the run's temperature and weight.
+        /// </summary>
+        private static void measure(tempCalTGA point)
+        {
+            var model = new Endset2Model((Endset2Step)TempCalSetPanelTGA.CreateEndset(point).Step);
+            var m = point.Zone.Matrix;
+            Func<Guid, double[]> values = v => Enumerable.Range(0, m.PointCount).Select(p => m.GetValue(v, p)).ToArray();
+            model.Compute(values(tempCalTGA.GraphXVar), values(tempCalTGA.GraphYVar));
+            point.FetchAnalysis(model);
         }
     }
 }

@@ -495,19 +495,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         bool addEndsetModel(IAnalyseableView view, itempCalTGA tci)
         {
 
-            var analysis = AnalysisManager.Instance.Create(AnalysisModels.Endset2);
+            var analysis = CreateEndset(tci);
             if (analysis != null)
             {
-                var step = analysis.Step as Endset2Step;
-
-                if (step != null)
-                {
-                    step.TransitionTangentType = TangentType.DualBisect;
-                    step.EndsetTangentType = TangentType.Derivative;
-                    step.LimitParameters[0].Value = tci.LeftPt[0];
-                    step.LimitParameters[2].Value = tci.RightPt[0];
-                    step.LimitParameters[3].Value = tci.RightPt[1];
-                }
                 var newModel = view.CreateAndInitializeAnalysis(analysis);
                 // This is set before AcceptAnalysis so that the accept runs on the UI thread.
                 view.UseUIThreadForNextAnalysis = true;
@@ -521,6 +511,29 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// The endset analysis of an item's transition: its tangents, and its limits around the
+        /// reference. Go To places it on the run's graph; the set's transform measures with it.
+        /// </summary>
+        internal static Analysis CreateEndset(itempCalTGA tci)
+        {
+            var analysis = AnalysisManager.Instance.Create(AnalysisModels.Endset2);
+            if (analysis != null)
+            {
+                var step = analysis.Step as Endset2Step;
+
+                if (step != null)
+                {
+                    step.TransitionTangentType = TangentType.DualBisect;
+                    step.EndsetTangentType = TangentType.Derivative;
+                    step.LimitParameters[0].Value = tci.LeftPt[0];
+                    step.LimitParameters[2].Value = tci.RightPt[0];
+                    step.LimitParameters[3].Value = tci.RightPt[1];
+                }
+            }
+            return analysis;
         }
 
         /// <summary>

@@ -94,15 +94,15 @@ namespace CalroVex.XmlRpc
         }
 
         /// <summary>
-        /// A Curie-point run's transition: in the middle of its limits (the first segment's temperature and the ramp's end),
-        /// 3 °C above it, as this simulated furnace reads; NaN for other runs.
+        /// A Curie-point run's transition: the transition temperature of the standard its sample names (one of the
+        /// instrument's standards), as this simulated furnace reads it, 1.5 °C plus 0.5 % too high; NaN for other runs.
         /// </summary>
         private static double CurieTemperature(Procedure procedure)
         {
-            var segments = procedure.Test.Segments;
-            if (!procedure.TestInfo.TemplateName.value.EndsWith("Types.CuriePoint") || segments.Count < 4 || segments[3].Parameters.Count < 2)
+            var standards = ((MainApp.App as IHasInstrument)?.Instrument as IThermalInstrument)?.StandardsItems;
+            if (!procedure.TestInfo.TemplateName.value.EndsWith("Types.CuriePoint") || standards == null || !standards.TryGetValue(procedure.SampleInfo.Name.value ?? "", out SampleStandardItem standard))
                 return double.NaN;
-            return (segments[0].Parameters[0].value + segments[3].Parameters[1].value) / 2 + 3;
+            return standard.Temperature * 1.005 + 1.5;
         }
 
         /// <summary>
