@@ -146,12 +146,21 @@ namespace Tests
             UI(() => Host.HandleCmd(new MenuItemWrapper(new { Tag = "FilePrint" })));
             Assert.Contains(HostSettings.InstrumentSerialNumber, PrintableDocTabFromStringBase.LastPrinted);
             Assert.Contains("Nickel", PrintableDocTabFromStringBase.LastPrinted);
+        }
 
-            var reopened = UI(() => Host.OpenResultsFile(file.Replace('\\', '/')));
+        [Fact]
+        public void ACommittedSetReopensWithItsRowsAndName()
+        {
+            var tab = Transform();
+            string name = UI(() => Field<TextBox>(tab, "calNameBox").Text);
+            UI(() => Field<Button>(tab, "commitBtn").PerformClick());
+            UI(() => Host.OpenResultsFile(tab.Doc.FileName.Replace('\\', '/')));
             var view = UI(() => Host.ActiveView) as TempCalSetTabTGA;
             Assert.NotNull(view);
-            Assert.Equal(2, Settings(view).CalSet.Count);
+            Assert.Equal(name, UI(() => Field<TextBox>(view, "calNameBox").Text));
+            Assert.Equal(2, UI(() => Field<DataGridView>(Field<TempCalSetPanelTGA>(view, "tempSetPanel"), "dataGridView1").Rows.Count));
             Assert.False(UI(() => Field<Button>(view, "commitBtn").Enabled || Field<Button>(view, "commitApplyBtn").Enabled));
+            Assert.Empty(UIExceptions);
         }
 
         [Fact]

@@ -308,10 +308,11 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         {
             if (!vs.ShowAvg)
             {
-                // The new item starts as a predefined standard and is appended to CalSet, so its
-                // Tag is the last index after Fill.
-                var newTci = new tempCalTGA("Trios.TGA.Standard.Alumel");       // newTci will not be designated as custom until user edits the name combo box.
+                // The new item is a custom one (its name combo picks its standard or a manual
+                // offset) and is appended to CalSet, so its Tag is the last index after Fill.
+                var newTci = new tempCalTGA("Trios.TGA.Standard.Alumel");
                 newTci.UseTemp = true;
+                newTci.IsCustom = true;
 
                 vs.CalSet.Add(newTci);
                 Fill();

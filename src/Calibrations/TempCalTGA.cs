@@ -73,7 +73,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
         public bool IsValid
         {
-            get { return IsCustom || IsManualOffset || (!double.IsNaN(TMeltRef) && Zone != null); }
+            get { return IsCustom || IsManualOffset || !double.IsNaN(TMeltRef); }
         }
 
         public bool MarkForDelete { get; set; }

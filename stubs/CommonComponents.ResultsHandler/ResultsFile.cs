@@ -233,7 +233,7 @@ namespace CalroVex.CommonComponents.ResultsHandler
     {
         public enum AddDefaultVariables { No, Yes }
 
-        private const byte version = 1;
+        private const byte version = 2;
         protected readonly object Key = new object();
         private readonly List<ResultsZone> zones = new List<ResultsZone>();
 
@@ -296,6 +296,7 @@ namespace CalroVex.CommonComponents.ResultsHandler
             helper.PreWrite();
             writer.Write((int)InstrumentType);
             writer.Write(RunDateTime.Ticks);
+            writer.Write(Name ?? "");
             ScalarPool.Write(writer);
             writer.Write(Sample != null);
             Sample?.Write(writer);
@@ -317,6 +318,7 @@ namespace CalroVex.CommonComponents.ResultsHandler
                 return false;
             InstrumentType = (InstrumentType)reader.ReadInt32();
             RunDateTime = new DateTime(reader.ReadInt64());
+            Name = thisVersion > 1 ? reader.ReadString() : null;
             ScalarPool.Read(reader);
             Sample = null;
             if (reader.ReadBoolean())
