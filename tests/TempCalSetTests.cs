@@ -164,15 +164,26 @@ namespace Tests
         }
 
         [Fact]
-        public void MismatchedHeatingRatesAreRefusedAndMoreThanFiveStandardsPrompt()
+        public void AMixedRateSetIsNotCommittedAutomaticallyAndStaysRefusedAfterDetailsThenSummary()
         {
-            var tab = Transform();
-            var vs = Settings(tab);
-            UI(() => { vs.CalSet[1].RampRate = 20; Host.ActiveDoc = tab.Doc; });
-            var again = UI(() => new TempCalSetTabTGA(tab.Doc, vs));
-            Assert.Equal(Resources.TempCalSet_HeatRateMismatch, UI(() => Field<TextBox>(again, "descriptionBox").Text));
-            Assert.False(UI(() => Field<Button>(again, "commitBtn").Enabled));
+            int before = UI(() => CalibrationAccessor.GetCalibrationGuidsByType(HostSettings.InstrumentSerialNumber, "TGA.CalibrationTypes.CuriePoint", null).GetLength(0));
+            var rate = UI(() => Host.OpenResultsFile(CurieRuns()[1]).Results.ScalarPool[CalroVex.CommonComponents.ResultsHandler.ScalarIds.HeatingRate]);
+            object runRate = rate.Value;
+            UI(() => rate.SetValue(20 / 60.0));
+            var tab = Transform(true);
+            UI(() => rate.SetValue(runRate));
+            Assert.Equal(before, UI(() => CalibrationAccessor.GetCalibrationGuidsByType(HostSettings.InstrumentSerialNumber, "TGA.CalibrationTypes.CuriePoint", null).GetLength(0)));
+            var panel = Field<TempCalSetPanelTGA>(tab, "tempSetPanel");
+            UI(() => { Field<RadioButton>(panel, "detailsRadio").PerformClick(); Field<RadioButton>(panel, "summaryRadio").PerformClick(); });
+            Assert.True(UI(() => Settings(tab).ShowAvg));
+            Assert.Equal(Resources.TempCalSet_HeatRateMismatch, UI(() => Field<TextBox>(tab, "descriptionBox").Text));
+            Assert.False(UI(() => Field<Button>(tab, "commitBtn").Enabled || Field<Button>(tab, "commitApplyBtn").Enabled));
+            Assert.Empty(UIExceptions);
+        }
 
+        [Fact]
+        public void MoreThanFiveStandardsPromptAndAreNotCommitted()
+        {
             var many = Transform();
             var set = Settings(many);
             UI(() =>
@@ -183,6 +194,7 @@ namespace Tests
                 Field<Button>(many, "commitBtn").PerformClick();
             });
             Assert.Contains(Resources.TempKCell_MaxExceedTitle, TAMessageBox.Shown.Last());
+            Assert.True(UI(() => Field<Button>(many, "commitBtn").Enabled));
         }
 
         [Fact]

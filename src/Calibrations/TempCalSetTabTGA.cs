@@ -32,6 +32,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// shows as 30.00.
         /// </summary>
         private const double secPerMin = 60.0;
+        /// <summary>Set when checkCommit refused the set as it opened: it is never committed.</summary>
+        private bool commitRefused;
         private CalroVex.InstrumentGeneralUI.TriosHeaderControl triosHeaderControl1;
         private GroupBox groupBox1;
         private Label label17;
@@ -117,11 +119,12 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
         /// <summary>
         /// Raised after every rebuild of the average set; both commit buttons follow whether the
-        /// set has any points.
+        /// set has any points, and stay disabled for a set the check refused or read from a file.
         /// </summary>
         void vs_OnResultsChanged(bool validCalibration)
         {
             tempSetPanel.HideCalWarning(validCalibration);
+            validCalibration &= !commitRefused && !vs.FromFile;
             commitApplyBtn.Enabled = validCalibration;
             commitBtn.Enabled = validCalibration;
         }
@@ -158,6 +161,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 {
                     descriptionBox.Font = new System.Drawing.Font(descriptionBox.Font, System.Drawing.FontStyle.Bold);
                     descriptionBox.Text = failMsg;
+                    commitRefused = true;
                     commitApplyBtn.Enabled = false;
                     commitBtn.Enabled = false;
                 }
@@ -420,11 +424,11 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         public void DoAutoCal(AutoCalAction autoMode)
         {
             // Settings that are not this type count as loaded from a file, so no automatic commit
-            // happens.
+            // happens; nor does one for a set the check refused.
             bool fromFile = true;
             if(Settings is TempCalSetViewSettingsTGA)
                 fromFile = ((TempCalSetViewSettingsTGA)Settings).FromFile;
-            if (autoMode != AutoCalAction.None && !fromFile)
+            if (autoMode != AutoCalAction.None && !fromFile && !commitRefused)
             {
                 // Buttons are disabled before the commit, so they stay off if it fails.
                 commitApplyBtn.Enabled = false;
