@@ -180,7 +180,7 @@ namespace CalroVex.ThermalResources.Properties
         public static string TemperatureTableEntry => "<NAME>\\t<OVALUE>\\t<CT1>";
         public static string TemperatureTableHeader => "Standard\\tTheoretical temperature\\tMeasured temperature\\n";
         public static string TempKCell_CalName => "temperature calibration";
-        public static string TempKCell_MaxExceedPrompt => "The maximum number of standards was exceeded. Only {0} standards are used.";
+        public static string TempKCell_MaxExceedPrompt => "A temperature calibration holds at most {0} standards. Nothing was committed: in Details, clear Use on the extra standards, then commit again.";
         public static string TempKCell_MaxExceedTitle => "Maximum Standards Exceeded";
         public static string Tempoffset_Commit => "Temperature calibration {0} was committed to instrument {1}.";
         public static string Tempoffset_CommitException => "An error occurred while committing the temperature calibration to instrument {0}.";
