@@ -25,7 +25,14 @@ namespace Tests
         private static readonly object runsLock = new object();
         private static List<string> runs;
 
-        public TempCalSetTests() { WaitFor(() => Instrument.IsIdle); }
+        /// <summary>How many UI-thread exceptions were raised before this test.</summary>
+        private readonly int uiExceptionsBefore;
+
+        public TempCalSetTests()
+        {
+            WaitFor(() => Instrument.IsIdle);
+            uiExceptionsBefore = UI(() => UIExceptions.Count);
+        }
 
         public void Dispose()
         {
@@ -160,7 +167,7 @@ namespace Tests
             Assert.Equal(name, UI(() => Field<TextBox>(view, "calNameBox").Text));
             Assert.Equal(2, UI(() => Field<DataGridView>(Field<TempCalSetPanelTGA>(view, "tempSetPanel"), "dataGridView1").Rows.Count));
             Assert.False(UI(() => Field<Button>(view, "commitBtn").Enabled || Field<Button>(view, "commitApplyBtn").Enabled));
-            Assert.Empty(UIExceptions);
+            Assert.Empty(UI(() => UIExceptions.Skip(uiExceptionsBefore).ToList()));
         }
 
         [Fact]
@@ -178,7 +185,7 @@ namespace Tests
             Assert.True(UI(() => Settings(tab).ShowAvg));
             Assert.Equal(Resources.TempCalSet_HeatRateMismatch, UI(() => Field<TextBox>(tab, "descriptionBox").Text));
             Assert.False(UI(() => Field<Button>(tab, "commitBtn").Enabled || Field<Button>(tab, "commitApplyBtn").Enabled));
-            Assert.Empty(UIExceptions);
+            Assert.Empty(UI(() => UIExceptions.Skip(uiExceptionsBefore).ToList()));
         }
 
         [Fact]
@@ -211,7 +218,7 @@ namespace Tests
                 Assert.Equal((float)set[i].TMelt, values[0, i, 1]);
                 Assert.InRange(values[0, i, 1] - values[0, i, 0], 1, 10);
             }
-            Assert.Empty(UIExceptions);
+            Assert.Empty(UI(() => UIExceptions.Skip(uiExceptionsBefore).ToList()));
         }
     }
 }
