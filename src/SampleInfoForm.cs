@@ -537,9 +537,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
                         case "holder":
                             newToken = this.cbPanType.Text;
                             break;
-                        // The token text is spelled "istrumenttype" and is matched exactly as
-                        // written.
-                        case "istrumenttype":
+                        case "instrumenttype":
                             newToken = instrument.InstrumentTypeName.ToString(CultureInfo.InvariantCulture);
                             break;
                         case "instrumentserialnumber":

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +11,7 @@ using CalroVex.ThermalCommonUI;
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalInstruments.NGInstInterface;
 using CalroVex.ThermalInstruments.NGTGA;
+using CalroVex.ThermalInstruments.NGTGA.ControlPanels;
 using CalroVex.ThermalResources.Properties;
 using CalroVex.XmlRpc;
 using Xunit;
@@ -102,12 +104,26 @@ namespace Tests
             UI(() =>
             {
                 Control<RichTextBox>("textBoxDefaultPath").Text = folder;
-                Control<RichTextBox>("textBoxDefaultTemplate").Text = "<SAMPLENAME>_<PANNUMBER>";
+                Control<RichTextBox>("textBoxDefaultTemplate").Text = "<SAMPLENAME>_<PANNUMBER>_<INSTRUMENTNAME>_<INSTRUMENTSERIALNUMBER>_<INSTRUMENTTYPE>_<RUNNUMBER>";
             });
-            Assert.Equal(folder.ToLower() + "\\;<samplename>_<pannumber>", procedure.SampleInfo.FilePath.value);
-            string expected = folder + "\\Sample_" + procedure.SampleInfo.SamplePanNumber.value + ".tri";
+            Assert.Equal(folder.ToLower() + "\\;<samplename>_<pannumber>_<instrumentname>_<instrumentserialnumber>_<instrumenttype>_<runnumber>", procedure.SampleInfo.FilePath.value);
+            string expected = string.Format("{0}\\Sample_{1}_{2}_{3}_NGTGA_{4}.tri", folder, procedure.SampleInfo.SamplePanNumber.value,
+                HostSettings.InstrumentName, HostSettings.InstrumentSerialNumber, UI(() => Instrument.Queue.IndexOf(procedure)) + 1);
             Assert.Equal(expected, UI(() => ((SampleInfoForm)Pane).ResolvedFileName));
             Assert.EndsWith(expected, UI(() => Control<ControlExpander>("controlExpander").ExpanderText));
+            Assert.Empty(UIExceptions);
+        }
+
+        [Fact]
+        public void RunLabelShowsTheSelectedProcedurePlaceInTheQueue()
+        {
+            var first = Add();
+            var second = Add();
+            string RunIn(Procedure p) => string.Format(Resources.StringFormat_Run__0__in_the__1_, UI(() => Instrument.Queue.IndexOf(p)) + 1, Resources.StringRunningQueue);
+            Assert.Equal(RunIn(second), UI(() => Experiment.lblNamespace.Text));
+            Select(first);
+            Assert.Equal(RunIn(first), UI(() => Experiment.lblNamespace.Text));
+            Assert.Empty(UIExceptions);
         }
 
         [Fact]
@@ -127,6 +143,14 @@ namespace Tests
         public void RunWritesEachDataFileWithItsSampleAndProcedureAndLocksThePane()
         {
             WaitFor(() => Instrument.IsIdle);
+            // The TGA panel purges with Gas 2 (Air), unblended.
+            var panel = (TGAGeneralForm)Host.ControlPanels[0];
+            UI(() =>
+            {
+                Field<ComboBox>(panel, "comboBoxGasSelector").SelectedIndex = 1;
+                Field<TextBox>(panel, "blendAPercentTextBox").Text = "100";
+                Field<Button>(panel, "blendAPercentSetButton").PerformClick();
+            });
             UI(() => { foreach (var done in Instrument.Queue) done.RunState = "Done"; });
             var procedures = new[] { Add(), Add() };
             UI(() =>
@@ -143,13 +167,17 @@ namespace Tests
             Assert.False(UI(() => Control<TextBox>("txOperator").Enabled));
             WaitFor(() => procedures.All(p => p.RunState == "Done") && Instrument.IsIdle);
 
-            string file = PathOf("run") + "/sample_" + procedures[0].SampleInfo.SamplePanNumber.value + ".tri";
-            var doc = UI(() => Host.OpenResultsFile(file));
+            // Each run weighs the sample of its own pan.
+            var docs = procedures.Select(p => UI(() => Host.OpenResultsFile(PathOf("run") + "/sample_" + p.SampleInfo.SamplePanNumber.value + ".tri"))).ToArray();
+            var sizes = procedures.Select(p => Instrument.SampleMasses[p.SampleInfo.SamplePanNumber.value - 1] / 1e6 * 1e6).ToArray();
+            Assert.NotEqual(sizes[0], sizes[1]);
+            var doc = docs[0];
             var zone = Assert.Single(doc.Results.Zones);
             Assert.True(zone.Matrix.PointCount > 50);
             var tokens = Host.Instrument.CreateExperimentTokens(doc.Results);
             var sample = ((IExperimentSampleParameters)tokens).SampleParameters;
-            Assert.Equal(new[] { "Sample", procedures[0].SampleInfo.SamplePanNumber.value.ToString(), "10 mg", "Platinum", "Bo" }, sample.Take(5).Select(p => p.Value));
+            Assert.Equal(new[] { "Sample", procedures[0].SampleInfo.SamplePanNumber.value.ToString(), sizes[0].ToString(CultureInfo.InvariantCulture) + " mg", "Platinum", "Bo" }, sample.Take(5).Select(p => p.Value));
+            Assert.Equal(sizes[1].ToString(CultureInfo.InvariantCulture) + " mg", ((IExperimentSampleParameters)Host.Instrument.CreateExperimentTokens(docs[1].Results)).SampleParameters[2].Value);
             var procedure = ((IExperimentProcedureParameters)tokens).ProcedureParameters;
             Assert.Equal("TGA.InstrumentMode.Standard", procedure[0].Value);
             Assert.Equal("Ramp 20 °C/min 600 °C", procedure.Last().Value);
@@ -157,9 +185,10 @@ namespace Tests
             string xml = PathOf("run.xml");
             Assert.True(UI(() => Host.ExportXml(doc, xml)));
             var tga = XDocument.Load(xml).Root.Element("Equipment").Element("TGA");
-            Assert.Equal("10", tga.Element("SampleWeight").Value);
-            Assert.Equal("Nitrogen", tga.Element("Atmosphere").Value);
+            Assert.Equal(System.Xml.XmlConvert.ToString(sizes[0]), tga.Element("SampleWeight").Value);
+            Assert.Equal("Air", tga.Element("Atmosphere").Value);
             Assert.Equal("Platinum", tga.Element("PanType").Value);
+            Assert.Empty(UIExceptions);
         }
     }
 

@@ -45,6 +45,8 @@ namespace Tests
                 UI(() =>
                 {
                     foreach (var done in Instrument.Queue) done.RunState = "Done";
+                    // The runs purge with Gas 1, as the TGA panel selects it.
+                    Field<ComboBox>(Host.ControlPanels[0], "comboBoxGasSelector").SelectedIndex = 0;
                     Host.Guardian = HostApp.GuardianWith(true);
                     var form = Field<Panel>(OpenFromCalibrate("Calibrations.ExperimentCalibrationDoc"), "pnlLayout").Controls.OfType<ProcedureTemplate>().Single();
                     Field<RichTextBox>(form, "textBoxDefaultPath").Text = folder;

@@ -40,12 +40,14 @@ namespace CalroVex.ThermalInstruments.NGInstInterface
             Controls.Add(lblNamespace);
             Controls.Add(left);
             procedures.SelectedIndexChanged += (s, e) => Select(procedures.SelectedIndex);
-            Accessor.ProcedureContentChanged += (s, e) => RefreshList();
-            instrument.RunStateChanged += (s, e) => { RefreshList(); RunStateChanged(); };
+            // A procedure sent to the queue, or a run that starts or ends, changes the queue the panes show.
+            Accessor.ProcedureContentChanged += (s, e) => { RefreshList(); if (e.ProcGuid == "") AccessorChanged(); };
+            instrument.RunStateChanged += (s, e) => { RefreshList(); RunStateChanged(); AccessorChanged(); };
             FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; Hide(); } };
 
             SamplePane = instrument.CreateSamplePane(samplePanel, this);
             SamplePane.Show();
+            Accessor.SelectedProcedureChanged += (s, e) => AccessorChanged();
             // The module's pre/post-test options are reached by their type's name, as the host finds a module's parts.
             postAdvanced = instrument.GetType().Assembly.GetType("CalroVex.ThermalInstruments.NGTGA.PostAdvancedForm");
             PostAdvanced("LoadPostAdvancedForm", testPanel);
@@ -104,6 +106,9 @@ namespace CalroVex.ThermalInstruments.NGInstInterface
                     procedures.Items.Add(text);
             }
         }
+
+        /// <summary>Tells the panes that the accessor's queue or selected procedure changed.</summary>
+        private void AccessorChanged() { InstAccessorChanged?.Invoke(Accessor, EventArgs.Empty); }
 
         private void PostAdvanced(string method, params object[] args)
         {

@@ -15,12 +15,14 @@ namespace CalroVex.Utils
         public const string DefaultFileName = "Data";
 
         /// <summary>The tokens a template may hold.</summary>
-        public static readonly string[] Tokens = { "<samplename>", "<pannumber>", "<holder>", "<operator>", "<project>", "<date>", "<time>" };
+        public static readonly string[] Tokens = { "<samplename>", "<pannumber>", "<holder>", "<operator>", "<project>", "<date>", "<time>",
+            "<instrumentname>", "<instrumentserialnumber>", "<instrumenttype>", "<runnumber>" };
 
-        /// <summary>Replaces each token (any case) by the procedure's value or the time; an unknown token gives nothing.</summary>
+        /// <summary>Replaces each token (any case) by the procedure's value, the instrument's, or the time; an unknown token gives nothing.</summary>
         public static string ResolveTokensToString(string template, object procedure, DateTime time)
         {
             var sample = (procedure as Procedure)?.SampleInfo;
+            var instrument = (MainApp.App as CommonComponents.ResultsHandler.InstrumentGeneral.IHasInstrument)?.Instrument as IThermalInstrument;
             return Regex.Replace(template ?? "", "<([^<>]*)>", match =>
             {
                 string value;
@@ -33,6 +35,11 @@ namespace CalroVex.Utils
                     case "project": value = sample?.Project.value; break;
                     case "date": value = time.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); break;
                     case "time": value = time.ToString("HHmmss", CultureInfo.InvariantCulture); break;
+                    case "instrumentname": value = instrument?.Name; break;
+                    case "instrumentserialnumber": value = instrument?.SerialNumber; break;
+                    case "instrumenttype": value = instrument?.InstrumentTypeName; break;
+                    // A procedure's run number is its place in the running queue.
+                    case "runnumber": value = instrument == null || procedure == null ? "" : iiAccessor.GetRunNoByProcGuid(instrument.Accessor, ((Procedure)procedure).Guid).ToString(); break;
                     default: value = ""; break;
                 }
                 return FileUtils.RemoveInvalidPathChars(value ?? "", false);

@@ -31,7 +31,7 @@ namespace CalroVex.XmlRpc
     public class PostTestParams
     {
         public TABoolSet EnableAirCool = new TABoolSet(false);
-        public TABoolSet EnableUnloadTemp = new TABoolSet(false);
+        public TABoolSet EnableUnloadTemp = new TABoolSet(true);
         public TADoubleSet UnloadTemperatureMax = new TADoubleSet(50) { min = 25, max = 1000, units = "°C" };
     }
 

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using CalroVex.ThermalGeneral;
 
 namespace CalroVex.XmlRpc
@@ -41,6 +42,10 @@ namespace CalroVex.XmlRpc
                 text.AppendLine(string.Format(CultureInfo.CurrentCulture, "{0}\t{1}", i * 0.05, Math.Round(peak * Math.Sin(Math.PI * i / (points - 1)), 3)));
             text.AppendLine().AppendLine().AppendLine();
             File.AppendAllText(file, text.ToString());
+            // The header counts the datasets the file now holds.
+            string all = File.ReadAllText(file);
+            int count = Regex.Matches(all, "^Pan Number ", RegexOptions.Multiline).Count;
+            File.WriteAllText(file, Regex.Replace(all, "Number of Datasets: \\d+", "Number of Datasets: " + count.ToString(CultureInfo.InvariantCulture)));
         }
 
         /// <summary>Empties the punch-force file.</summary>

@@ -17,6 +17,8 @@ namespace CalroVex.XmlRpc
         {
             DateTime start = DateTime.Now;
             var sample = procedure.SampleInfo;
+            // The instrument weighs the sample of the procedure's pan.
+            sample.SampleSize.value = instrument.SampleMasses.ElementAtOrDefault(sample.SamplePanNumber.value - 1);
             string[] path = (sample.FilePath.value ?? "").Split(';');
             string folder = path[0].Length > 0 ? path[0] : SimulatedInstrument.DataFolder;
             // An empty template is the host's default one; a name already taken gets a number.
@@ -47,12 +49,12 @@ namespace CalroVex.XmlRpc
             var startup = instrument.Startup;
             file.ScalarPool[ScalarIds.InstrumentName].SetValue(startup.InstName ?? "");
             file.ScalarPool[ScalarIds.InstrumentSerialNumber].SetValue(startup.InstSerial ?? "");
-            file.ScalarPool[ScalarIds.PurgeGas].SetValue(iiAccessor.GetInstString(instrument.Status.Gas1.value));
+            file.ScalarPool[ScalarIds.PurgeGas].SetValue(PurgeGas(instrument, out string gas));
             file.ScalarPool[ScalarIds.RunDateTime].SetValue(start);
             var ramp = procedure.Test.Segments.FirstOrDefault(s => s.Name.StartsWith("Ramp"));
             file.ScalarPool[ScalarIds.HeatingRate].SetValue(ramp == null ? 0 : ramp.Parameters[0].value / 60);
             file.ScalarPool[ThermalScalarIds.PanTypeId].SetValue(panType);
-            file.ScalarPool[ThermalScalarIds.GasTypeId].SetValue(instrument.Status.Gas1.value);
+            file.ScalarPool[ThermalScalarIds.GasTypeId].SetValue(gas);
             file.ScalarPool[ThermalScalarIds.ExperimentId].SetValue(procedure.Guid);
             // A run whose layout asks for automatic calibration tells its results document so.
             bool calibration = procedure.TestInfo.TemplateName.value.StartsWith("TGA.CalibrationTypes");
@@ -66,6 +68,23 @@ namespace CalroVex.XmlRpc
             if (error != null)
                 throw new System.IO.IOException(error);
             return fileName;
+        }
+
+        /// <summary>
+        /// The purge gas the TGA panel selected: gas A (Gas 1 or 2), or with a blending line its blend with gas B (Gas 3 or 4)
+        /// at the blend's percentages; gives the id of gas A, or of gas B when the blend is all B.
+        /// </summary>
+        private static string PurgeGas(SimulatedInstrument instrument, out string id)
+        {
+            int Setting(string name) => instrument.Value<BaseInterface.TAIntSet>("Instrument.GDM.USBSetting." + name).value;
+            var status = instrument.Status;
+            string a = (Setting("GasSelectorSetting") == 0 ? status.Gas1 : status.Gas2).value;
+            string b = (Setting("GasSelectorSettingChannel3") == 0 ? status.Gas3 : status.Gas4).value;
+            int percent = Setting("BlendingLinePresent") == 1 ? Setting("BlendFlow2Percent") : 100;
+            id = percent > 0 ? a : b;
+            if (percent == 0 || percent == 100)
+                return iiAccessor.GetInstString(id);
+            return string.Format("{0} {1}% + {2} {3}%", iiAccessor.GetInstString(a), percent, iiAccessor.GetInstString(b), 100 - percent);
         }
 
         /// <summary>Writes a diagnostic test's data file into the instrument's share: the bulb's signal over the test.</summary>

@@ -79,7 +79,7 @@ namespace CalroVex.XmlRpc
             Add("Instrument.ControlPanel.PanNumbers", new TAListSet<int>(Enumerable.Range(1, TraySize).ToArray()));
             Add("Instrument.Diagnostics.TestType", new TAListSet<string>("TGA.Diagnostics.Test.Transducer.BulbCheck", "TGA.Diagnostics.Test.AutoSampler.Cycle") { selections = new[] { 0 } });
             Add("Instrument.GDM.USBSetting.BlendingLinePresent", new TAIntSet(1));
-            Add("Instrument.GDM.USBSetting.BlendFlow2Percent", new TAIntSet(50) { min = 0, max = 100 });
+            Add("Instrument.GDM.USBSetting.BlendFlow2Percent", new TAIntSet(100) { min = 0, max = 100 });
             Add("Instrument.GDM.USBSetting.GasSelectorSetting", new TAIntSet(0) { min = 0, max = 1 });
             Add("Instrument.GDM.USBSetting.GasSelectorSettingChannel3", new TAIntSet(0) { min = 0, max = 1 });
             Add("Instrument.GDM.USBSetting.Flow1Rate", new TADoubleSet(40) { min = 0, max = 100, units = "mL/min" });
@@ -89,7 +89,13 @@ namespace CalroVex.XmlRpc
             Add("Instrument.Preferences.SampleRate", new TADoubleSet(1) { min = 0.1, max = 60, units = "s" });
             Add("Instrument.Preferences.StopOnFlowError", new TABoolSet(true));
             for (int gas = 1; gas <= 4; gas++)
-                Add("Instrument.Preferences.Gas" + gas + "Type", new TAListSet<string>(Gases) { selections = new[] { gas - 1 } });
+            {
+                // The status names each gas as the gas-type preference (set on the Options page) says.
+                var type = new TAListSet<string>(Gases) { selections = new[] { gas - 1 } };
+                var name = Value<TAStringSet>("Instrument.StatusBlock.StatusParameters.Gas" + gas);
+                type.ValueChanged += (sender, e) => name.Update(type.items[type.selections[0]]);
+                Add("Instrument.Preferences.Gas" + gas + "Type", type);
+            }
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.ThermocoupleSerialNumber", new TAStringSet("TC-1001"));
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.BalanceSerialNumber", new TAStringSet("BAL-2002"));
             Add("Instrument.CustomDataObjs.Transducer.USBSetting.FurnaceSerialNumber", new TAStringSet("FUR-3003"));
@@ -109,6 +115,11 @@ namespace CalroVex.XmlRpc
             foreach (var signal in new[] { "Signal.Common.Temperature", "Signal.TGA.Weight", "Signal.TGA.BalancePurgeFlow", "Signal.TGA.SamplePurgeFlow",
                 "Signal.Common.FlowRateChannel3", "Signal.Common.TotalBlendFlow", "Signal.Common.RuntimeInfoTime" })
                 RealTimeBlock.SignalList.Add(new RealTimeSignal(signal, new TADoubleSet(0)));
+            for (int pan = 0; pan < TraySize; pan++)
+            {
+                PanWeights[pan] = 20 + 0.001 * random.Next(0, 20000);
+                SampleMasses[pan] = 5 + 0.01 * random.Next(0, 1500);
+            }
             status.InstrumentState.ValueChanged += (sender, e) =>
                 Startup.InstrumentState = e.NewValue == "Idle" ? ProcedureState.Idle : ProcedureState.Running;
             timer.Interval = 100;
@@ -125,18 +136,18 @@ namespace CalroVex.XmlRpc
         /// <summary>Where a run writes its data file when the procedure names no folder.</summary>
         public static string DataFolder { get; set; } = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "calrovex", "data");
 
-        /// <summary>Adds a procedure to the running queue: a ramp, or a Curie-point standard procedure.</summary>
+        /// <summary>What each tray pan holds (index 0 is pan 1), in mg: the empty pan's weight and its sample's mass.</summary>
+        public double[] PanWeights { get; } = new double[TraySize];
+        public double[] SampleMasses { get; } = new double[TraySize];
+
+        /// <summary>Adds a procedure to the running queue: a ramp, or the Curie-point standard procedure of the shipped template.</summary>
         public Procedure AddProcedure(bool curiePoint = false)
         {
-            var procedure = new Procedure();
-            procedure.Test.Segments.Add(new Segment("Ramp", new TADoubleSet(20) { Name = "Rate", units = "°C/min", min = 0.1, max = 100 }, new TADoubleSet(600) { Name = "Temperature", units = "°C", min = 25, max = 1200 }));
-            if (curiePoint)
-            {
-                procedure.TestInfo.TemplateName.value = "TGA.StandardTypes.CuriePoint";
-                procedure.TestInfo._TestType = procedure.TestInfo.TestType.value = "Curie Point";
-                procedure.SampleInfo.Name.value = "Trios.TGA.Standard.Nickel";
-            }
-            procedure.SampleInfo.SamplePanNumber.value = Queue.Count + 1;
+            string template = System.IO.Path.Combine(CalroVex.ThermalGeneral.iiAccessor.LocalStdTemplatePath, "TGA.StandardTypes.CuriePoint.tmp");
+            var procedure = curiePoint ? (Procedure)CalroVex.ThermalGeneral.iiAccessor.OpenTemplateFile(template) : new Procedure();
+            if (!curiePoint)
+                procedure.Test.Segments.Add(new Segment("Ramp", new TADoubleSet(20) { Name = "Rate", units = "°C/min", min = 0.1, max = 100 }, new TADoubleSet(600) { Name = "Temperature", units = "°C", min = 25, max = 1200 }));
+            procedure.SampleInfo.SamplePanNumber.value = Queue.Count % TraySize + 1;
             Queue.Add(procedure);
             return procedure;
         }
@@ -287,11 +298,11 @@ namespace CalroVex.XmlRpc
                     return true;
                 case "Tare":
                     var tare = Value<TAListSet<double>>("Instrument.ControlPanel.TareOffsetValues");
-                    RunPans("Tare", tare.selections, pan => Store(tare, pan, 0.001 * random.Next(1, 900)));
+                    RunPans("Tare", tare.selections, pan => Store(tare, pan, PanWeights[pan]));
                     return true;
                 case "PreWeigh":
                     var weights = Value<TAListSet<double>>("Instrument.ControlPanel.PreWeighValues");
-                    RunPans("PreWeigh", weights.selections, pan => Store(weights, pan, 5 + 0.01 * random.Next(0, 1500)));
+                    RunPans("PreWeigh", weights.selections, pan => Store(weights, pan, SampleMasses[pan]));
                     return true;
                 case "Punch":
                     RunPans("Punch", selected, pan =>
@@ -408,13 +419,27 @@ namespace CalroVex.XmlRpc
             Signal("Signal.Common.FlowRateChannel3").Update(Flow("Instrument.GDM.USBSetting.Flow2Rate") * 0.5 + Noise());
             Signal("Signal.Common.TotalBlendFlow").Update(Flow("Instrument.GDM.USBSetting.FlowTotalRate") + Noise());
             Signal("Signal.Common.Temperature").Update(25 + Noise());
-            Signal("Signal.TGA.Weight").Update((Status.SamplePanNumber.value == 0 ? 0 : 10 + Noise() * 0.01) - balanceOffset);
+            Signal("Signal.TGA.Weight").Update((Status.SamplePanNumber.value == 0 ? 0 : Reading(Status.SamplePanNumber.value) + Noise() * 0.01) - balanceOffset);
             Signal("Signal.Common.RuntimeInfoTime").Update(DateTime.Now.TimeOfDay.TotalSeconds);
+            if (ScheduledStart <= DateTime.Now && IsIdle)
+            {
+                ScheduledStart = null;
+                StartRun();
+            }
             if (steps.Count > 0 && DateTime.Now >= nextStep)
             {
                 steps.Dequeue()();
                 nextStep = DateTime.Now.AddMilliseconds(StepMilliseconds);
             }
+        }
+
+        /// <summary>What the balance reads with a pan of the tray loaded: the empty pan and its sample, less the pan's tare.</summary>
+        private double Reading(int pan)
+        {
+            if (pan < 1 || pan > TraySize)
+                return 0;
+            double tare = Value<TAListSet<double>>("Instrument.ControlPanel.TareOffsetValues").items[pan - 1];
+            return PanWeights[pan - 1] + SampleMasses[pan - 1] - (tare == NoValue ? 0 : tare);
         }
 
         public TADoubleSet Signal(string name)
