@@ -137,6 +137,7 @@ namespace Tests
             Assert.True(procedure.TestInfo.PreTestParams.WaitForStability.value);
             Assert.True(procedure.TestInfo.PostTestParams.EnableAirCool.value);
             Assert.Equal(80, procedure.TestInfo.PostTestParams.UnloadTemperatureMax.value);
+            Assert.True(procedure.TestInfo.PostTestParams.EnableUnloadTemp.value);
         }
 
         [Fact]

@@ -62,7 +62,9 @@ namespace Tests
             WaitFor(() => tray.Pans[1].ActionState == PanState.Actionstate.InProgress || tray.Pans[4].ActionState == PanState.Actionstate.InProgress);
             WaitFor(() => Instrument.IsIdle && tray.ButtonState == TrayControl.StartButtonState.Start, 15000);
             var weights = List("Instrument.ControlPanel.PreWeighValues").items;
-            Assert.True(weights[1] > 0 && weights[4] > 0 && weights[2] < -990);
+            // Pre-weigh measures the sample each pan holds.
+            Assert.Equal(UI(() => new[] { Instrument.SampleMasses[1], Instrument.SampleMasses[4] }), new[] { weights[1], weights[4] });
+            Assert.True(weights[2] < -990);
             WaitFor(() => tray.Pans[4].ActionState == PanState.Actionstate.Reserved);
 
             UI(() => Instrument.Status.InstrumentState.Update("Tare"));
@@ -84,7 +86,8 @@ namespace Tests
             Run(tray, 2, 5);
             WaitFor(() => Instrument.IsIdle && tray.ButtonState != TrayControl.StartButtonState.Stop, 15000);
             var offsets = List("Instrument.ControlPanel.TareOffsetValues").items;
-            Assert.True(offsets[2] > 0 && offsets[5] > 0);
+            // Tare measures each empty pan.
+            Assert.Equal(UI(() => new[] { Instrument.PanWeights[2], Instrument.PanWeights[5] }), new[] { offsets[2], offsets[5] });
             WaitFor(() => tray.Pans[5].ActionState == PanState.Actionstate.Tared);
 
             UI(() => Field<ToolStripMenuItem>(tab, "clearAllTarePansToolStripMenuItem").PerformClick());
