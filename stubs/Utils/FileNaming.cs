@@ -39,7 +39,7 @@ namespace CalroVex.Utils
                     case "instrumentserialnumber": value = instrument?.SerialNumber; break;
                     case "instrumenttype": value = instrument?.InstrumentTypeName; break;
                     // A procedure's run number is its place in the running queue.
-                    case "runnumber": value = instrument == null || procedure == null ? "" : iiAccessor.GetRunNoByProcGuid(instrument.Accessor, ((Procedure)procedure).Guid).ToString(); break;
+                    case "runnumber": value = instrument == null || sample == null ? "" : iiAccessor.GetRunNoByProcGuid(instrument.Accessor, ((Procedure)procedure).Guid).ToString(); break;
                     default: value = ""; break;
                 }
                 return FileUtils.RemoveInvalidPathChars(value ?? "", false);
