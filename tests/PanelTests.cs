@@ -68,6 +68,15 @@ namespace Tests
         }
 
         [Fact]
+        public void TgaPanelAddedOnceTheHostIsShownSyncsTheGasSelectorItShows()
+        {
+            // Added to the shown window, the panel sees that Gas A (not the hidden non-blended selector) is shown, and syncs it.
+            Assert.Equal(-1, UI(() => Field<ComboBox>(Tga, "comboBoxGasSelectorNonBlended").SelectedIndex));
+            Assert.Equal(Value<TAIntSet>("Instrument.GDM.USBSetting.GasSelectorSetting").value, UI(() => Field<ComboBox>(Tga, "comboBoxGasSelector").SelectedIndex));
+            Assert.Empty(UIExceptions);
+        }
+
+        [Fact]
         public void BlendPanelShowsOnlyWithABlendingLine()
         {
             bool Shown(int line) => UI(() =>

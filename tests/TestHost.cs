@@ -45,7 +45,7 @@ namespace Tests
                 started = new HostApp();
                 started.Connect(new InstrumentFactory(), HostSettings.Access("TGA"));
                 started.AddResultsFactories(new ResultsFileLoaderFactory(), new ResultsFileSaverFactory());
-                started.Load += (s, e) => ready.Set();
+                started.Shown += (s, e) => ready.Set();
                 Application.Run(started);
             });
             thread.SetApartmentState(ApartmentState.STA);

@@ -247,11 +247,15 @@ namespace CalroVex.Host
                 Controls.Add(Ribbon);
                 Controls.SetChildIndex(Ribbon, 2);
                 ControlPanels = thermal.CreateControlPanels();
-                foreach (var panel in ControlPanels.Reverse())
+                // The panels are added once the window is shown, as in a running application: they read what is shown then.
+                Shown += (s, e) =>
                 {
-                    panel.Dock = DockStyle.Top;
-                    side.Controls.Add(panel);
-                }
+                    foreach (var panel in ControlPanels.Reverse())
+                    {
+                        panel.Dock = DockStyle.Top;
+                        side.Controls.Add(panel);
+                    }
+                };
                 optionItem = thermal.CreateOptionItem();
                 // The ribbon's own Calibrate button has no handler of the module's: the host gives it its command.
                 foreach (var button in RibbonButtons(Ribbon).Where(b => (b.Tag as string) == "Calibrate"))

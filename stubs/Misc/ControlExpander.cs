@@ -1,4 +1,4 @@
-// Stand-in for the host application's custom controls (CalroVex.Misc.CustomControls): a header that shows or hides its attached panel.
+// Stand-in for the host application's custom controls (CalroVex.Misc.CustomControls): a header that folds its attached panel away (to no height) and back.
 using System;
 using System.Windows.Forms;
 
@@ -9,6 +9,7 @@ namespace CalroVex.Misc.CustomControls
         private readonly Button header = new Button { Dock = DockStyle.Fill, FlatStyle = FlatStyle.Flat, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
         private Control attachedPanel;
         private bool expanded = true;
+        private int expandedHeight;
 
         public ControlExpander()
         {
@@ -56,8 +57,13 @@ namespace CalroVex.Misc.CustomControls
 
         private void Apply()
         {
-            if (attachedPanel != null)
-                attachedPanel.Visible = expanded;
+            // The panel keeps its Visible while folded: the module reads that as its own choice of what to show.
+            if (attachedPanel != null && attachedPanel.Height > 0 != expanded)
+            {
+                if (!expanded)
+                    expandedHeight = attachedPanel.Height;
+                attachedPanel.Height = expanded ? expandedHeight : 0;
+            }
             header.Text = header.Text.TrimStart('▼', '▶', ' ');
         }
     }
