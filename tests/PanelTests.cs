@@ -52,9 +52,6 @@ namespace Tests
             Assert.Equal("70", UI(() => Field<TextBox>(Tga, "blendBPercentTextBox").Text));
             Click(Field<Button>(Tga, "blendAPercentSetButton"));
             Assert.Equal(30, Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value);
-            Type(a, "120");
-            Assert.Equal("30", UI(() => a.Text));
-            Assert.Equal(30, Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value);
 
             Type(Field<TextBox>(Tga, "txFlow2Rate"), "35");
             Click(Field<Button>(Tga, "btnSetFlow2"));
@@ -65,6 +62,19 @@ namespace Tests
             Click(Field<Button>(Tga, "button1"));
             Assert.Equal(string.Format(Resources.ErrorOnTotalFlowValue, 200), ErrorOn(Tga, total));
             Assert.Equal(60, Value<TADoubleSet>("Instrument.GDM.USBSetting.FlowTotalRate").value);
+        }
+
+        [Fact]
+        public void BlendBoxOutOfRangeKeepsItsErrorOverTheComplementAndSendsNothing()
+        {
+            var a = Field<TextBox>(Tga, "blendAPercentTextBox");
+            int sent = Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value;
+            Type(Field<TextBox>(Tga, "blendBPercentTextBox"), "70");
+            Type(a, "120");
+            Assert.Equal("30", UI(() => a.Text));
+            Assert.Equal(Resources.ControlPanelBlendingValueOutOfRange, ErrorOn(Tga, a));
+            Assert.Equal(sent, Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value);
+            Assert.Empty(UIExceptions);
         }
 
         [Fact]

@@ -631,13 +631,13 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
                     // not a number is also rejected.
                     if (!(int.TryParse(senderTextBox.Text, out value) && value >= 0) || value > 100)
                     {
-                        errorProvider1.SetError(sender as Control, Resources.ControlPanelBlendingValueOutOfRange);
                         TextBox otherTextBox = sender == blendAPercentTextBox ? blendBPercentTextBox : blendAPercentTextBox;
                         // The rejected box is overwritten with the complement of the other box.
                         // Example: the other box holds 30, so this box becomes "70". If the other
                         // box is not valid either, this box becomes "50". The new text raises
-                        // TextChanged again and is checked as a valid value.
+                        // TextChanged again, which clears the error, so the error is set after it.
                         senderTextBox.Text = (int.TryParse(otherTextBox.Text, out value) && value >= 0 && value <= 100) ? (100 - value).ToString(CultureInfo.InvariantCulture) : "50";
+                        errorProvider1.SetError(sender as Control, Resources.ControlPanelBlendingValueOutOfRange);
                         senderTextBox.SelectAll();
                     }
                     else
