@@ -157,6 +157,40 @@ namespace Tests
         }
 
         [Fact]
+        public void HomeTabStopCommandsEndRunsAsTheirNamesSay()
+        {
+            int errors = UIExceptions.Count;
+            System.Collections.Generic.IEnumerable<Control> All(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));
+            var home = UI(() => Host.Ribbon.Controls.OfType<RibbonTab>().Single(t => (t.Tag as string) == "HomeTab"));
+            var stop = UI(() => All(home).OfType<System.Windows.Forms.Button>().Single(b => ((b.Tag as WidgetBase)?.Tag as string) == "ControlStop"));
+            int files = UI(() => Instrument.DataFiles.Count);
+            var runs = UI(() =>
+            {
+                foreach (var done in Instrument.Queue) done.RunState = "Done";
+                var queued = new[] { Instrument.AddProcedure(), Instrument.AddProcedure(), Instrument.AddProcedure() };
+                Instrument.StartRun();
+                return queued;
+            });
+            WaitFor(() => runs[0].RunState == "Running");
+            Click(RibbonWidget("StopAndContinueNext"));
+            WaitFor(() => runs[1].RunState == "Running");
+            Click(RibbonWidget("StopAfterRun"));
+            WaitFor(() => Instrument.IsIdle);
+            Assert.Equal(new[] { "Stopped", "Done", "" }, UI(() => runs.Select(r => r.RunState).ToArray()));
+            UI(() => Instrument.StartRun());
+            WaitFor(() => runs[2].RunState == "Running");
+            Click(stop);
+            Assert.True(UI(() => runs[2].RunState == "Stopped" && Instrument.IsIdle));
+            var points = UI(() => Instrument.DataFiles.Skip(files).Select(f => Host.OpenResultsFile(f).Results.Zones.First().Matrix.PointCount).ToArray());
+            Assert.Equal(3, points.Length);
+            Assert.True(points[0] < points[1] && points[2] < points[1]);
+            // A stop leaves the sample in: the user unloads it.
+            Click(Field<ToolStripButton>(Host.ControlPanels[1], "buttonUnloadSample"));
+            WaitFor(() => Instrument.Status.SamplePanNumber.value == 0 && Instrument.IsIdle);
+            Assert.Empty(UIExceptions.Skip(errors));
+        }
+
+        [Fact]
         public void RibbonShowsDmcToServiceUsersWithTheToolAndCalibrateToUsersWhoMayCalibrate()
         {
             bool Visible(string chunk, UserLevel level, bool tool, Guardian guardian) => UI(() =>

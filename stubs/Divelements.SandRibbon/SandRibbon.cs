@@ -373,7 +373,7 @@ namespace Divelements.SandRibbon
             Popup popup = ribbonButton?.PopupWidget;
             Forms.Button button = new Forms.Button
             {
-                Text = popup == null ? widget.Text : widget.Text + " \u25BE",
+                Text = widget.Text,
                 Tag = widget,
                 Image = ribbonButton?.Image ?? (widget as MenuItem)?.Image,
                 AutoSize = true,
@@ -384,26 +384,29 @@ namespace Divelements.SandRibbon
             };
             if (!string.IsNullOrEmpty(widget.ToolTipText))
                 toolTip.SetToolTip(button, widget.ToolTipText);
-            Forms.ContextMenuStrip menu = null;
-            if (popup != null)
+            button.Click += (sender, e) => widget.PerformActivate();
+            if (popup == null)
+                return button;
+            // A button with a pop-up is split (DropDownStyle.Top): the button on top acts, the arrow below it drops the pop-up down.
+            Forms.ContextMenuStrip menu = new Forms.ContextMenuStrip { ShowItemToolTips = true };
+            popupMenus.Add(menu);
+            Forms.Button arrow = new Forms.Button { Text = "\u25BE", Tag = popup, AutoSize = true, AutoSizeMode = Forms.AutoSizeMode.GrowAndShrink };
+            arrow.Click += (sender, e) =>
             {
-                menu = new Forms.ContextMenuStrip { ShowItemToolTips = true };
-                popupMenus.Add(menu);
-            }
-            button.Click += (sender, e) =>
-            {
-                widget.PerformActivate();
-                if (menu != null && popup.Visible && !button.IsDisposed)
+                if (popup.Visible && !arrow.IsDisposed)
                 {
                     // The pop-up's items are listed afresh each time, so later changes to them show.
                     foreach (Forms.ToolStripItem old in menu.Items.Cast<Forms.ToolStripItem>().ToList())
                         old.Dispose();
                     menu.Items.Clear();
                     AddMenuItems(menu.Items, popup.Items);
-                    menu.Show(button, new Point(0, button.Height));
+                    menu.Show(arrow, new Point(0, arrow.Height));
                 }
             };
-            return button;
+            Forms.FlowLayoutPanel split = CreateFlowPanel(Enumerable.Empty<WidgetBase>(), Forms.FlowDirection.TopDown);
+            split.Controls.Add(button);
+            split.Controls.Add(arrow);
+            return split;
         }
 
         /// <summary>Lists widgets as menu entries: a Menu with a Text is a sub-menu, one without is a section between separators.</summary>

@@ -257,8 +257,12 @@ namespace CalroVex.Host
                     }
                 };
                 optionItem = thermal.CreateOptionItem();
-                // The ribbon's own Calibrate button has no handler of the module's: the host gives it its command.
-                foreach (var button in RibbonButtons(Ribbon).Where(b => (b.Tag as string) == "Calibrate"))
+                // The module's chunk tagged for the host's Home tab is shown there (the ribbon's tab tagged so).
+                foreach (var tab in Ribbon.Controls.OfType<Divelements.SandRibbon.RibbonTab>().Where(t => (t.Tag as string) == "HomeTab"))
+                    foreach (var chunk in tab.Chunks.Where(c => (c.Tag as string) == "HomeTabExperimentChunk"))
+                        chunk.Visible = true;
+                // The ribbon's own Calibrate and Stop buttons have no handler of the module's: the host gives them their commands.
+                foreach (var button in RibbonButtons(Ribbon).Where(b => (b.Tag as string) == "Calibrate" || (b.Tag as string) == "ControlStop"))
                     button.Activate += (s, e) => HandleCmd(new MenuItemWrapper(s));
             }
             return Instrument;
@@ -412,7 +416,7 @@ namespace CalroVex.Host
                     return false;
             }
             bool done = SimulatedInstrument != null && SimulatedInstrument.HostCommand(item.MenuCmd);
-            status.Text = (done ? "Sent " : "Not available in this host: ") + item.MenuCmd;
+            status.Text = done ? "Sent " + item.MenuCmd + "; instrument state: " + SimulatedInstrument.Status.InstrumentState.value : "Not available in this host: " + item.MenuCmd;
             return done;
         }
 

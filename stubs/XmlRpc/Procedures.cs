@@ -99,7 +99,7 @@ namespace CalroVex.XmlRpc
         public Test Test = new Test();
         public SampleInfo SampleInfo = new SampleInfo();
         public TestInfo TestInfo = new TestInfo();
-        /// <summary>Not yet run, running, or done.</summary>
+        /// <summary>Not yet run, running, done, or stopped before its end.</summary>
         public string RunState = "";
     }
 

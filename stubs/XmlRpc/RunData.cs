@@ -12,8 +12,8 @@ namespace CalroVex.XmlRpc
 {
     public static class RunData
     {
-        /// <summary>Writes the run of a procedure under its file path ("folder;template"); returns the file's name.</summary>
-        public static string Write(SimulatedInstrument instrument, Procedure procedure)
+        /// <summary>Writes the run of a procedure under its file path ("folder;template"), as far as it got (1 = whole); returns the file's name.</summary>
+        public static string Write(SimulatedInstrument instrument, Procedure procedure, double reached = 1)
         {
             DateTime start = DateTime.Now;
             var sample = procedure.SampleInfo;
@@ -61,7 +61,7 @@ namespace CalroVex.XmlRpc
 
             var zone = file.AddZone(ProcedureType.Default, ResultsFile.AddDefaultVariables.No, false);
             zone.Name = sample.Name.value;
-            Fill(zone.Matrix, procedure.Test, sample.SampleSize.value, CurieTemperature(procedure));
+            Fill(zone.Matrix, procedure.Test, sample.SampleSize.value, CurieTemperature(procedure), reached);
             string error = new ResultsFileSaverUA(fileName, file, null, true) { FileTime = start }.Save();
             if (error != null)
                 throw new System.IO.IOException(error);
@@ -107,10 +107,15 @@ namespace CalroVex.XmlRpc
 
         /// <summary>
         /// Time, temperature and weight every 6 s: equilibrations, ramps and isothermals as the segments say; the weight has
-        /// one loss around 400 °C, or for a Curie-point run the step of the magnet's pull at the transition.
+        /// one loss around 400 °C, or for a Curie-point run the step of the magnet's pull at the transition; a run stopped early
+        /// has that share of the whole run's points.
         /// </summary>
-        private static void Fill(ResultsMatrix matrix, Test test, double sampleSize, double curie)
+        private static void Fill(ResultsMatrix matrix, Test test, double sampleSize, double curie, double reached = 1)
         {
+            var whole = new ResultsMatrix();
+            if (reached < 1)
+                Fill(whole, test, sampleSize, curie);
+            int points = reached < 1 ? Math.Max(1, (int)(reached * whole.PointCount)) : int.MaxValue;
             matrix.AddVariable(VariableConstants.ExperimentTimeSeconds);
             matrix.AddVariable(ThermalVariableConstants.Temperature);
             matrix.AddVariable(ThermalVariableConstants.Weight);
@@ -118,6 +123,8 @@ namespace CalroVex.XmlRpc
             double time = 0, temperature = 30;
             void Point()
             {
+                if (matrix.PointCount >= points)
+                    return;
                 matrix.AddPoint(1);
                 int row = matrix.PointCount - 1;
                 matrix.SetValue(VariableConstants.ExperimentTimeSeconds, row, time, FromExperiment.Yes);

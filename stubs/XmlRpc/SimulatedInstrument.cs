@@ -147,15 +147,45 @@ namespace CalroVex.XmlRpc
             var pending = Queue.Where(p => p.RunState == "").ToList();
             if (!IsIdle || pending.Count == 0)
                 return false;
-            foreach (var procedure in pending)
-            {
-                steps.Enqueue(() => { procedure.RunState = "Running"; LoadPan(procedure.SampleInfo.SamplePanNumber.value); SetState("Test"); });
-                steps.Enqueue(() => { });
-                steps.Enqueue(() => { DataFiles.Add(RunData.Write(this, procedure)); procedure.RunState = "Done"; });
-            }
-            steps.Enqueue(() => LoadPan(0));
-            steps.Enqueue(() => SetState("Idle"));
+            stopAfterRun = false;
+            steps.Enqueue(RunNext);
             nextStep = DateTime.Now.AddMilliseconds(StepMilliseconds);
+            return true;
+        }
+
+        /// <summary>How many steps a run takes.</summary>
+        public const int RunSteps = 10;
+        private int runStep;
+        private bool stopAfterRun;
+
+        /// <summary>Starts the next queued procedure that has not run, unless the runs are to stop after the last one; else the runs are over.</summary>
+        private void RunNext()
+        {
+            var procedure = stopAfterRun ? null : Queue.FirstOrDefault(p => p.RunState == "");
+            if (procedure == null)
+            {
+                LoadPan(0);
+                SetState("Idle");
+                return;
+            }
+            procedure.RunState = "Running";
+            runStep = 1;
+            LoadPan(procedure.SampleInfo.SamplePanNumber.value);
+            SetState("Test");
+            for (int step = 2; step < RunSteps; step++)
+                steps.Enqueue(() => runStep++);
+            steps.Enqueue(() => { runStep++; EndRun(); RunNext(); });
+        }
+
+        /// <summary>Ends the running run, if one runs: it writes its data file as far as it got; false when none runs.</summary>
+        private bool EndRun()
+        {
+            var procedure = Queue.FirstOrDefault(p => p.RunState == "Running");
+            if (procedure == null)
+                return false;
+            double reached = (double)runStep / RunSteps;
+            DataFiles.Add(RunData.Write(this, procedure, reached));
+            procedure.RunState = reached < 1 ? "Stopped" : "Done";
             return true;
         }
 
@@ -264,8 +294,21 @@ namespace CalroVex.XmlRpc
                     Run(command == "ResetAutoSampler" ? "Reset" : "Park", () => LoadPan(0));
                     return true;
                 case "ControlStop":
-                case "StopAfterRun":
                     Stop();
+                    return true;
+                case "StopAfterRun":
+                    stopAfterRun = true;
+                    return true;
+                case "StopAndContinueNext":
+                    if (EndRun())
+                    {
+                        steps.Clear();
+                        RunNext();
+                    }
+                    return true;
+                case "InstrumentShutdown":
+                    Stop();
+                    SetState("Shutdown");
                     return true;
             }
             return false;
@@ -323,6 +366,7 @@ namespace CalroVex.XmlRpc
 
         private bool Stop()
         {
+            EndRun();
             steps.Clear();
             if (Status.DiagnosticsStatus.value == "Common.Diagnostics.State.Test")
                 Status.DiagnosticsStatus.Update("Common.Diagnostics.State.Aborted");
