@@ -67,6 +67,7 @@ namespace Tests
         [Fact]
         public void BlendBoxOutOfRangeKeepsItsErrorOverTheComplementAndSendsNothing()
         {
+            int errors = UIExceptions.Count;
             var a = Field<TextBox>(Tga, "blendAPercentTextBox");
             int sent = Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value;
             Type(Field<TextBox>(Tga, "blendBPercentTextBox"), "70");
@@ -74,16 +75,17 @@ namespace Tests
             Assert.Equal("30", UI(() => a.Text));
             Assert.Equal(Resources.ControlPanelBlendingValueOutOfRange, ErrorOn(Tga, a));
             Assert.Equal(sent, Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value);
-            Assert.Empty(UIExceptions);
+            Assert.Empty(UIExceptions.Skip(errors));
         }
 
         [Fact]
         public void TgaPanelAddedOnceTheHostIsShownSyncsTheGasSelectorItShows()
         {
+            int errors = UIExceptions.Count;
             // Added to the shown window, the panel sees that Gas A (not the hidden non-blended selector) is shown, and syncs it.
             Assert.Equal(-1, UI(() => Field<ComboBox>(Tga, "comboBoxGasSelectorNonBlended").SelectedIndex));
             Assert.Equal(Value<TAIntSet>("Instrument.GDM.USBSetting.GasSelectorSetting").value, UI(() => Field<ComboBox>(Tga, "comboBoxGasSelector").SelectedIndex));
-            Assert.Empty(UIExceptions);
+            Assert.Empty(UIExceptions.Skip(errors));
         }
 
         [Fact]
