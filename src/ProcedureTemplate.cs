@@ -667,8 +667,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
             {
                 if (dataGrid != null)
                 {
-                    // The target is the grid's remembered row, set by header clicks, combo clicks
-                    // and GridRowSelectedIndex.
+                    // The target is the grid's remembered row, set by header clicks, combo clicks,
+                    // the hover that moves the combo onto a row and GridRowSelectedIndex.
                     var rowIndex = dataGrid.Name == "C_DataGrid" ? _grid1RowSelectedIndex : _grid2RowSelectedIndex;
                     //first, validate there is combox sender
                     //next, update the dataGrid based on the new value.
@@ -754,6 +754,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
                                 dataGrid.Rows[dataGridViewCellEventArgs.RowIndex].Cells[column.Index].Value as
                                     string;
                             cmbStandards.Bounds = rect;
+                            _grid1RowSelectedIndex = dataGridViewCellEventArgs.RowIndex;
                             cmbStandards.Visible = true;
                             cmbStandards.BringToFront();
                         }
@@ -763,6 +764,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
                                 dataGrid.Rows[dataGridViewCellEventArgs.RowIndex].Cells[column.Index].Value as
                                     string;
                             cmbStandards2.Bounds = rect;
+                            _grid2RowSelectedIndex = dataGridViewCellEventArgs.RowIndex;
                             cmbStandards2.Visible = true;
                             cmbStandards2.BringToFront();
                         }
@@ -781,7 +783,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             var dataGrid = sender as DataGridView;
             // This keeps the current row highlighted after the pointer leaves, falling back to row
             // 0.
-            if (dataGrid != null && dataGrid.CurrentCell.RowIndex >= 0)
+            if (dataGrid != null && dataGrid.CurrentCell?.RowIndex >= 0)
                 dataGrid.Rows[dataGrid.CurrentCell.RowIndex].Selected = true;
             else if (dataGrid != null) dataGrid.Rows[0].Selected = true;
         }
@@ -1893,12 +1895,12 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     uControl.Text = Convert.ToString(range[1]);
                     // Writing the cell raises CellValueChanged, which calls this method again. The
                     // bound is in range on that second pass, so the re-entry stops there.
-                    dgv.Rows[rowIndex].Cells[idx].Value = Convert.ToString(range[1]);
+                    dgv.Rows[rowIndex].Cells[idx].Value = (float)range[1];
                 }
                 else if (Convert.ToInt32(dgv.Rows[rowIndex].Cells[idx].Value) < range[0])
                 {
                     uControl.Text = Convert.ToString(range[0]);
-                    dgv.Rows[rowIndex].Cells[idx].Value = Convert.ToString(range[0]);
+                    dgv.Rows[rowIndex].Cells[idx].Value = (float)range[0];
                 }
             }
             //for some reasons, the DataGridView will steal the focus away even these steps were finished.
@@ -1926,12 +1928,12 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 else if (Convert.ToInt32(dgv.Rows[rowIndex].Cells[idx].Value) > range[1])
                 {
                     lControl.Text = Convert.ToString(range[1]);
-                    dgv.Rows[rowIndex].Cells[idx].Value = Convert.ToString(range[1]);
+                    dgv.Rows[rowIndex].Cells[idx].Value = (float)range[1];
                 }
                 else if (Convert.ToInt32(dgv.Rows[rowIndex].Cells[idx].Value) < range[0])
                 {
                     lControl.Text = Convert.ToString(range[0]);
-                    dgv.Rows[rowIndex].Cells[idx].Value = Convert.ToString(range[0]);
+                    dgv.Rows[rowIndex].Cells[idx].Value = (float)range[0];
                 }
             }
 
@@ -1950,13 +1952,13 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     var idx = panCol.Index;
                     var number = Convert.ToInt32(dgv.Rows[rowIndex].Cells[idx].Value);
                     // Pan numbers from 0 to 50 are kept. A negative number becomes 0, and anything
-                    // above 50 becomes 25 rather than 50, so 60 turns into 25. The written string
+                    // above 50 becomes 25 rather than 50, so 60 turns into 25. The written number
                     // raises CellValueChanged again, and that second pass finds the value in
                     // range.
                     if (number < 0)
-                        dgv.Rows[rowIndex].Cells[idx].Value = "0";
+                        dgv.Rows[rowIndex].Cells[idx].Value = 0;
                     if (number > 50)
-                        dgv.Rows[rowIndex].Cells[idx].Value = "25";
+                        dgv.Rows[rowIndex].Cells[idx].Value = 25;
                 }
                 dgv.Focus();
             }

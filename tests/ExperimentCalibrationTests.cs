@@ -95,6 +95,42 @@ namespace Tests
         }
 
         [Fact]
+        public void StandardsComboPicksIntoTheRowThePointerMovedItTo()
+        {
+            var form = OpenSetUp(DialogResult.No);
+            var grid = Control<DataGridView>(form, "C_DataGrid");
+            UI(() =>
+            {
+                Control<Button>(form, "C_AddExperiment").PerformClick();
+                Control<Button>(form, "C_AddExperiment").PerformClick();
+                Call(grid, "OnCellMouseEnter", new DataGridViewCellEventArgs(0, 1));
+                PickStandard(form, "Nickel");
+                Call(grid, "OnCellMouseEnter", new DataGridViewCellEventArgs(0, 2));
+                PickStandard(form, "Ni83Co17");
+            });
+            Assert.Equal(new[] { "Alumel", "Nickel", "Ni83Co17" }, UI(() => form.tempCalLimits.Select(l => l.ReferenceMaterial).ToArray()));
+            Assert.Empty(UI(() => UIExceptions.ToList()));
+        }
+
+        [Fact]
+        public void LimitAndPanBeyondTheirRangeAreQueuedClamped()
+        {
+            var form = OpenSetUp(DialogResult.No);
+            var grid = Control<DataGridView>(form, "C_DataGrid");
+            int before = UI(() => Instrument.Queue.Count);
+            UI(() =>
+            {
+                grid.Rows[0].Cells["UpperLimit"].Value = 1500f;
+                grid.Rows[0].Cells["PanNumber"].Value = 60;
+                Field<Button>(form, "queueButton").PerformClick();
+            });
+            var queued = UI(() => Instrument.Queue.Skip(before).Single());
+            Assert.Equal(1200.0, queued.Test.Segments[3].Parameters[1].value);
+            Assert.Equal(25, queued.SampleInfo.SamplePanNumber.value);
+            Assert.Empty(UI(() => UIExceptions.ToList()));
+        }
+
+        [Fact]
         public void QueueRunAndScheduleOneProcedurePerRowIntoTheDataFolder()
         {
             var form = OpenSetUp(DialogResult.No);
