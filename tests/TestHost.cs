@@ -116,10 +116,11 @@ namespace Tests
             return (string)typeof(CalroVex.ThermalInstruments.NGTGA.TGAInstrument).Assembly.GetType("CalroVex.ThermalInstruments.NGTGA." + type).GetProperty("DocumentTitle").GetValue(null);
         }
 
-        /// <summary>Opens the document of that type from a fresh Calibrate list, as the user does (on the UI thread); returns its tab.</summary>
+        /// <summary>Opens a new document of that type from a Calibrate list of the instrument's new document lists (on the UI thread); returns its tab.</summary>
         public static Control OpenFromCalibrate(string type)
         {
-            var list = host.ShowCalibrate();
+            var lists = ((IThermalInstrument)host.Instrument).CreateCalibrationDocuments();
+            var list = new CalibrateDialog(lists, lists);
             list.Open(list.Titles.IndexOf(DocumentTitle(type)));
             return (Control)host.ActiveView;
         }

@@ -31,13 +31,11 @@ namespace Tests
             UI(() => Host.UserLevel = UserLevel.Standard);
         }
 
-        /// <summary>Opens a tray tab from a fresh Calibrate list (new documents); returns its tray.</summary>
+        /// <summary>Opens a tray tab (a new one) from a fresh Calibrate list; returns its tray.</summary>
         private static (Control Tab, TrayControl Tray) OpenTray(string document, UserLevel level = UserLevel.Standard)
         {
             return UI(() =>
             {
-                Host.UserLevel = level;
-                Host.UserLevel = level == UserLevel.Standard ? UserLevel.Advanced : UserLevel.Standard;
                 Host.UserLevel = level;
                 var tab = OpenFromCalibrate("Calibrations." + document);
                 return (tab, Field<ProgressTrayControl>(tab, "progressTray").Tray);

@@ -12,11 +12,12 @@ namespace CalroVex.Host
         private readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
         private readonly List<(ICalibrationDocuments Manager, ICalibrationDocumentSettings Settings)> entries;
 
-        public CalibrateDialog(IEnumerable<ICalibrationDocuments> managers)
+        /// <summary>Lists the managers' documents; each opens through the opener at its manager's place.</summary>
+        public CalibrateDialog(IEnumerable<ICalibrationDocuments> managers, IList<ICalibrationDocuments> openers)
         {
             Text = "Calibrate";
             Size = new Size(420, 340);
-            entries = managers.SelectMany(m => Enumerable.Range(0, m.Count).Select(i => (m, m[i]))).ToList();
+            entries = managers.SelectMany((m, k) => Enumerable.Range(0, m.Count).Select(i => (openers[k], m[i]))).ToList();
             list.Items.AddRange(entries.Select(e => (object)(e.Settings.Title + " - " + e.Settings.Description)).ToArray());
             var open = new Button { Text = "Open", Dock = DockStyle.Bottom };
             open.Click += (s, e) => Open(list.SelectedIndex);

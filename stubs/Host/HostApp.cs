@@ -356,9 +356,13 @@ namespace CalroVex.Host
         }
 
         private NGExperimentForm experiment;
-        private ICalibrationDocuments[] calibrationDocuments;
+        private ICalibrationDocuments[] calibrationDocuments, madeDocuments;
+        private IInstrument madeFor;
 
-        /// <summary>The Calibrate list of the instrument's documents, as the user's settings allow (made anew when they change).</summary>
+        /// <summary>
+        /// The Calibrate list of the instrument's documents, as the user's settings allow (made anew when they change);
+        /// the documents open through the instrument's first lists, which keep the documents already made.
+        /// </summary>
         public CalibrateDialog ShowCalibrate()
         {
             var thermal = Instrument as IThermalInstrument;
@@ -366,7 +370,12 @@ namespace CalroVex.Host
                 return null;
             if (calibrationDocuments == null)
                 calibrationDocuments = thermal.CreateCalibrationDocuments();
-            return new CalibrateDialog(calibrationDocuments);
+            if (madeFor != Instrument)
+            {
+                madeFor = Instrument;
+                madeDocuments = calibrationDocuments;
+            }
+            return new CalibrateDialog(calibrationDocuments, madeDocuments);
         }
 
         public Guardian Guardian
