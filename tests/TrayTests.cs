@@ -110,6 +110,20 @@ namespace Tests
             Assert.False(File.Exists(file));
         }
 
+        [Fact]
+        public void WithNoPanCheckedTheTraySaysSoAndStartsNothing()
+        {
+            foreach (var (document, level) in new[] { ("PreweighCalDoc", UserLevel.Standard), ("TareDoc", UserLevel.Standard), ("PunchCycleTestDoc", UserLevel.Advanced) })
+            {
+                var (tab, tray) = OpenTray(document, level);
+                UI(() => tray.PressCenterButton());
+                Assert.Equal(TrayControl.StartButtonState.NoCheckItemSelected, UI(() => tray.ButtonState));
+                Assert.True(UI(() => Instrument.IsIdle));
+            }
+            System.Threading.Thread.Sleep(300);
+            Assert.Empty(UI(() => UIExceptions.ToList()));
+        }
+
         private static void Open(Control tab) { UI(() => Host.ActiveDoc = ((CalroVex.Utils.IDocTab)tab).Doc); }
     }
 }

@@ -67,12 +67,20 @@ namespace CalroVex.Misc.CustomControls
         {
             bool selected = Pans[pan].SelectedState != PanState.Selectedstate.Selected;
             Pans[pan].SelectedState = selected ? PanState.Selectedstate.Selected : PanState.Selectedstate.None;
+            if (selected && ButtonState == StartButtonState.NoCheckItemSelected)
+                ButtonState = StartButtonState.Start;
             Invalidate();
             ItemCheckStateChanged?.Invoke(this, new TrayCheckChangedArgs(pan, selected));
         }
 
-        /// <summary>Presses the centre button.</summary>
-        public void PressCenterButton() { CenterButtonPressed?.Invoke(this, EventArgs.Empty); }
+        /// <summary>Presses the centre button; with no pan checked, nothing starts and the button says so (a running command can still be stopped).</summary>
+        public void PressCenterButton()
+        {
+            if (CheckedItems == 0 && ButtonState != StartButtonState.Stop)
+                ButtonState = StartButtonState.NoCheckItemSelected;
+            else
+                CenterButtonPressed?.Invoke(this, EventArgs.Empty);
+        }
 
         private Rectangle PanBounds(int pan)
         {
