@@ -15,6 +15,7 @@ using CalroVex.ThermalInstruments.NGTGA.Calibrations;
 using CalroVex.ThermalInstruments.NGTGA.Diagnostics;
 using CalroVex.ThermalResources.Properties;
 using CalroVex.Utils;
+using CalroVex.XmlRpc;
 using CalroVex.XmlRpc.BaseInterface;
 using Xunit;
 using static Tests.TestHost;
@@ -171,6 +172,26 @@ namespace Tests
             Assert.Single(UI(() => ((Control)tab).Controls.OfType<WeightCalForm>().ToList()));
             var offline = UI(() => OpenOffline(WeightTitle));
             Assert.Empty(UI(() => ((Control)offline).Controls.OfType<WeightCalForm>().ToList()));
+        }
+
+        [Fact]
+        public void WeightCalibrationComputesSlopeAndBiasFromTheBalanceAndRefusesABadWeight()
+        {
+            var tab = WithSettings(UserLevel.Standard, HostApp.GuardianWith(true), () => Open(WeightTitle));
+            var form = UI(() => ((Control)tab).Controls.OfType<WeightCalForm>().Single());
+            double Value(string name) => UI(() => Instrument.Value<TADoubleSet>("Instrument.CustomDataObjs.Transducer.USBSetting.WeightCal." + name).value);
+            UI(() => { Field<TextBox>(form, "knownWeight").Text = "50"; Field<Button>(form, "calibrate").PerformClick(); });
+            Assert.Equal(1 / SimulatedInstrument.BalanceGain, Value("Slope"), 1e-4);
+            Assert.Equal(-SimulatedInstrument.BalanceZeroError / SimulatedInstrument.BalanceGain, Value("Bias"), 2e-3);
+            Assert.Equal(50, Value("KnownWeight"));
+            Assert.Equal(Value("Slope").ToString(), UI(() => Field<ListView>(form, "values").Items[0].SubItems[1].Text));
+            foreach (var bad in new[] { "", "-5" })
+            {
+                UI(() => { Field<TextBox>(form, "knownWeight").Text = bad; Field<Button>(form, "calibrate").PerformClick(); });
+                Assert.Contains("known weight", TAMessageBox.Shown.Last());
+                Assert.Equal(50, Value("KnownWeight"));
+            }
+            Assert.Empty(UI(() => UIExceptions.ToList()));
         }
 
         [Fact]

@@ -417,6 +417,15 @@ namespace CalroVex.XmlRpc
             }
         }
 
+        /// <summary>The balance's own gain and zero error: with a mass on it, it reads gain × mass + zero error (in mg), give or take 0.001 mg.</summary>
+        public const double BalanceGain = 0.9986, BalanceZeroError = 0.0125;
+
+        /// <summary>What the balance reads, in mg, with that mass (mg) on it.</summary>
+        public double ReadBalance(double mass)
+        {
+            return BalanceGain * mass + BalanceZeroError + (random.NextDouble() - 0.5) * 0.002;
+        }
+
         public TADoubleSet Signal(string name)
         {
             return (TADoubleSet)RealTimeBlock.SignalList[RealTimeBlock.SignalList.Contains(name)].Data;
