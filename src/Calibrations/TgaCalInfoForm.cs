@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalGeneral.ExperimentHistory;
@@ -12,7 +13,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
     /// <summary>
     /// Shows one calibration record in the panel it is given: its details, whether the instrument
     /// uses the latest calibration of that type, and the instrument's earlier calibrations of that
-    /// type to choose from. Apply sends the chosen set to the instrument.
+    /// type to choose from. Apply sends this view's choice to the instrument.
     /// </summary>
     public class TgaCalInfoForm : UserControl
     {
@@ -47,9 +48,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
             chkUseLatest.CheckedChanged += (sender, e) => { cmbHistory.Enabled = !chkUseLatest.Checked; UpdateApplyCancelButtons(); };
             cmbHistory.SelectedIndexChanged += (sender, e) => OnHistorySelected();
-            btnApply.Click += (sender, e) => GeneralCalibrationTab.SetClibrationSettoInstrument(accessor, GeneralCalibrationTab.GetSelectedSetGuids(), parent);
+            btnApply.Click += (sender, e) => Apply(parent);
             btnCancel.Click += (sender, e) => UpdateView(DataObject as dbBaseTCalData);
-            btnNewCalibration.Click += (sender, e) => (Utils.MainApp.App as Utils.ICmdConsumer)?.HandleCmd(new Utils.MenuItemWrapper(new { Tag = "Calibrate" }));
 
             parent.Controls.Add(this);
             BringToFront();
@@ -90,6 +90,15 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             bool changed = shown != null && (SelectedCalGuid ?? "Common.Strings.CalGuidNone") != shown.calibrationGuid;
             bool ready = accessor.Startup.InstrumentState == ProcedureState.Ready;
             btnApply.Enabled = btnCancel.Enabled = ready && changed;
+        }
+
+        /// <summary>Sends this view's choice to the instrument, then shows the record of its type that the instrument now uses (or an empty one).</summary>
+        private void Apply(Panel parent)
+        {
+            string choice = chkUseLatest.Checked ? "Common.Strings.CalGuidLatest" : SelectedCalGuid ?? "Common.Strings.CalGuidNone";
+            GeneralCalibrationTab.SetClibrationSettoInstrument(accessor, new[] { choice }, parent);
+            var type = DataObject.GetType();
+            UpdateView((dbBaseTCalData)(GeneralCalibrationTab.InstCalSet.FirstOrDefault(r => r?.GetType() == type) ?? Activator.CreateInstance(type)));
         }
 
         private void OnHistorySelected()
