@@ -31,13 +31,11 @@ namespace Tests
             UI(() => Host.UserLevel = UserLevel.Standard);
         }
 
-        /// <summary>Opens a tray tab from a fresh Calibrate list (new documents); returns its tray.</summary>
+        /// <summary>Opens a tray tab (a new one) from a fresh Calibrate list; returns its tray.</summary>
         private static (Control Tab, TrayControl Tray) OpenTray(string document, UserLevel level = UserLevel.Standard)
         {
             return UI(() =>
             {
-                Host.UserLevel = level;
-                Host.UserLevel = level == UserLevel.Standard ? UserLevel.Advanced : UserLevel.Standard;
                 Host.UserLevel = level;
                 var tab = OpenFromCalibrate("Calibrations." + document);
                 return (tab, Field<ProgressTrayControl>(tab, "progressTray").Tray);
@@ -113,6 +111,20 @@ namespace Tests
             Open(tab);
             Click(Field<Button>(tab, "buttonClearFile"));
             Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void WithNoPanCheckedTheTraySaysSoAndStartsNothing()
+        {
+            foreach (var (document, level) in new[] { ("PreweighCalDoc", UserLevel.Standard), ("TareDoc", UserLevel.Standard), ("PunchCycleTestDoc", UserLevel.Advanced) })
+            {
+                var (tab, tray) = OpenTray(document, level);
+                UI(() => tray.PressCenterButton());
+                Assert.Equal(TrayControl.StartButtonState.NoCheckItemSelected, UI(() => tray.ButtonState));
+                Assert.True(UI(() => Instrument.IsIdle));
+            }
+            System.Threading.Thread.Sleep(300);
+            Assert.Empty(UI(() => UIExceptions.ToList()));
         }
 
         private static void Open(Control tab) { UI(() => Host.ActiveDoc = ((CalroVex.Utils.IDocTab)tab).Doc); }
