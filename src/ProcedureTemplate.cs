@@ -537,8 +537,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (!(pnlTest.Controls["C_DataGrid"] is DataGridView dataGrid)) return;
             if (dataGrid.SelectedRows.Count == 0) return;
             int idx = dataGrid.SelectedRows[0].Index;
-            // With the grid bound to tempCalLimits, removing the row also removes its list entry.
-            dataGrid.Rows.RemoveAt(idx);
+            // The grid is bound to tempCalLimits: removing the list entry also removes its row.
+            ((System.Collections.IList)dataGrid.DataSource).RemoveAt(idx);
             if (idx > 0)
                 dataGrid.Rows[idx - 1].Selected = true;
             SetGridViewHeight(pnlTest.Controls["C_DataGrid"] as DataGridView);
@@ -2046,7 +2046,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (dataGrid.SelectedCells.Count == 0) return;
             // This removes the row of the current cell.
             int idx = dataGrid.CurrentCell.RowIndex;
-            dataGrid.Rows.RemoveAt(idx);
+            ((System.Collections.IList)dataGrid.DataSource).RemoveAt(idx);
             // At one row or fewer, the button hides, so at least one row stays.
             if (((DataGridView)pnlTest.Controls[dataGrid.Name]).RowCount <= 1)
                 pnlTest.Controls[((Button)sender).Name].Hide();

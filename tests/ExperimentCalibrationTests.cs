@@ -80,7 +80,7 @@ namespace Tests
             UI(() => Control<Button>(form, "C_AddExperiment").PerformClick());
             Assert.Equal(2, UI(() => grid.RowCount));
             UI(() => Control<Button>(form, "C_RemoveExperiment").PerformClick());
-            Assert.Equal(1, UI(() => grid.RowCount));
+            Assert.Equal(new[] { 1, 1 }, UI(() => new[] { grid.RowCount, form.tempCalLimits.Count }));
 
             UI(() => PickStandard(form, "Nickel"));
             Assert.Equal(358.2f, UI(() => form.tempCalLimits[0].MeltTemp));
