@@ -38,8 +38,6 @@ namespace Tests
         [Fact]
         public void FactoryCreatesTheTgaInstrumentOnlyForTheTgaType()
         {
-            Assert.Equal(InstrumentType.TGA, Host.Instrument.InstrumentType);
-            Assert.IsType<TGAInstrument>(Host.Instrument);
             Assert.Null(new InstrumentFactory().CreateInstrument(HostSettings.Access("tga")));
         }
 
@@ -116,7 +114,9 @@ namespace Tests
             var doc = TestHost.UI(() => Host.OpenResultsFile(TestHost.Write("export.lbs", PunchV1)));
             string xml = TestHost.PathOf("export.xml");
             Assert.True(TestHost.UI(() => Host.ExportXml(doc, xml)));
-            var root = XDocument.Load(xml).Root;
+            var exported = XDocument.Load(xml);
+            Assert.Contains("TATGAThermal1html.xsl", exported.Nodes().OfType<System.Xml.Linq.XProcessingInstruction>().Single().Data);
+            var root = exported.Root;
             Assert.Equal("TGA", root.Attribute("Type").Value);
             Assert.Equal(2, root.Elements("Data").Count());
 

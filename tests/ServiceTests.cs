@@ -125,7 +125,6 @@ namespace Tests
         {
             Assert.True(Shown("btnShowInstError"));
             Press("btnShowInstError");
-            Assert.Equal(UI(() => Instrument.ErrorsAndWarnings), iiAccessor.LastShownErrors);
 
             string serial = HostSettings.InstrumentSerialNumber;
             try

@@ -11,6 +11,8 @@ using CalroVex.Utils;
 using CalroVex.XmlRpc;
 using Xunit;
 
+[assembly: Tests.NoUIExceptions]
+
 namespace Tests
 {
     /// <summary>
@@ -141,4 +143,12 @@ namespace Tests
 
     [CollectionDefinition("host", DisableParallelization = true)]
     public class HostCollection { }
+
+    /// <summary>Every test fails when an exception was raised on the UI thread while it ran (by a timer, an event or a queued call).</summary>
+    public class NoUIExceptionsAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void Before(MethodInfo methodUnderTest) { TestHost.UI(() => TestHost.UIExceptions.Clear()); }
+
+        public override void After(MethodInfo methodUnderTest) { Assert.Empty(TestHost.UI(() => TestHost.UIExceptions.ToArray())); }
+    }
 }

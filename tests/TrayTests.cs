@@ -124,7 +124,6 @@ namespace Tests
                 Assert.True(UI(() => Instrument.IsIdle));
             }
             System.Threading.Thread.Sleep(300);
-            Assert.Empty(UI(() => UIExceptions.ToList()));
         }
 
         private static void Open(Control tab) { UI(() => Host.ActiveDoc = ((CalroVex.Utils.IDocTab)tab).Doc); }

@@ -217,7 +217,6 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 			calBase.experimentGuid			= expId;
 			calBase.calibrationGuid			= calId;
 
-			calBase.datetime				= DateTime.Now;
 			calBase.name					= nameStr;
 			calBase.description				= descStr;
 

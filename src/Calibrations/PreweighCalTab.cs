@@ -210,7 +210,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 {
                 // The value is written to the local control panel object and also sent to the
                 // instrument.
-                iiAccessor.SetObjectField("PreWeighValues", CalibrationInstrumentHelper.InstControlPanel, new object[] { value });
+                iiAccessor.SetObjectField("PreWeighValues", CalibrationInstrumentHelper.InstControlPanel, value);
              TAXmlRpcProxyBase.CallRemoteMethod("Instrument.ControlPanel.PreWeighValues",
                  typeof(TAListSet<double>),
                  accessor.Startup,

@@ -9,7 +9,6 @@ using CalroVex.CommonComponents.Analysis;
 using CalroVex.CommonComponents.Analysis.Models;
 using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.ResultsHandler;
-using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.CommonComponents.Variables;
 using CalroVex.ThermalGeneral;
 using CalroVex.ThermalGeneral.Analysis;

@@ -71,7 +71,7 @@ namespace CalroVex.CommonComponents.ResultsHandler
 
 namespace CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral
 {
-    public enum InstrumentType { Unknown, TGA, QS, TGAFTIR, NGTGA, NG_TGADMA, TGA_EXPLORER }
+    public enum InstrumentType { Unknown, TGA, QS, TGAFTIR, NGTGA, NG_TGADMA }
 
     public enum InstrumentRange { TGA, CascadeCore, NGTGADualRange }
 
@@ -99,8 +99,14 @@ namespace CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral
         IInstrument CreateInstrument(CalroVex.XmlRpc.BaseInterface.INST_ACCESS instAccess);
     }
 
+    /// <summary>The host application, which has the instrument (the interface the instrument modules' files find unqualified).</summary>
+    public interface IHasInstrument : CalroVex.ThermalInstruments.IHasInstrument { }
+}
+
+namespace CalroVex.ThermalInstruments
+{
     public interface IHasInstrument
     {
-        IInstrument Instrument { get; }
+        CommonComponents.ResultsHandler.InstrumentGeneral.IInstrument Instrument { get; }
     }
 }

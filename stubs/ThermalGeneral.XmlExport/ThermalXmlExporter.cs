@@ -28,14 +28,18 @@ namespace CalroVex.ThermalGeneral.XmlExport
         protected abstract void AddFactors(XmlExportDatasetDataFromResults data);
         protected abstract string GetEnvironmentalController();
 
-        /// <summary>Writes the zones of a results file that this exporter can export to an XML file.</summary>
+        /// <summary>Writes the zones of a results file that this exporter can export to an XML file, with the schema's stylesheet.</summary>
         public void Export(ResultsFile results, string schema, string fileName)
         {
             Results = results;
             ZonesToExport = results.Zones.Where(z => CanExport(schema, z.ProcedureType, 0)).ToList();
             object dataset = CreateTaDataset();
-            using (var stream = File.Create(fileName))
-                new XmlSerializer(dataset.GetType()).Serialize(stream, dataset);
+            using (var writer = System.Xml.XmlWriter.Create(fileName, new System.Xml.XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartDocument();
+                writer.WriteProcessingInstruction("xml-stylesheet", "type=\"text/xsl\" href=\"" + GetStyleSheetName(schema) + "\"");
+                new XmlSerializer(dataset.GetType()).Serialize(writer, dataset);
+            }
         }
 
         protected TA_DatasetSource CreateTaSource()

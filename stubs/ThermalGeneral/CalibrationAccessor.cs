@@ -65,9 +65,10 @@ namespace CalroVex.ThermalGeneral.ExperimentHistory
             return Instrument.CalibrationSet.Select(g => g == Latest ? records.LastOrDefault() : records.FirstOrDefault(r => Guid(r) == g)).ToArray();
         }
 
-        /// <summary>Adds a record to the instrument's history; returns its GUID. With makeActive it becomes the instrument's set.</summary>
+        /// <summary>Adds a record to the instrument's history, dated as it is stored; returns its GUID. With makeActive it becomes the instrument's set.</summary>
         public static string SaveCalibrationResultsToHistory<T>(string serial, T data, bool makeActive)
         {
+            Fields(data.GetType()).FirstOrDefault(f => f.Name == "datetime")?.SetValue(data, DateTime.Now);
             var records = Records(serial);
             records.Add(data);
             using (var writer = new BinaryWriter(File.Create(HistoryFile(serial))))

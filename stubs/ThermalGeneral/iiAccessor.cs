@@ -98,7 +98,7 @@ namespace CalroVex.ThermalGeneral
         }
 
         /// <summary>Sets a field of an object: an instrument value takes the new value (and tells), anything else is assigned.</summary>
-        public static void SetObjectField(string name, object target, object[] values)
+        public static void SetObjectField(string name, object target, params object[] values)
         {
             if (GetObjectField(name, target) is ITADataSet set && values[0] is ITADataSet newSet)
             {
