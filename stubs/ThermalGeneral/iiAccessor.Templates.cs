@@ -75,7 +75,6 @@ namespace CalroVex.ThermalGeneral
         public static void ShowInstrumentErrorAndWarning()
         {
             var messages = GetInstAccessor().Instrument.ErrorsAndWarnings;
-            LastShownErrors = messages.ToList();
             if (!MainAppNotify.ShowDialogs)
                 return;
             var window = new Form { Text = "Instrument errors and warnings", Size = new Size(520, 300) };
@@ -84,8 +83,5 @@ namespace CalroVex.ThermalGeneral
             window.Controls.Add(list);
             window.Show(MainApp.App?.MainForm);
         }
-
-        /// <summary>What the last errors window listed.</summary>
-        public static List<string> LastShownErrors { get; private set; }
     }
 }
