@@ -150,16 +150,22 @@ namespace Tests
         }
 
         [Fact]
-        public void ACommittedSetReopensWithItsRowsAndName()
+        public void ACommittedSetWithAnAddedRowReopensWithItsRowsAndTypedName()
         {
             var tab = Transform();
-            string name = UI(() => Field<TextBox>(tab, "calNameBox").Text);
-            UI(() => Field<Button>(tab, "commitBtn").PerformClick());
+            UI(() =>
+            {
+                Field<TextBox>(tab, "calNameBox").Text = "Typed set name";
+                Field<RadioButton>(Field<TempCalSetPanelTGA>(tab, "tempSetPanel"), "detailsRadio").PerformClick();
+                Field<Button>(Field<TempCalSetPanelTGA>(tab, "tempSetPanel"), "appendBtn").PerformClick();
+                Field<Button>(tab, "commitBtn").PerformClick();
+            });
             UI(() => Host.OpenResultsFile(tab.Doc.FileName.Replace('\\', '/')));
             var view = UI(() => Host.ActiveView) as TempCalSetTabTGA;
             Assert.NotNull(view);
-            Assert.Equal(name, UI(() => Field<TextBox>(view, "calNameBox").Text));
-            Assert.Equal(2, UI(() => Field<DataGridView>(Field<TempCalSetPanelTGA>(view, "tempSetPanel"), "dataGridView1").Rows.Count));
+            Assert.Equal("Typed set name", UI(() => Field<TextBox>(view, "calNameBox").Text));
+            Assert.Equal(3, Settings(view).CalSet.Count);
+            Assert.NotEqual(Resources.TempCalSet_HeatRateMismatch, UI(() => Field<TextBox>(view, "descriptionBox").Text));
             Assert.False(UI(() => Field<Button>(view, "commitBtn").Enabled || Field<Button>(view, "commitApplyBtn").Enabled));
         }
 

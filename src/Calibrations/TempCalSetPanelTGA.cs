@@ -308,10 +308,12 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             if (!vs.ShowAvg)
             {
                 // The new item is a custom one (its name combo picks its standard or a manual
-                // offset) and is appended to CalSet, so its Tag is the last index after Fill.
+                // offset), carries the set's heating rate and is appended to CalSet, so its Tag is
+                // the last index after Fill.
                 var newTci = new tempCalTGA("Trios.TGA.Standard.Alumel");
                 newTci.UseTemp = true;
                 newTci.IsCustom = true;
+                newTci.RampRate = vs.CalSet.Select(p => p.RampRate).FirstOrDefault();
 
                 vs.CalSet.Add(newTci);
                 Fill();

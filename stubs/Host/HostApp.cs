@@ -62,9 +62,10 @@ namespace CalroVex.Host
         public VariablePreferences VariablePreferences { get; } = new VariablePreferences();
         public string DisplayFileName() { return Path.GetFileName(FileName); }
 
-        /// <summary>Saves the results with the document's views that can be saved after them.</summary>
+        /// <summary>Saves the results, named after the file, with the document's views that can be saved after them.</summary>
         public bool Save(object options)
         {
+            Results.Name = Path.GetFileNameWithoutExtension(FileName);
             if (new CalroVex.ThermalGeneral.ResultsFileSaverUA(FileName, Results, VariablePreferences, true) { FileTime = DateTime.Now }.Save() != null)
                 return false;
             var saved = Views.OfType<AppViewSettingsBase>().ToList();
