@@ -32,8 +32,10 @@ namespace Tests
         [Fact]
         public void TgaPanelShowsLiveFlowsAndGasNames()
         {
-            bool Near(string label, string flow) => Math.Abs(double.Parse(Field<Label>(Tga, label).Text) - Instrument.Value<TADoubleSet>(flow).value) < 0.2;
-            WaitFor(() => Near("labelBasePurgeValue", "Instrument.GDM.USBSetting.Flow1Rate") && Near("gasAFlow", "Instrument.GDM.USBSetting.Flow2Rate"));
+            double Flow(string name) => Instrument.Value<TADoubleSet>("Instrument.GDM.USBSetting." + name).value;
+            bool Near(string label, double flow) => Math.Abs(double.Parse(Field<Label>(Tga, label).Text) - flow) < 0.2;
+            // Gas A is its share of the total blend flow.
+            WaitFor(() => Near("labelBasePurgeValue", Flow("Flow1Rate")) && Near("gasAFlow", Flow("FlowTotalRate") * Instrument.Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value / 100));
             string before = UI(() => Field<Label>(Tga, "labelBasePurgeValue").Text);
             WaitFor(() => Field<Label>(Tga, "labelBasePurgeValue").Text != before);
             var gases = UI(() => Field<ComboBox>(Tga, "comboBoxGasSelector").Items.Cast<string>().ToArray());

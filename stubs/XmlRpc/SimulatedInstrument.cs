@@ -459,8 +459,11 @@ namespace CalroVex.XmlRpc
             double Noise() { return (random.NextDouble() - 0.5) * 0.2; }
             double Flow(string name) { return Value<TADoubleSet>(name).value; }
             Signal("Signal.TGA.BalancePurgeFlow").Update(Flow("Instrument.GDM.USBSetting.Flow1Rate") + Noise());
-            Signal("Signal.TGA.SamplePurgeFlow").Update(Flow("Instrument.GDM.USBSetting.Flow2Rate") + Noise());
-            Signal("Signal.Common.FlowRateChannel3").Update(Flow("Instrument.GDM.USBSetting.Flow2Rate") * 0.5 + Noise());
+            // With a blending line, gas A (sample purge) and gas B (channel 3) share the total flow at the blend's percentages.
+            bool blend = Value<TAIntSet>("Instrument.GDM.USBSetting.BlendingLinePresent").value == 1;
+            double share = Value<TAIntSet>("Instrument.GDM.USBSetting.BlendFlow2Percent").value / 100.0;
+            Signal("Signal.TGA.SamplePurgeFlow").Update((blend ? Flow("Instrument.GDM.USBSetting.FlowTotalRate") * share : Flow("Instrument.GDM.USBSetting.Flow2Rate")) + Noise());
+            Signal("Signal.Common.FlowRateChannel3").Update((blend ? Flow("Instrument.GDM.USBSetting.FlowTotalRate") * (1 - share) : 0) + Noise());
             Signal("Signal.Common.TotalBlendFlow").Update(Flow("Instrument.GDM.USBSetting.FlowTotalRate") + Noise());
             Signal("Signal.Common.Temperature").Update(25 + Noise());
             Signal("Signal.TGA.Weight").Update((Status.SamplePanNumber.value == 0 ? 0 : Reading(Status.SamplePanNumber.value) + Noise() * 0.01) - balanceOffset);
