@@ -171,6 +171,21 @@ namespace Tests
             });
             var restored = OpenSetUp(DialogResult.Yes);
             Assert.Equal(3, UI(() => Control<DataGridView>(restored, "C_DataGrid").RowCount));
+            TAMessageBox.Answer = DialogResult.No;
+            int before = UI(() => Instrument.Queue.Count);
+            UI(() =>
+            {
+                foreach (var (name, text) in new[] { ("SampleInfo_Operator", "Ann"), ("SampleInfo_Project", "P7") })
+                {
+                    var box = Field<TextBox>(restored, name);
+                    Assert.True(Field<Panel>(restored, "pnlSampleInfo").Contains(box) && box.Visible);
+                    box.Focus();
+                    box.Text = text;
+                }
+                Field<Button>(restored, "queueButton").Focus();
+                Field<Button>(restored, "queueButton").PerformClick();
+            });
+            Assert.Equal(Enumerable.Repeat(("Ann", "P7"), 3), UI(() => Instrument.Queue.Skip(before).Select(p => (p.SampleInfo.Operator.value, p.SampleInfo.Project.value)).ToList()));
             var shipped = OpenSetUp(DialogResult.No);
             Assert.Equal(1, UI(() => Control<DataGridView>(shipped, "C_DataGrid").RowCount));
         }

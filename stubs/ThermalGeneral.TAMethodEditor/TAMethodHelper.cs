@@ -32,40 +32,45 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
         }
 
         /// <summary>
-        /// Builds the layout's controls in the panel (replacing ones of the same name), then has the form set up the
-        /// layout's grid (its public InitialDataGridView) once the other controls exist.
+        /// Gives the layout's values to the panel's controls of the same name, creating only those the panel lacks, then
+        /// has the form set up the layout's grid (its public InitialDataGridView) once the other controls exist.
         /// </summary>
         public static void LoadControlLayout(Control panel, object dataObj, ToolTip tip)
         {
             DataGridView grid = null;
             foreach (var obj in GetLayoutObjects(dataObj))
             {
-                var old = panel.Controls[obj.Name];
-                if (old != null)
-                    panel.Controls.Remove(old);
-                Control control;
-                switch (obj.ControlType)
-                {
-                    case "TextBox": control = new TextBox(); break;
-                    case "CheckBox": control = new CheckBox { Checked = obj.Checked }; break;
-                    case "RadioButton": control = new RadioButton { Checked = obj.Checked }; break;
-                    case "ComboBox": control = new ComboBox(); break;
-                    case "Button": control = new Button(); break;
-                    case "LinkLabel": control = new LinkLabel(); break;
-                    case "DataGridView": control = grid = new DataGridView(); break;
-                    default: control = new Label(); break;
-                }
+                var control = panel.Controls[obj.Name];
+                var lacking = control == null;
+                if (lacking)
+                    switch (obj.ControlType)
+                    {
+                        case "TextBox": control = new TextBox(); break;
+                        case "CheckBox": control = new CheckBox(); break;
+                        case "RadioButton": control = new RadioButton(); break;
+                        case "ComboBox": control = new ComboBox(); break;
+                        case "Button": control = new Button(); break;
+                        case "LinkLabel": control = new LinkLabel(); break;
+                        case "DataGridView": control = new DataGridView(); break;
+                        default: control = new Label(); break;
+                    }
+                grid = control as DataGridView ?? grid;
                 control.Name = obj.Name;
                 control.Text = obj.Text;
                 control.Location = obj.Location;
                 control.Size = obj.Size;
                 control.Visible = obj.Visible;
                 control.Enabled = obj.Enabled;
+                if (control is CheckBox check)
+                    check.Checked = obj.Checked;
+                if (control is RadioButton radio)
+                    radio.Checked = obj.Checked;
                 if (control is TextBox box)
                     box.ReadOnly = obj.ReadOnly;
                 if (!string.IsNullOrEmpty(obj.ToolTip))
                     tip?.SetToolTip(control, obj.ToolTip);
-                panel.Controls.Add(control);
+                if (lacking)
+                    panel.Controls.Add(control);
             }
             var form = panel.FindForm();
             if (grid != null && form != null)
