@@ -56,6 +56,7 @@ namespace Tests
             Assert.False(Shown("btnApplyBalanceSeriaoNo"));
 
             UI(() => Box<ComboBox>("cmbTCType").SelectedIndex = 1);
+            Assert.True(Shown("btnApplyTCType"));
             Press("btnApplyTCType");
             Assert.Equal(1, Value<TAListSet<string>>("Instrument.CustomDataObjs.Transducer_TGAThermoTypeList").selections[0]);
             Assert.True(Shown("btnYesResetTime"));

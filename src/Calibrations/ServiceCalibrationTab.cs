@@ -1222,6 +1222,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             cmbTCType.Name = "cmbTCType";
             CustomDataLink.SetRpcFieldName(cmbTCType, "Instrument.CustomDataObjs.Transducer_TGAThermoTypeList [TAListSet`1]");
             cmbTCType.TextChanged += OnValueTextChanged;
+            cmbTCType.SelectedIndexChanged += OnValueTextChanged;
             // 
             // btnApplyTCType
             // 
