@@ -41,8 +41,8 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
             foreach (var obj in GetLayoutObjects(dataObj))
             {
                 var control = panel.Controls[obj.Name];
-                var lacking = control == null;
-                if (lacking)
+                if (control == null)
+                {
                     switch (obj.ControlType)
                     {
                         case "TextBox": control = new TextBox(); break;
@@ -54,6 +54,8 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
                         case "DataGridView": control = new DataGridView(); break;
                         default: control = new Label(); break;
                     }
+                    panel.Controls.Add(control);
+                }
                 grid = control as DataGridView ?? grid;
                 control.Name = obj.Name;
                 control.Text = obj.Text;
@@ -69,8 +71,6 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
                     box.ReadOnly = obj.ReadOnly;
                 if (!string.IsNullOrEmpty(obj.ToolTip))
                     tip?.SetToolTip(control, obj.ToolTip);
-                if (lacking)
-                    panel.Controls.Add(control);
             }
             var form = panel.FindForm();
             if (grid != null && form != null)
