@@ -570,6 +570,18 @@ namespace CalroVex.ThermalInstruments.NGTGA
             GridRowSelectedIndex = e.RowIndex;
         }
 
+        /// <summary>
+        /// As on .NET, a row-header click moves the current cell to that row, so Remove takes the row
+        /// picked by its header. Mono's grid neither moves it nor raises RowHeaderMouseClick.
+        /// </summary>
+        private void C_DataGrid_MouseDown(object sender, MouseEventArgs e)
+        {
+            var dataGrid = (DataGridView)sender;
+            var hit = dataGrid.HitTest(e.X, e.Y);
+            if (hit.Type == DataGridViewHitTestType.RowHeader)
+                dataGrid.CurrentCell = dataGrid.Rows[hit.RowIndex].Cells[0];
+        }
+
         private void dataGridView1_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
             if (sender is DataGridView dataGrid)
@@ -1069,6 +1081,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             // Removing each handler before adding it keeps a second call on the same grid from
             // subscribing twice.
             dataGrid.RowHeaderMouseClick -= C_DataGrid_RowHeaderMouseClick;
+            dataGrid.MouseDown -= C_DataGrid_MouseDown;
             dataGrid.DataError -= _DoNothingOnDataError;
             dataGrid.CellMouseEnter -= DataGridOnCellMouseEnter;
             dataGrid.MouseLeave -= dataGrid_MouseLeave;
@@ -1077,6 +1090,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             //Initialize available event
             dataGrid.CellValueChanged += dataGridView1_CellValueChanged;
             dataGrid.RowHeaderMouseClick += C_DataGrid_RowHeaderMouseClick;
+            dataGrid.MouseDown += C_DataGrid_MouseDown;
             dataGrid.DataError += _DoNothingOnDataError;
             dataGrid.CellMouseEnter += DataGridOnCellMouseEnter;
             dataGrid.MouseLeave += dataGrid_MouseLeave;
@@ -2047,6 +2061,9 @@ namespace CalroVex.ThermalInstruments.NGTGA
             // This removes the row of the current cell.
             int idx = dataGrid.CurrentCell.RowIndex;
             ((System.Collections.IList)dataGrid.DataSource).RemoveAt(idx);
+            // Both remembered rows stay rows their grids still hold (a header click sets both).
+            _grid1RowSelectedIndex = Math.Min(_grid1RowSelectedIndex, ((DataGridView)pnlTest.Controls["C_DataGrid"]).RowCount - 1);
+            _grid2RowSelectedIndex = Math.Min(_grid2RowSelectedIndex, ((DataGridView)pnlTest.Controls["C_DataGrid2"]).RowCount - 1);
             // At one row or fewer, the button hides, so at least one row stays.
             if (((DataGridView)pnlTest.Controls[dataGrid.Name]).RowCount <= 1)
                 pnlTest.Controls[((Button)sender).Name].Hide();

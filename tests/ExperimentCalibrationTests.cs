@@ -53,6 +53,15 @@ namespace Tests
             Call(form, "cmbStandards_SelectionChangeCommitted", combo, EventArgs.Empty);
         }
 
+        /// <summary>Picks a pan type in the sample pane as the user does, then leaves the box for the queue button.</summary>
+        private static void PickPan(ProcedureTemplate form, int index)
+        {
+            var pan = Field<ComboBox>(form, "SampleInfo_PanType");
+            pan.Focus();
+            pan.SelectedIndex = index;
+            Field<Button>(form, "queueButton").Focus();
+        }
+
         [Fact]
         public void CalLimitFollowsTheStandardAndTheRampWithinItsRange()
         {
@@ -75,8 +84,18 @@ namespace Tests
             Assert.Equal(1, UI(() => grid.RowCount));
             UI(() => Control<Button>(form, "C_AddExperiment").PerformClick());
             Assert.Equal(2, UI(() => grid.RowCount));
-            UI(() => Control<Button>(form, "C_RemoveExperiment").PerformClick());
-            Assert.Equal(new[] { 1, 1 }, UI(() => new[] { grid.RowCount, form.tempCalLimits.Count }));
+            UI(() =>
+            {
+                Call(grid, "OnCellMouseEnter", new DataGridViewCellEventArgs(0, 1));
+                PickStandard(form, "Nickel");
+                var header = grid.GetRowDisplayRectangle(1, false);
+                var click = new MouseEventArgs(MouseButtons.Left, 1, header.X + 5, header.Y + 5, 0);
+                Call(grid, "OnMouseDown", click);
+                Call(grid, "OnMouseUp", click);
+                Control<Button>(form, "C_RemoveExperiment").PerformClick();
+            });
+            Assert.Equal(1, UI(() => grid.RowCount));
+            Assert.Equal(new[] { "Alumel" }, UI(() => form.tempCalLimits.Select(l => l.ReferenceMaterial).ToArray()));
 
             UI(() => PickStandard(form, "Nickel"));
             Assert.Equal(358.2f, UI(() => form.tempCalLimits[0].MeltTemp));
@@ -163,16 +182,19 @@ namespace Tests
         public void ReopeningAsksToUseTheLastSetUp()
         {
             var form = OpenSetUp(DialogResult.No);
+            int before = UI(() => Instrument.Queue.Count);
             UI(() =>
             {
                 Control<Button>(form, "C_AddExperiment").PerformClick();
                 Control<Button>(form, "C_AddExperiment").PerformClick();
+                PickPan(form, 1);
                 Field<Button>(form, "queueButton").PerformClick();
             });
+            Assert.Equal(Enumerable.Repeat(1, 3), UI(() => Instrument.Queue.Skip(before).Select(p => p.SampleInfo.PanType.selections.Single()).ToList()));
             var restored = OpenSetUp(DialogResult.Yes);
-            Assert.Equal(3, UI(() => Control<DataGridView>(restored, "C_DataGrid").RowCount));
+            Assert.Equal((3, 1), UI(() => (Control<DataGridView>(restored, "C_DataGrid").RowCount, Field<ComboBox>(restored, "SampleInfo_PanType").SelectedIndex)));
             TAMessageBox.Answer = DialogResult.No;
-            int before = UI(() => Instrument.Queue.Count);
+            before = UI(() => Instrument.Queue.Count);
             UI(() =>
             {
                 foreach (var (name, text) in new[] { ("SampleInfo_Operator", "Ann"), ("SampleInfo_Project", "P7") })
@@ -182,10 +204,10 @@ namespace Tests
                     box.Focus();
                     box.Text = text;
                 }
-                Field<Button>(restored, "queueButton").Focus();
+                PickPan(restored, 2);
                 Field<Button>(restored, "queueButton").PerformClick();
             });
-            Assert.Equal(Enumerable.Repeat(("Ann", "P7"), 3), UI(() => Instrument.Queue.Skip(before).Select(p => (p.SampleInfo.Operator.value, p.SampleInfo.Project.value)).ToList()));
+            Assert.Equal(Enumerable.Repeat(("Ann", "P7", 2), 3), UI(() => Instrument.Queue.Skip(before).Select(p => (p.SampleInfo.Operator.value, p.SampleInfo.Project.value, p.SampleInfo.PanType.selections.Single())).ToList()));
             var shipped = OpenSetUp(DialogResult.No);
             Assert.Equal(1, UI(() => Control<DataGridView>(shipped, "C_DataGrid").RowCount));
         }

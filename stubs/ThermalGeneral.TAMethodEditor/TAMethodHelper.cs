@@ -114,7 +114,7 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
             }
         }
 
-        /// <summary>Writes a bound control's text (or check) into the value its Tag holds; text that is not a number is refused.</summary>
+        /// <summary>Writes a bound control's text (or check, or list pick) into the value its Tag holds; text that is not a number is refused.</summary>
         public static void OnValidateData(object sender, CancelEventArgs e)
         {
             var control = sender as Control;
@@ -135,6 +135,9 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
                     break;
                 case TAStringSet text:
                     text.value = control.Text;
+                    break;
+                case TADataSet<int[]> list when control is ComboBox combo:
+                    list.value = combo.SelectedIndex < 0 ? new int[0] : new[] { combo.SelectedIndex };
                     break;
             }
             errors?.SetError(control, "");
