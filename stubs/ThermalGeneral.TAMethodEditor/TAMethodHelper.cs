@@ -136,8 +136,8 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
                 case TAStringSet text:
                     text.value = control.Text;
                     break;
-                case TADataSet<int[]> list when control is ComboBox combo:
-                    list.value = combo.SelectedIndex < 0 ? new int[0] : new[] { combo.SelectedIndex };
+                case TAListSet<string> list when control is ComboBox combo:
+                    list.selections = new[] { combo.SelectedIndex };
                     break;
             }
             errors?.SetError(control, "");
