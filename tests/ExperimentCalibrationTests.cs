@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using CalroVex.Host;
 using CalroVex.PublicInterfaces.Guardian;
 using CalroVex.ThermalGeneral.Scheduling;
+using CalroVex.ThermalInstruments.NGInstInterface;
 using CalroVex.ThermalInstruments.NGTGA;
 using CalroVex.ThermalInstruments.NGTGA.Calibrations;
 using CalroVex.Utils;
@@ -100,8 +101,15 @@ namespace Tests
             UI(() => PickStandard(form, "Nickel"));
             Assert.Equal(358.2f, UI(() => form.tempCalLimits[0].MeltTemp));
             Assert.Equal(310.0, UI(() => (double)form.tempCalLimits[0].LowerLimit));
-            UI(() => { var ramp = Control<TextBox>(form, "C_3_0"); ramp.Text = "20"; form.RampRateChanged(ramp, EventArgs.Empty); });
-            Assert.Equal(260.0, UI(() => (double)form.tempCalLimits[0].LowerLimit));
+            foreach (var (rate, lower, error) in new[] { ("150", 310.0, "The value must be from 0.1 to 100."), ("20", 260.0, "") })
+                Assert.Equal((lower, error), UI(() =>
+                {
+                    var ramp = Control<TextBox>(form, "C_3_0");
+                    ramp.Focus();
+                    ramp.Text = rate;
+                    Field<Button>(form, "queueButton").Focus();
+                    return ((double)form.tempCalLimits[0].LowerLimit, Field<ErrorProvider>(form, "errorProvider1").GetError(ramp));
+                }));
 
             var args = UI(() => (DataGridViewCellValidatingEventArgs)Activator.CreateInstance(typeof(DataGridViewCellValidatingEventArgs),
                 BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { grid.Columns["LowerLimit"].Index, 0, "low" }, null));
@@ -193,7 +201,7 @@ namespace Tests
             Assert.Equal(Enumerable.Repeat(1, 3), UI(() => Instrument.Queue.Skip(before).Select(p => p.SampleInfo.PanType.selections.Single()).ToList()));
             var restored = OpenSetUp(DialogResult.Yes);
             Assert.Equal((3, 1), UI(() => (Control<DataGridView>(restored, "C_DataGrid").RowCount, Field<ComboBox>(restored, "SampleInfo_PanType").SelectedIndex)));
-            TAMessageBox.Answer = DialogResult.No;
+            TAMessageBox.Answer = DialogResult.Yes;
             before = UI(() => Instrument.Queue.Count);
             UI(() =>
             {
@@ -208,6 +216,12 @@ namespace Tests
                 Field<Button>(restored, "queueButton").PerformClick();
             });
             Assert.Equal(Enumerable.Repeat(("Ann", "P7", 2), 3), UI(() => Instrument.Queue.Skip(before).Select(p => (p.SampleInfo.Operator.value, p.SampleInfo.Project.value, p.SampleInfo.PanType.selections.Single())).ToList()));
+            UI(() =>
+            {
+                var view = Field<NGExperimentForm>(Host, "experiment");
+                Assert.Equal((true, Instrument.Queue.Count - 1, Instrument.Queue.Last().Guid),
+                    (view.Visible, Field<ListBox>(view, "procedures").SelectedIndex, ((SampleInfoForm)view.SamplePane).procedureGuid));
+            });
             var shipped = OpenSetUp(DialogResult.No);
             Assert.Equal(1, UI(() => Control<DataGridView>(shipped, "C_DataGrid").RowCount));
         }

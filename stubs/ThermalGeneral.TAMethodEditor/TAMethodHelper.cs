@@ -114,7 +114,7 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
             }
         }
 
-        /// <summary>Writes a bound control's text (or check, or list pick) into the value its Tag holds; text that is not a number is refused.</summary>
+        /// <summary>Writes a bound control's text (or check, or list pick) into the value its Tag holds; text that is not a number, or one outside the set's min..max, is refused.</summary>
         public static void OnValidateData(object sender, CancelEventArgs e)
         {
             var control = sender as Control;
@@ -125,9 +125,11 @@ namespace CalroVex.ThermalGeneral.TAMethodEditor
                     set.value = box.Checked ? 1 : 0;
                     break;
                 case TADoubleSet set:
-                    if (!double.TryParse(control.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out double value))
+                    string error = !double.TryParse(control.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out double value) ? "Not a valid number: " + control.Text
+                        : value < set.min || value > set.max ? string.Format("The value must be from {0} to {1}.", set.min, set.max) : null;
+                    if (error != null)
                     {
-                        errors?.SetError(control, "Not a valid number: " + control.Text);
+                        errors?.SetError(control, error);
                         e.Cancel = true;
                         return;
                     }

@@ -51,14 +51,13 @@ namespace CalroVex.ThermalGeneral
         /// <summary>The information object of a procedure: the procedure itself.</summary>
         public static object CreateProcedureInfoObject(object procedure, bool isNew, iiAccessor accessor) { return procedure; }
 
-        /// <summary>Shows a procedure in the host's experiment view.</summary>
+        /// <summary>Shows a procedure in the host's experiment view (opened when none is): selects it in the view's list.</summary>
         public static void GotoProcedureInExperimentView(string sequenceGuid, string procedureGuid, iiAccessor accessor)
         {
             accessor.SelectedSequenceGuid = sequenceGuid;
             accessor.SelectedProcedureGuid = procedureGuid;
-            var view = Application.OpenForms["TAMethodForm"];
-            view?.Show();
-            view?.BringToFront();
+            var view = (MainApp.App as Host.HostApp)?.ShowExperiment();
+            view?.Select(Array.IndexOf(view.Accessor.procedureGUIDs, procedureGuid));
         }
 
         /// <summary>Makes a procedure of the queue the one the next run starts at.</summary>
