@@ -1,6 +1,5 @@
 // Stand-in for the host application's instrument accessor (CalroVex.ThermalGeneral.iiAccessor): procedure templates, the running queue, the host's results pane.
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
