@@ -82,12 +82,15 @@ namespace Tests
             });
         }
 
+        /// <summary>The offline instrument the last OpenOffline opened its document with.</summary>
+        private static TGAInstrument offline;
+
         /// <summary>Opens documents from fresh managers while the instrument is offline (as the host set to offline does).</summary>
         private static IDocTab OpenOffline(string title)
         {
             var online = Field<iiAccessor>(null, typeof(iiAccessor), "current");
             var instrument = Host.Instrument;
-            var offline = new InstrumentFactory().CreateInstrument(new INST_ACCESS { type = "TGA", address = "127.0.0.1", serialNumber = "OFF-1", name = "Offline", offline = true });
+            offline = (TGAInstrument)new InstrumentFactory().CreateInstrument(new INST_ACCESS { type = "TGA", address = "127.0.0.1", serialNumber = "OFF-1", name = "Offline", offline = true });
             SetField(Host, "<Instrument>k__BackingField", offline);
             try
             {
@@ -112,6 +115,10 @@ namespace Tests
             UI(() =>
             {
                 Assert.Contains(Field<Label>(OpenOffline(GeneralTitle), "lblOfflineMessage"), Field<Panel>(Host.ActiveView, "pnlLayout").Controls.Cast<Control>());
+                // Offline the calibration cannot be changed, whatever the instrument's state.
+                Assert.False(Field<CheckBox>(Host.ActiveView, "chkUseAllLatest").Enabled);
+                offline.Accessor.Instrument.Status.InstrumentState.Update("Test");
+                Assert.False(Field<CheckBox>(Host.ActiveView, "chkUseAllLatest").Enabled);
                 Assert.Contains(Field<Label>(OpenOffline(ExperimentTitle), "lblOfflineMessage"), Field<Panel>(Host.ActiveView, "pnlLayout").Controls.Cast<Control>());
                 foreach (var title in new[] { WeightTitle, PreweighTitle, TareTitle, PunchTitle })
                     Assert.EndsWith(Resources.NotAllowedWhenOffline, Field<TriosHeaderControl>(OpenOffline(title), "triosHeaderControl1").HeaderText);
@@ -153,6 +160,27 @@ namespace Tests
             Assert.Contains(HostSettings.InstrumentName, printed);
             Assert.Contains(HostSettings.InstrumentAddress, printed);
             Assert.Contains(serial, printed);
+        }
+
+        [Fact]
+        public void EachCalibrationDataTabShowsItsOwnViewsAlsoWhenTheInstrumentHasNoSet()
+        {
+            var first = UI(() => OpenFromCalibrate("Calibrations.GeneralCalibrationDoc"));
+            string[] set = UI(() => Instrument.CalibrationSet);
+            UI(() => Instrument.CalibrationSet = new string[0]);
+            try
+            {
+                var second = UI(() => OpenFromCalibrate("Calibrations.GeneralCalibrationDoc"));
+                Assert.Equal(2, UI(() => Field<Panel>(second, "pnlLayout").Controls.OfType<TgaCalInfoForm>().Count()));
+                Assert.Equal(CheckState.Unchecked, UI(() => Field<CheckBox>(second, "chkUseAllLatest").CheckState));
+            }
+            finally
+            {
+                UI(() => Instrument.CalibrationSet = set);
+            }
+            // The first tab keeps its own views, and using it adds none.
+            UI(() => { Field<CheckBox>(first, "chkUseAllLatest").Checked = true; Field<CheckBox>(first, "chkUseAllLatest").Checked = false; });
+            Assert.Equal(2, UI(() => Field<Panel>(first, "pnlLayout").Controls.OfType<TgaCalInfoForm>().Count()));
         }
 
         [Fact]

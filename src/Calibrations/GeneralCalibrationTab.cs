@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
 using CalroVex.Utils;
@@ -22,8 +23,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
     public class GeneralCalibrationTab : PrintableDocTabFromStringBase
     {
         /// <summary>
-        /// Only set when the settings passed in are a GeneralCalibrationViewSettings;
-        /// SpecialDispose calls DisconnectView on it without a null check.
+        /// Only set when the settings passed in are a GeneralCalibrationViewSettings.
         /// </summary>
         private readonly ThermalGeneral.Calibrations.GeneralCalibrationViewSettings _viewSettings;
         /// <summary>
@@ -43,8 +43,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// </summary>
         private static bool[] _useLatest = null;
         /// <summary>
-        /// Created once and then reused through UpdateView, so every tab instance draws into the
-        /// panel passed on the first call.
+        /// The views in the panel last passed to UpdateCalibrationSet: each tab's panel holds its
+        /// own pair, made on its first call and reused through UpdateView after that.
         /// </summary>
         private static TgaCalInfoForm _tempView;
         private static TgaCalInfoForm _wgtCalView;
@@ -67,9 +67,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             this.chkUseAllLatest.Parent = this.triosHeaderControl1;
             this.chkUseAllLatest.BringToFront();
 
-            // Null when no instrument is connected; the offline label then stays in the panel and
-            // nothing is read from the instrument.
+            // Null when no instrument is connected; the offline label then stays in the panel,
+            // nothing is read from the instrument and the header checkbox stays disabled.
             _accessor = iiAccessor.GetInstAccessor(null);
+            chkUseAllLatest.Enabled = _accessor != null;
             if (_accessor != null)
             {
                 // The order matters: the set must be stored before UpdateCalibrationSet, which
@@ -173,9 +174,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         public static object[,] GetCalibrationSetFromInstrument(InstStartupInfo startup)
         {
             var calSetGuids = CalibrationAccessor.GetCalibrationSetFromInstrument();
-            // A null from the instrument becomes a 0-by-0 array, which leaves both static arrays
-            // empty.
-            if (calSetGuids == null)
+            // A null or empty set from the instrument becomes a 0-by-0 array, which leaves both
+            // static arrays empty.
+            if (calSetGuids == null || calSetGuids.Length == 0)
                 return new object[0, 0];
 
             object[,] objArray = GetCalDataObjsFromReturnedInstrumenCalSetGuids(startup, calSetGuids);
@@ -254,19 +255,22 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             // view can always be built.
             var calData = (GetTypedObject(_instCalSet, typeof(dbCuriePtCalData)) as
                                         dbCuriePtCalData) ?? new dbCuriePtCalData();
+            if (_tempView == null || _tempView.parentCtrl != pnlLayout)
+                _tempView = pnlLayout.Controls.OfType<TgaCalInfoForm>().FirstOrDefault(v => v.DataObject is dbCuriePtCalData);
             if (_tempView == null)
                 _tempView = new TgaCalInfoForm(calData, accessor, pnlLayout);
             else
                 _tempView.UpdateView(calData);
-            // Throws when _useLatest is empty, as it is after the instrument returns no set.
-            if (_tempView.chkUseLatest != null && (_tempView.chkUseLatest.Checked != _useLatest[0]))
+            // _useLatest is empty after the instrument returns no set; the box is then left as it is.
+            if (_tempView.chkUseLatest != null && _useLatest.Length > 0 && (_tempView.chkUseLatest.Checked != _useLatest[0]))
                 _tempView.chkUseLatest.Checked = _useLatest[0];
             _tempView.btnNewCalibration.Visible = false;
 
             var wgtCalData = (GetTypedObject(_instCalSet, typeof(dbWeightCalData)) as
                                         dbWeightCalData) ?? new dbWeightCalData("TGA.CalibrationTypes.Weight");
-            if (_wgtCalView == null)
-                _wgtCalView = new TgaCalInfoForm(wgtCalData, accessor, pnlLayout);
+            if (_wgtCalView == null || _wgtCalView.parentCtrl != pnlLayout)
+                _wgtCalView = pnlLayout.Controls.OfType<TgaCalInfoForm>().FirstOrDefault(v => v.DataObject is dbWeightCalData)
+                              ?? new TgaCalInfoForm(wgtCalData, accessor, pnlLayout);
 
             _wgtCalView.chkUseLatest.Visible = false;
             _wgtCalView.btnNewCalibration.Visible = false;
@@ -288,9 +292,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 if (_useLatest[i]) num++;
             }
             _block = true;
-            // Example: with 1 of 1 slots on latest the box is Checked; with 0 it is Unchecked; a
-            // mix across several slots gives Indeterminate.
-            ck.CheckState = (num == _useLatest.Length) ? CheckState.Checked : (num == 0 ? CheckState.Unchecked : CheckState.Indeterminate);
+            // Example: with 1 of 1 slots on latest the box is Checked; with 0 (or no slot) it is
+            // Unchecked; a mix across several slots gives Indeterminate.
+            ck.CheckState = (num == 0) ? CheckState.Unchecked : (num == _useLatest.Length ? CheckState.Checked : CheckState.Indeterminate);
             _block = false;
         }
 
@@ -433,7 +437,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
         void OnRunStateChanged()
         {
-            // Changing calibration is only allowed while the instrument is Ready.
+            // Changing calibration is only allowed while the instrument is Ready; offline, never.
+            if (_accessor == null)
+                return;
             chkUseAllLatest.Enabled = (_accessor.Startup.InstrumentState == ProcedureState.Ready);
             _tempView.UpdateApplyCancelButtons();
         }
@@ -469,21 +475,32 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             Cursor = Cursors.WaitCursor;
             pnlLayout.SuspendLayout();
             string mismatch;
-            // Throws on instrument failure, in which case the layout stays suspended and the wait
-            // cursor stays shown.
-            var setGuids = SetClibrationSettoInstrument(_accessor, calSetGuids, pnlLayout);
-            // The instrument returns the set it actually applied; any difference is logged and
-            // shown as a warning.
-            if (!Helpers.IfObjectValueEqual(calSetGuids, setGuids, out mismatch))
+            try
             {
+                var setGuids = SetClibrationSettoInstrument(_accessor, calSetGuids, pnlLayout);
+                // The instrument returns the set it actually applied; any difference is logged and
+                // shown as a warning.
+                if (!Helpers.IfObjectValueEqual(calSetGuids, setGuids, out mismatch))
+                {
 
-                string comment = Resources.CalibrationNotSetCorrectly +
-                Resources.GeneralCalibrationTab_chkUseAllLatest_CheckedChanged_ + mismatch;
-                MainAppNotify.NotifyNoDialog(NotificationLevel.DebugPlus, (ushort)UTIL_ERRORS.ERR_CMDRET_FAIL, comment, null, false);
-                TAMessageBox.Show(MainApp.App.MainForm, Resources.FailedToSetCalibrationTitle, Resources.CalibrationNotSetCorrectly, MessageBoxButtons.OK, MessageBoxIcon.Warning, "");
+                    string comment = Resources.CalibrationNotSetCorrectly +
+                    Resources.GeneralCalibrationTab_chkUseAllLatest_CheckedChanged_ + mismatch;
+                    MainAppNotify.NotifyNoDialog(NotificationLevel.DebugPlus, (ushort)UTIL_ERRORS.ERR_CMDRET_FAIL, comment, null, false);
+                    TAMessageBox.Show(MainApp.App.MainForm, Resources.FailedToSetCalibrationTitle, Resources.CalibrationNotSetCorrectly, MessageBoxButtons.OK, MessageBoxIcon.Warning, "");
+                }
             }
-            pnlLayout.ResumeLayout();
-            Cursor = Cursors.Default;
+            catch (TAXmlRpcException ex)
+            {
+                // The instrument did not apply the set: the user is told, the header box shows the
+                // set kept, and the layout and cursor are restored below.
+                TAMessageBox.Show(MainApp.App.MainForm, Resources.FailedToSetCalibrationTitle, ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Warning, "");
+                SetSetAllCheckboxState(chkUseAllLatest);
+            }
+            finally
+            {
+                pnlLayout.ResumeLayout();
+                Cursor = Cursors.Default;
+            }
         }
 
         public static string[] GetSelectedSetGuids()
@@ -505,9 +522,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             {
                 DisposeForm();
                 DisconnectEvents();
-                // Throws NullReferenceException when the tab was built with settings of another
-                // type.
-                _viewSettings.DisconnectView();
+                // Null when the tab was built with settings of another type.
+                _viewSettings?.DisconnectView();
             }
         }
 
