@@ -193,10 +193,10 @@ public class dbCuriePtCalData : dbBaseCalData
             ret = ret.Replace("<DAY>", this.datetime.Day.ToString(CultureInfo.InvariantCulture));
             ret = ret.Replace("<YEAR>", this.datetime.Year.ToString(CultureInfo.InvariantCulture));
             var hourValue = this.datetime.Hour;
-            // hourValue / 12 is 0 for hours 0 through 11, giving AM. The hour itself is printed in
-            // 24-hour form, so 15 prints as "15" with PM.
+            // hourValue / 12 is 0 for hours 0 through 11, giving AM. The hour is printed in 12-hour
+            // form, so 15 prints as "3" with PM and 0 as "12" with AM.
             var time = hourValue / 12 < 1 ? "AM" : "PM";
-            ret = ret.Replace("<HOUR>", this.datetime.Hour.ToString(CultureInfo.InvariantCulture));
+            ret = ret.Replace("<HOUR>", (hourValue % 12 == 0 ? 12 : hourValue % 12).ToString(CultureInfo.InvariantCulture));
             ret = ret.Replace("<MINUTE>", this.datetime.Minute.ToString(CultureInfo.InvariantCulture));
             ret = ret.Replace("<SECOND>", this.datetime.Second.ToString(CultureInfo.InvariantCulture));
             ret = ret.Replace("<AMPM>", time);

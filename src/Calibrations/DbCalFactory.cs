@@ -167,9 +167,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
 
 		/// <summary>
-		/// Only standards with UseTemp set are copied, into heat-flow row 0. The slot index is the
-		/// source index i, not recs. isTruncated is set once more standards are selected than the
-		/// table has columns.
+		/// Only standards with UseTemp set are copied, into heat-flow row 0, each into the next free
+		/// slot. isTruncated is set once more standards are selected than the table has columns.
 		/// </summary>
 		private int fillTempStruct(dbCuriePtCalData tempCal, List<itempCalTGA> calSet, out bool isTruncated)
 		{
@@ -193,14 +192,14 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
                     recs++;
 
-                    destArr.standardNames[0, i] = tmp.Name;
+                    destArr.standardNames[0, recs - 1] = tmp.Name;
                     var t0 = tmp.TMeltRef;
                     var t1 = tmp.TMelt;
 
-                    destArr.tempValues[0, i, 0] = (float)t0;
+                    destArr.tempValues[0, recs - 1, 0] = (float)t0;
                     // A NaN measured temperature falls back to the reference, so that standard
                     // adds no correction.
-                    destArr.tempValues[0, i, 1] = (float)(double.IsNaN(t1) ? t0 : t1);
+                    destArr.tempValues[0, recs - 1, 1] = (float)(double.IsNaN(t1) ? t0 : t1);
                 }
 			}
 			return recs;

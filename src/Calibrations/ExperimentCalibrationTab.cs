@@ -173,12 +173,13 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 		}
 
 		/// <summary>
-		/// The view settings are disconnected only when disposing from managed code.
+		/// The view settings, when they are ExperimentCalibrationViewSettings, are disconnected
+		/// only when disposing from managed code.
 		/// </summary>
 		public void SpecialDispose(bool disposing)
 		{
 			if (disposing)
-				_viewSettings.DisconnectView();
+				_viewSettings?.DisconnectView();
 		}
 		
 		/// <summary>

@@ -350,14 +350,16 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
         private void paintHidden(DataGridViewCellPaintingEventArgs e)
         {
-            e.Graphics.FillRectangle(new SolidBrush(dataGridView1.BackgroundColor), e.CellBounds);
+            using (var brush = new SolidBrush(dataGridView1.BackgroundColor))
+                e.Graphics.FillRectangle(brush, e.CellBounds);
 
             var rect = e.CellBounds;
             // DrawRectangle covers Width+1 by Height+1 pixels, so the size is reduced to keep the
             // border inside the cell.
             rect.Width -= 1;
             rect.Height -= 1;
-            e.Graphics.DrawRectangle(new Pen(dataGridView1.GridColor), rect);
+            using (var pen = new Pen(dataGridView1.GridColor))
+                e.Graphics.DrawRectangle(pen, rect);
 
             // Stops the grid from painting the button over the blank cell.
             e.Handled = true;
@@ -392,7 +394,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 var r = dataGridView1.Rows[ri];
                 var expInd = expIdFromTag(r);
                 var itci = vs.CalSet[expInd];
-                string stdNm;
+                string stdNm = null;
 
                 if (newCalSel == 0)        // 0 means no ref value for Manual Offset, no measurement required.  Item is no longer selected only for keeping track of offset.
                 {
@@ -401,7 +403,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     stdNm = string.Format("{0}-{1}", tempCalItem.manualOffsetName, manOffCnt);
                 }
 
-                else
+                else if (newCalSel > 0)    // -1 (no pick, while the control is reset) leaves the item as it is.
                 {
                     // The offset of one skips the manual offset entry at combo index 0.
                     var itemDetails = theStandards.ElementAt(newCalSel - 1).Value;

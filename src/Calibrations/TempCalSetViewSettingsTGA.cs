@@ -168,10 +168,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         {
             base.FastWriteContent(w, o);
 
-            // CalSet must be non-null here; items marked for delete but not yet removed are
-            // written too.
-            w.Write(CalSet.Count);
-            foreach (tempCalTGA tci in CalSet)
+            // A set not assigned yet is written as an empty one; items marked for delete but not
+            // yet removed are written too.
+            w.Write(CalSet == null ? 0 : CalSet.Count);
+            foreach (tempCalTGA tci in CalSet ?? new List<itempCalTGA>())
                 ((tempCalItem)tci).FastWrite(w, o);
         }
     }

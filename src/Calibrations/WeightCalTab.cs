@@ -206,9 +206,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
       {
           DisposeForm();
           DisconnectEvents();
-          // Throws if viewSettings is null, since the constructor skips linking when the settings
-          // are not WeightCalViewSettings.
-          viewSettings.DisconnectView();
+          // Null when the settings were not WeightCalViewSettings: the constructor linked none.
+          viewSettings?.DisconnectView();
       }
     }
 
