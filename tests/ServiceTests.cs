@@ -77,6 +77,12 @@ namespace Tests
 
             Type("txtObserve1", "x");
             Assert.Equal(Resources.StringIncorrect_format, UI(() => Field<ErrorProvider>(tab, "errorProvider1").GetError(Box<TextBox>("txtObserve1"))));
+            // Apply, shown for another box's change, leaves the table as it was while a box is not a number.
+            double measured = Value<TADoubleArraySet>("Instrument.AutoSampler.PunchForceCalibration.Table").Measured[1].value;
+            Type("txtObserve2", "2.2");
+            Assert.True(Shown("btnApplyPunchForce"));
+            Press("btnApplyPunchForce");
+            Assert.Equal(measured, Value<TADoubleArraySet>("Instrument.AutoSampler.PunchForceCalibration.Table").Measured[1].value);
             foreach (var (box, text) in new[] { ("txtObserve1", "1.1"), ("txtObserve2", "2.2"), ("txtCorrected1", "1"), ("txtCorrected2", "2") })
                 Type(box, text);
             Press("btnApplyPunchForce");
@@ -136,6 +142,11 @@ namespace Tests
                 Assert.Equal("TGA5500-0002", Value<TAStringSet>("Instrument.Hub.USBSetting.TransducerSerialNumber").value);
                 Assert.True(EmbeddedUpgrade.ShutdownRequested);
                 Assert.True(UI(() => Instrument.Startup.InstOffline));
+                // With the connection closed, neither a second Apply nor the change after it can read the serial number.
+                Type("txtInstrumentSerialNo", "TGA5500-0003");
+                Press("btnApplyInstrumentSerialNo");
+                Type("txtInstrumentSerialNo", "TGA5500-0004");
+                Assert.False(Shown("btnApplyInstrumentSerialNo"));
             }
             finally
             {

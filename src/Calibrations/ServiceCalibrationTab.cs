@@ -212,7 +212,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 else if ((c is Button && c.Name.StartsWith("btnApply")) || c.Name.StartsWith("btnReset") || c.Name.StartsWith("btnGrid"))
                     c.Enabled = !disable;
                 else if (c is Button && c.Name.StartsWith("btnBalance"))
-                    c.Enabled = !disable && iiAccessor.LoadedSamplePanNumber > 0;
+                    c.Enabled = !disable && iiAccessor.LoadedSamplePanNumber > 0 && iiAccessor.GetStatusValue("ProcedureStatus") == "Common.Procedure.State.Idle";
                 else if (c is DataGridView)
                     c.Enabled = !disable;
                 else if (c is ComboBox)
@@ -249,6 +249,12 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             {
                 iicontainer.Instrument.RunStateChanged -= Instrument_RunStateChanged;
             }
+            TAStringSet tAStringSet = iiAccessor.GetStatusObject("ProcedureStatus") as TAStringSet;
+            if (tAStringSet != null)
+                tAStringSet.ValueChanged -= status_ValueChanged;
+            TAIntSet psn = iiAccessor.GetStatusObject("SamplePanNumber") as TAIntSet;
+            if (psn != null)
+                psn.ValueChanged -= panNo_ValueChanged;
         }
 
         public static IAppViewSettings CreateDefaultViewSettings()
@@ -591,12 +597,14 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
         private void OnApplyPunchForceValues(object sender, EventArgs e)
         {
-            if (PunchForceTable == null)
+            // A box that does not hold a number keeps its format error, and nothing is applied.
+            if (PunchForceTable == null || !Double.TryParse(txtObserve1.Text, out double observe1) || !Double.TryParse(txtObserve2.Text, out double observe2)
+                || !Double.TryParse(txtCorrected1.Text, out double corrected1) || !Double.TryParse(txtCorrected2.Text, out double corrected2))
                 return;
-            PunchForceTable.Measured[0].value = Convert.ToDouble(txtObserve1.Text);
-            PunchForceTable.Measured[1].value = Convert.ToDouble(txtObserve2.Text);
-            PunchForceTable.Correct[0].value = Convert.ToDouble(txtCorrected1.Text);
-            PunchForceTable.Correct[1].value = Convert.ToDouble(txtCorrected2.Text);
+            PunchForceTable.Measured[0].value = observe1;
+            PunchForceTable.Measured[1].value = observe2;
+            PunchForceTable.Correct[0].value = corrected1;
+            PunchForceTable.Correct[1].value = corrected2;
             PunchForceTable.Points.value = 2;
             IHasInstrument iicontainer = MainApp.App as IHasInstrument;
             if (iicontainer != null)
@@ -690,8 +698,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 DisconnectEvents();
 
                 // viewSettings is null when the settings passed to the constructor were not
-                // ServiceCalibrationViewSettings, and this call would then throw.
-                viewSettings.DisconnectView();
+                // ServiceCalibrationViewSettings, and there is no view to disconnect.
+                viewSettings?.DisconnectView();
                 
             }
         }
@@ -718,7 +726,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     // reports back as the cached serial number.
                     instrumentSerialNumber =
                         ((TAStringSet)TAXmlRpcProxyBase.CallRemoteMethod("Instrument.Hub.USBSetting.TransducerSerialNumber", typeof(TAStringSet),
-                            instrumentThermal.Accessor.Startup, new object[] { TACommandType.TA_SET, tAStringSet })).value;
+                            instrumentThermal.Accessor.Startup, new object[] { TACommandType.TA_SET, tAStringSet }))?.value;
                     if (instrumentSerialNumber != null)
                     {
                         instrumentThermal.Accessor.Startup.InstSerial = instrumentSerialNumber;
@@ -749,7 +757,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                         instrumentSerialNumber =
                             ((TAStringSet)TAXmlRpcProxyBase.CallRemoteMethod("Instrument.Hub.USBSetting.TransducerSerialNumber",
                                                                              typeof(TAStringSet),
-                                                                             instrumentThermal.Accessor.Startup, new object[] { TACommandType.TA_GET, null })).value;
+                                                                             instrumentThermal.Accessor.Startup, new object[] { TACommandType.TA_GET, null }))?.value;
                         if (instrumentSerialNumber != null)
                         {
                             instrumentThermal.Accessor.Startup.InstSerial = instrumentSerialNumber;
@@ -759,8 +767,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 }
             }
             // The comparison ignores case. If the serial number could not be read it is still null
-            // here, and ToLower then throws.
-            btnApplyInstrumentSerialNo.Visible = instrumentSerialNumber.ToLower() != txtInstrumentSerialNo.Text.ToLower();
+            // here, and Apply stays hidden.
+            btnApplyInstrumentSerialNo.Visible = instrumentSerialNumber != null && instrumentSerialNumber.ToLower() != txtInstrumentSerialNo.Text.ToLower();
         }
 
         private void ServiceCalibrationTab_Load(object sender, EventArgs e)
