@@ -116,6 +116,7 @@ namespace Tests
                 foreach (var title in new[] { WeightTitle, PreweighTitle, TareTitle, PunchTitle })
                     Assert.EndsWith(Resources.NotAllowedWhenOffline, Field<TriosHeaderControl>(OpenOffline(title), "triosHeaderControl1").HeaderText);
                 Assert.False(Field<Button>(OpenOffline(BulbTitle), "buttonStart").Enabled);
+                Assert.False(Field<Button>(OpenOffline(PunchTitle), "buttonClearFile").Enabled);
             });
         }
 
@@ -211,6 +212,11 @@ namespace Tests
             WaitFor(() => Field<Button>(tab, "buttonStop").Visible);
             Click(Field<Button>(tab, "buttonStop"));
             WaitFor(() => Field<Label>(tab, "labelCompletedStatus").Text == Resources.BulbCheckFailed);
+
+            // Closed, the tab is no longer called by the instrument's diagnostics status.
+            var status = UI(() => Instrument.Status.DiagnosticsStatus);
+            UI(() => ((Control)tab).Parent.Dispose());
+            Assert.DoesNotContain(tab, UI(() => (Field<Delegate>(status, "ValueChanged")?.GetInvocationList() ?? new Delegate[0]).Select(d => d.Target).ToList()));
         }
 
         private static string Title(string doc) { return DocumentTitle("Calibrations." + doc); }

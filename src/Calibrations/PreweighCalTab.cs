@@ -25,7 +25,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         {
         /// <summary>
         /// Null when the settings passed to the constructor are not a PreweighCalViewSettings;
-        /// SpecialDispose still dereferences it on dispose.
+        /// SpecialDispose then has no view to disconnect.
         /// </summary>
         private readonly PreweighCalViewSettings viewSettings;
         private readonly iiAccessor accessor;
@@ -144,9 +144,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 tickedOnce = true;
                 progressTray.Tray.ButtonState = CalroVex.Misc.CustomControls.TrayControl.StartButtonState.Stop; //no race condition with ticked once as this is serial code
                 // Elapsed share of the estimated time, capped at 99 so that 100 appears only once
-                // the run ends; e.g. 240 s into a 480 s estimate shows 50.
+                // the run ends; e.g. 240 s into a 480 s estimate shows 50. A run of no checked pans
+                // has no estimate, so it shows 99.
                 this.progressTray.Progress = (int) Math.Min((Int64)99, (DateTime.Now.Ticks - timeStarted.Ticks) * 100
-                    / (timeToComplete.Ticks - timeStarted.Ticks));
+                    / Math.Max(1, timeToComplete.Ticks - timeStarted.Ticks));
                 int pan = CalibrationInstrumentHelper.CurrentPanLoaded;
                 // -1 means no pan is loaded; the tray is redrawn only when the loaded pan changes.
                 if (pan != lastPanRunning && pan != -1)
@@ -333,6 +334,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 {
                 hasInstrument.Instrument.RunStateChanged -= Instrument_RunStateChanged;
                 }
+            var instrumentStateParameter = iiAccessor.GetObjectField("InstrumentState", iiAccessor.StatusBlockParameters) as TAStringSet;
+            if (instrumentStateParameter != null)
+                instrumentStateParameter.ValueChanged -= OnInstStateChanged;
         }
 
         /// <summary>
@@ -413,11 +417,11 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         {
             if (disposing)
             {
-                // The instrument event is detached on dispose so the instrument no longer holds
+                // The instrument events are detached on dispose so the instrument no longer holds
                 // this tab.
                 DisposeForm();
                 DisconnectEvents();
-                viewSettings.DisconnectView();
+                viewSettings?.DisconnectView();
             }
         }
 
@@ -426,7 +430,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// </summary>
         private void DisposeForm()
         {
-           
+            runTimerUpdate?.Dispose();
         }
 
         /// <summary>

@@ -135,6 +135,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             {
                 hasInstApp.Instrument.RunStateChanged -= Instrument_RunStateChanged;
             }
+            TAStringSet stat = iiAccessor.GetObjectField("InstrumentState", iiAccessor.StatusBlockParameters) as TAStringSet;
+            if (stat != null)
+                stat.ValueChanged -= OnInstStateChanged;
         }
 
         public static IAppViewSettings CreateDefaultViewSettings()
@@ -173,15 +176,16 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             if (disposing)
             {
                 // Events are disconnected here so the instrument no longer calls back into a
-                // disposed tab. viewSettings is assumed to be non-null at this point.
+                // disposed tab. viewSettings is null when the settings were of another type.
                 DisposeForm();
                 DisconnectEvents();
-                viewSettings.DisconnectView();
+                viewSettings?.DisconnectView();
             }
         }
 
         private void DisposeForm()
         {
+            runTimerUpdate?.Dispose();
         }
         private delegate void NoParametersDelegate();
 
@@ -289,9 +293,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 progressTray.Tray.ButtonState = CalroVex.Misc.CustomControls.TrayControl.StartButtonState.Stop;
                 // Progress is elapsed time over the estimated total, capped at 99 so the tray only
                 // reaches 100 when the punch state ends. For example, 3 pans give 480 s, and 240 s
-                // elapsed gives 50. The divisor is never zero here because a zero-pan start would
-                // make timeToComplete equal timeStarted.
-                progressTray.Progress = (int)Math.Min(99, ((DateTime.Now.Ticks - timeStarted.Ticks) * 100) / (timeToComplete.Ticks - timeStarted.Ticks));
+                // elapsed gives 50. A zero-pan start makes timeToComplete equal timeStarted, so the
+                // divisor is kept at least 1 and such a run shows 99.
+                progressTray.Progress = (int)Math.Min(99, ((DateTime.Now.Ticks - timeStarted.Ticks) * 100) / Math.Max(1, timeToComplete.Ticks - timeStarted.Ticks));
                 // The instrument reports the last punched pan as 1-based, and subtracting 1 gives
                 // the tray index. A failed read returns -1, which becomes -2 and is skipped by the
                 // range check.

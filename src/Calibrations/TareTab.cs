@@ -174,8 +174,9 @@ public class TareTab : DocTabBase
             // simulate progress
             this.progressTray.Tray.ButtonState = TrayControl.StartButtonState.Stop;
             // Progress is elapsed over estimated time, capped at 99 so 100 only appears when the
-            // macro finishes. For example, 240 of 480 seconds gives 50.
-            this.progressTray.Progress = (int)Math.Min(99, (DateTime.Now.Ticks - this.timeStarted.Ticks) * 100 / (this.timeToComplete.Ticks - this.timeStarted.Ticks));
+            // macro finishes. For example, 240 of 480 seconds gives 50; a tare of no checked pans
+            // has no estimate and gives 99.
+            this.progressTray.Progress = (int)Math.Min(99, (DateTime.Now.Ticks - this.timeStarted.Ticks) * 100 / Math.Max(1, this.timeToComplete.Ticks - this.timeStarted.Ticks));
 
             // Check to see if the current running pan has moved - if so get its state again
             var panLoaded = CalibrationInstrumentHelper.CurrentPanLoaded;
@@ -356,6 +357,11 @@ public class TareTab : DocTabBase
         {
             hasInstrument.Instrument.RunStateChanged -= this.Instrument_RunStateChanged;
         }
+
+        if (iiAccessor.GetObjectField("InstrumentState", iiAccessor.StatusBlockParameters) is TAStringSet status)
+        {
+            status.ValueChanged -= this.OnInstStateChanged;
+        }
     }
 
     /// <summary>
@@ -427,6 +433,7 @@ public class TareTab : DocTabBase
     /// </summary>
     private void DisposeForm()
     {
+        this.runTimerUpdate?.Dispose();
     }
 
     private void clearAllTarePansToolStripMenuItem_Click(object sender, EventArgs e)

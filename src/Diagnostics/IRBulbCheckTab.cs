@@ -179,13 +179,16 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 
 		    DisposeForm();
 		    DisconnectEvents();
+		    UnsubscribeEvents();
 		    // viewSettings is null when the settings passed in were not IRBulbCheckViewSettings,
-		    // and this line then throws.
-		    viewSettings.DisconnectView();
+		    // and there is no view to disconnect.
+		    viewSettings?.DisconnectView();
 		}
 
 		private void DisposeForm()
 		{
+			progressTimer.Dispose();
+			progressBrush?.Dispose();
 		}
 
 		private void buttonStart_Click(object sender, EventArgs e)
@@ -283,7 +286,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 		private void UnsubscribeEvents()
 		{
             eventSubscribed = false;
-			InstStateData.ValueChanged -= OnInstStateChanged;
+			if (InstStateData != null)
+				InstStateData.ValueChanged -= OnInstStateChanged;
 		}
 
 		#endregion
