@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.General.FastSerialization;
@@ -149,15 +150,15 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     }
                     else if (marker == xIncrementMarker)
                     {
-                        xIncrement = double.Parse(text);
+                        xIncrement = double.Parse(text, CultureInfo.InvariantCulture);
                     }
                     else if (marker == xFactorMarker)
                     {
-                        xFactor = double.Parse(text);
+                        xFactor = double.Parse(text, CultureInfo.InvariantCulture);
                     }
                     else if (marker == yFactorMarker)
                     {
-                        yFactor = double.Parse(text);
+                        yFactor = double.Parse(text, CultureInfo.InvariantCulture);
                     }
                     else if (marker == datablockHeaderMarker)
                     {
@@ -167,9 +168,9 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 }
 
                 DateTime runDateTime;
-                // Time and date are joined in that order and parsed in the current culture; on
+                // Time and date are joined in that order and parsed in the invariant culture; on
                 // failure the run date is simply left unset.
-                bool validDateTime = DateTime.TryParse(time + " " + date, out runDateTime);
+                bool validDateTime = DateTime.TryParse(time + " " + date, CultureInfo.InvariantCulture, DateTimeStyles.None, out runDateTime);
                 if (validDateTime)
                 {
                     fileFTIR.RunDateTime = runDateTime;
@@ -219,7 +220,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
                             // matrix.
                             if (pointNumber >= pointCount) break;
 
-                            double xValue = double.Parse(fields[field]) * yFactor;
+                            double xValue = double.Parse(fields[field], CultureInfo.InvariantCulture) * yFactor;
 
                             // Time starts at one step, not zero: with DELTAX 2 and XFACTOR 0.5 the
                             // points sit at 1, 2, 3 seconds.

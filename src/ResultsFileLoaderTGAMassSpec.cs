@@ -154,10 +154,10 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                         // Strip the markers off
                         lineData = lineData.Remove(lineData.IndexOf(timeMarker, StringComparison.Ordinal), timeMarker.Length);
                         // Both markers are removed so that only the date and time values reach
-                        // TryParse, which uses the current culture.
+                        // TryParse, which uses the invariant culture.
                         lineData = lineData.Remove(lineData.IndexOf(dateMarker, StringComparison.Ordinal), dateMarker.Length);
 
-                        hasDate = DateTime.TryParse(lineData, out runDateTime);
+                        hasDate = DateTime.TryParse(lineData, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out runDateTime);
                         if (hasDate)
                         {
                             resultsFile.RunDateTime = runDateTime;
@@ -254,11 +254,11 @@ namespace CalroVex.ThermalInstruments.NGTGA {
 
                             // cyle num, enum data etc
                             var cycleNum = int.Parse(delimited[0]);
-                            var expTime = double.Parse(delimited[3]);
+                            var expTime = double.Parse(delimited[3], System.Globalization.CultureInfo.InvariantCulture);
 
                             for (var i = 0; i < numGraphs; i++)
                             {
-                                var currentOfThisData = double.Parse(delimited[4 + i]);
+                                var currentOfThisData = double.Parse(delimited[4 + i], System.Globalization.CultureInfo.InvariantCulture);
 
                                 zoneList[i].Matrix.SetValue(VariableConstants.ExperimentTimeSeconds, j, expTime, FromExperiment.Yes);
                                 zoneList[i].Matrix.SetValue(VariableConstants.CycleNumber, j, cycleNum, FromExperiment.Yes);

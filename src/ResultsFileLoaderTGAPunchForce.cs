@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using CalroVex.CommonComponents.General;
 using CalroVex.CommonComponents.General.FastSerialization;
@@ -207,7 +208,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                         if (lineData.StartsWith(runDateTimeV2Marker))
                         {
                             GetMarkerAndText(lineData, out markerLine, out textLine);
-                            if (!DateTime.TryParse(textLine, out runDateTime))
+                            if (!DateTime.TryParse(textLine, CultureInfo.InvariantCulture, DateTimeStyles.None, out runDateTime))
                             {
                                 bParseError = true;
                             }
@@ -265,10 +266,10 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                         {
                             lineData = reader.ReadLine();
                             var lineSplit = lineData.Split('\t');
-                            // Each row is tab-separated with time and force; the current culture
-                            // applies, and a short row throws.
-                            var time = double.Parse(lineSplit[0]);
-                            var power = double.Parse(lineSplit[1]);
+                            // Each row is tab-separated with time and force, read in the invariant
+                            // culture; a short row throws.
+                            var time = double.Parse(lineSplit[0], CultureInfo.InvariantCulture);
+                            var power = double.Parse(lineSplit[1], CultureInfo.InvariantCulture);
                             resultsZone.Matrix.SetValue(VariableConstants.TimeSeconds, 
                                 i, 
                                 time, 

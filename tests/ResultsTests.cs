@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using CalroVex.CommonComponents.ResultsHandler;
 using CalroVex.CommonComponents.ResultsHandler.InstrumentGeneral;
@@ -35,6 +37,18 @@ namespace Tests
             return Enumerable.Range(0, zone.Matrix.PointCount).Select(p => zone.Matrix.GetValue(variable, p)).ToArray();
         }
 
+        /// <summary>Opens a file while the UI thread has another culture than the tests' en-US.</summary>
+        private static ResultsFile OpenUnder(string culture, string name, string content)
+        {
+            return TestHost.UI(() =>
+            {
+                var pinned = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+                try { return Host.OpenResultsFile(TestHost.Write(name, content))?.Results; }
+                finally { Thread.CurrentThread.CurrentCulture = pinned; }
+            });
+        }
+
         [Fact]
         public void FactoryCreatesTheTgaInstrumentOnlyForTheTgaType()
         {
@@ -57,6 +71,11 @@ namespace Tests
             Assert.Equal(new DateTime(2020, 1, 15, 10, 35, 0), v2.Zones[1].ScalarPool[ScalarIds.RunDateTime].Value);
             Assert.Equal(true, v2.Zones[1].ScalarPool[ThermalScalarIds.PanDetected].Value);
             Assert.Equal(new[] { 0.4, 0.9 }, Column(v2.Zones[1], ThermalVariableConstants.Signal_TGA_PunchForcelbs));
+
+            // Under a comma-decimal culture with day-first dates the file reads the same.
+            var de = OpenUnder("de-DE", "punch2-de.lbs", PunchV2);
+            Assert.Equal(new DateTime(2020, 1, 15, 10, 35, 0), de.Zones[1].ScalarPool[ScalarIds.RunDateTime].Value);
+            Assert.Equal(new[] { 0.4, 0.9 }, Column(de.Zones[1], ThermalVariableConstants.Signal_TGA_PunchForcelbs));
         }
 
         [Fact]
@@ -67,6 +86,10 @@ namespace Tests
             Assert.Equal(new[] { 2.0e-11, 2.1e-11 }, Column(file.Zones[1], ThermalVariableConstants.MassSpecCurrent));
             Assert.Equal(new[] { 0.0, 5.0 }, Column(file.Zones[1], VariableConstants.ExperimentTimeSeconds));
             Assert.Equal(new DateTime(2020, 1, 15, 10, 30, 0), file.RunDateTime);
+
+            var de = OpenUnder("de-DE", "ms-de.asc", MassSpec);
+            Assert.Equal(new[] { 2.0e-11, 2.1e-11 }, Column(de.Zones[1], ThermalVariableConstants.MassSpecCurrent));
+            Assert.Equal(new DateTime(2020, 1, 15, 10, 30, 0), de.RunDateTime);
         }
 
         [Fact]
@@ -76,6 +99,12 @@ namespace Tests
             var zone = Assert.Single(file.Zones);
             Assert.Equal(new[] { 1.0, 2, 3, 4 }, Column(zone, VariableConstants.ExperimentTimeSeconds));
             Assert.Equal(new[] { 0.1, 0.2, 0.3, 0.4 }, Column(zone, ThermalVariableConstants.FTIRIntensity));
+
+            zone = OpenUnder("de-DE", "ftir-de.jdx", Ftir.Replace(" 100 ", " 100.0 ")).Zones.Single();
+            Assert.Equal(new[] { 1.0, 2, 3, 4 }, Column(zone, VariableConstants.ExperimentTimeSeconds));
+            Assert.Equal(new[] { 0.1, 0.2, 0.3, 0.4 }, Column(zone, ThermalVariableConstants.FTIRIntensity));
+            // A culture with another calendar reads the same run date.
+            Assert.Equal(new DateTime(2020, 1, 15, 10, 30, 0), OpenUnder("th-TH", "ftir-th.jdx", Ftir).RunDateTime);
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace CalroVex.XmlRpc
             text.AppendLine("Time (s)\tForce (lbs)");
             double peak = 2 + random.NextDouble();
             foreach (int i in Enumerable.Range(0, points))
-                text.AppendLine(string.Format(CultureInfo.CurrentCulture, "{0}\t{1}", i * 0.05, Math.Round(peak * Math.Sin(Math.PI * i / (points - 1)), 3)));
+                text.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}\t{1}", i * 0.05, Math.Round(peak * Math.Sin(Math.PI * i / (points - 1)), 3)));
             text.AppendLine().AppendLine().AppendLine();
             File.AppendAllText(file, text.ToString());
             // The header counts the datasets the file now holds.
