@@ -83,7 +83,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     marker = line.Substring(0, posEquals);
 
                     // skip white space after '='
-                    while (posEquals < line.Length && Char.IsWhiteSpace(line[posEquals++])) ;
+                    while (++posEquals < line.Length && Char.IsWhiteSpace(line[posEquals])) ;
 
                     // text the remainder of the line
                     text = line.Substring(posEquals);
@@ -120,11 +120,12 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 string date = null;
                 string time = null;
                 bool foundMarker = false;
-                // A file that ends before ##XYDATA hands a null line to GetMarkerAndText, which
-                // then throws.
+                // A file that ends before ##XYDATA is not loaded.
                 while (!foundMarker)
                 {
                     string line = sr.ReadLine();
+                    if (line == null)
+                        return null;
 
                     string marker;
                     string text;

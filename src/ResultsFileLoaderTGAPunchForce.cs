@@ -95,7 +95,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
         {
             marker = null;
             text = line;
-            if (line.Contains(":")) // Not localizable but Markers are not localized
+            if (line != null && line.Contains(":")) // Not localizable but Markers are not localized
             {
                 var delimitter = line.IndexOf(':');
                 if (delimitter != -1)
@@ -142,9 +142,8 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                 do
                 {
                     headerLine = reader.ReadLine();
-                    // GetMarkerAndText calls Contains on the line, so a file that ends before a
-                    // point-count line throws a NullReferenceException here. In V1 the first line
-                    // already ends this loop.
+                    // A file that ends before a point-count line ends this loop with a null line,
+                    // which is then a format error. In V1 the first line already ends this loop.
                     GetMarkerAndText(headerLine, out markerLine, out textLine);
                     if (markerLine == instrumentNameV2Marker)
                     {
@@ -169,7 +168,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                     // Number of points
                     var numPoints = 0;
                     var lineData = headerLine;
-                    if (lineData.StartsWith(numberOfPointsMarker))
+                    if (lineData != null && lineData.StartsWith(numberOfPointsMarker))
                     {
                         // The value is taken from the last space to the end of the line, for
                         // example "Number of data points 250" gives " 250", which TryParse
@@ -189,7 +188,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                     lineData = reader.ReadLine();
                     // A missing Pan Number line leaves the pan as 0 without setting an error, so
                     // the line is read but its value is not used.
-                    if (lineData.StartsWith(panNumberMarker))
+                    if (lineData != null && lineData.StartsWith(panNumberMarker))
                     {
                         lineData = lineData.Substring(lineData.LastIndexOf(' '));
                         if (!int.TryParse(lineData, out panNumber))
@@ -205,7 +204,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                     if (thisVersion == 2)
                     {
                         lineData = reader.ReadLine();
-                        if (lineData.StartsWith(runDateTimeV2Marker))
+                        if (lineData != null && lineData.StartsWith(runDateTimeV2Marker))
                         {
                             GetMarkerAndText(lineData, out markerLine, out textLine);
                             if (!DateTime.TryParse(textLine, CultureInfo.InvariantCulture, DateTimeStyles.None, out runDateTime))
@@ -217,7 +216,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
 
                     var detected = false;
                     lineData = reader.ReadLine();
-                    if (lineData.StartsWith(panDetectedMarker))
+                    if (lineData != null && lineData.StartsWith(panDetectedMarker))
                     {
                         lineData = lineData.Substring(lineData.LastIndexOf(' '));
                         // bool.TryParse accepts only "True" or "False" with optional surrounding
@@ -230,7 +229,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
 
                     var punched = false;
                     lineData = reader.ReadLine();
-                    if (lineData.StartsWith(panPunchedMarker))
+                    if (lineData != null && lineData.StartsWith(panPunchedMarker))
                     {
                         lineData = lineData.Substring(lineData.LastIndexOf(' '));
                         if (!bool.TryParse(lineData, out punched))

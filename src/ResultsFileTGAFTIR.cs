@@ -104,7 +104,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
 
                 if (isValid)
                 {
-                    FastReadContent(reader, log, thatVersion, byteCount, o);
+                    isValid = FastReadContent(reader, log, thatVersion, byteCount, o);
                     fastReadhelper.PostRead();
                 }
 

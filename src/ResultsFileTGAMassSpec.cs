@@ -124,7 +124,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                 var ok = fastSerializationReadHelper.PreRead(out thisVersion, out thisByteCount);
                 if (ok) {
                     // Do specialized read
-                    FastReadContent(reader, log, thisVersion, thisByteCount, o);
+                    ok = FastReadContent(reader, log, thisVersion, thisByteCount, o);
 
                     // See any assumptions
                     fastSerializationReadHelper.PostRead();

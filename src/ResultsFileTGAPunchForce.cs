@@ -119,9 +119,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
 
                 if (readSuccess)
                 {
-                    // The result of FastReadContent is not checked, so a failed base read still
-                    // leads to PostRead and a true return.
-                    FastReadContent(reader, log, thisVersion, thisByteCount, o);
+                    // A failed base read still leads to PostRead, and to a false return.
+                    readSuccess = FastReadContent(reader, log, thisVersion, thisByteCount, o);
 
                     readHelper.PostRead();
                 }
