@@ -148,10 +148,10 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 {
                     stream = new MemoryStream(new UTF8Encoding().GetBytes(XmlMethodTemplateLayout));
                 }
-                catch (NullReferenceException)
+                catch (Exception ex) when (ex is NullReferenceException || ex is ArgumentNullException)
                 {
-                    // A NullReferenceException raised while the layout is read yields null instead
-                    // of a list.
+                    // A missing layout (a NullReferenceException while it is read, or a null
+                    // layout string given to GetBytes) yields null instead of a list.
                     return null;
                 }
                 var ser = new System.Xml.Serialization.XmlSerializer(typeof(List<ControlObj>));
@@ -276,6 +276,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
         public String filePath = null;
         public string lastUsedTemplateRoot = "";
         private int _lastRowIndex = -1;
+        private string _lastRowGridName;
         /// <summary>
         /// Builds the form, either hosted as a borderless child filling container or as a sizable
         /// window. contextMenu4Controls is emptied, so right-clicking pnlTest offers no commands,
@@ -436,9 +437,9 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 var fileName = dlg.FileName;
-                // Only a lowercase ".tmp" ending saves the template itself. Any other name,
-                // including ".TMP", saves the procedure-info object built below.
-                if (dlg.FileName.EndsWith(".tmp"))
+                // A ".tmp" ending in any case (the layout save writes ".Tmp") saves the template
+                // itself. Any other name saves the procedure-info object built below.
+                if (dlg.FileName.EndsWith(".tmp", StringComparison.OrdinalIgnoreCase))
                 {   // save current template
                     iiAccessor.SaveProcedureToXmlDoc(fileName, _procedure,InstType);
                 }
@@ -749,10 +750,11 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 dataGrid.EndEdit();
                 if (dataGridViewCellEventArgs.RowIndex >= 0)
                 {
-                    // _lastRowIndex is shared by both grids, and the combo moves only when the row
-                    // index differs from the last one entered.
-                    if (dataGridViewCellEventArgs.RowIndex == _lastRowIndex) return;
+                    // The combo moves only when the row or the grid differs from the last one
+                    // entered.
+                    if (dataGridViewCellEventArgs.RowIndex == _lastRowIndex && dataGrid.Name == _lastRowGridName) return;
                     _lastRowIndex = dataGridViewCellEventArgs.RowIndex;
+                    _lastRowGridName = dataGrid.Name;
                     var column = dataGrid.Columns["ReferenceMaterial"];
                     if (column != null)
                     {
@@ -1618,6 +1620,9 @@ namespace CalroVex.ThermalInstruments.NGTGA
         private List<object> CreatCalibrationProcedure()
         {
             var accessor = iiAccessor.GetInstAccessor(null);
+            // With no instrument accessor (the instrument is offline) there is nothing to send the
+            // procedures to, so none are built.
+            if (accessor == null) return null;
             var template = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
                 @"\TA Instruments\TRIOS\Discovery TGA\LastCalTemplates\" + accessor.Startup.InstSerial + @"\";
 
@@ -2219,9 +2224,9 @@ namespace CalroVex.ThermalInstruments.NGTGA
             {
                 // check to turn on drag mode
                 var items = (ListView.SelectedListViewItemCollection)e.Data.GetData("System.Windows.Forms.ListView+SelectedListViewItemCollection");
-                // Only items dragged from methodEditListView are accepted, and the data is
-                // expected to be a ListView selected-item collection.
-                if (items[0].ListView.Name == "methodEditListView")
+                // Only items dragged from methodEditListView are accepted. Data of another kind (a
+                // file or text from another application) gives no collection and is refused.
+                if (items != null && items[0].ListView.Name == "methodEditListView")
                 {
                     e.Effect = DragDropEffects.Copy;
                     // set the methodEditListView.IsDragging flag
@@ -2442,11 +2447,13 @@ namespace CalroVex.ThermalInstruments.NGTGA
         }
 
         /// <summary>
-        /// There is no empty check here, so the list goes to ScheduleForm exactly as built.
+        /// Only a missing list (no instrument) is held back; an empty one goes to ScheduleForm
+        /// exactly as built.
         /// </summary>
         private void scheduleButton_Click(object sender, EventArgs e)
         {
             var procedures = CreatCalibrationProcedure();
+            if (procedures == null) return;
             ScheduleForm.ScheduleSequence(procedures);
         }
         #endregion

@@ -163,8 +163,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
 
         private void buttonTokens_Click(object sender, EventArgs e)
         {
-            TokenDialog dialog = new TokenDialog(textBoxDefaultTemplate);
-            dialog.ShowDialog(this);
+            using(TokenDialog dialog = new TokenDialog(textBoxDefaultTemplate))
+                dialog.ShowDialog(this);
         }
 
         private void buttonPathDialog_Click(object sender, System.EventArgs e)
@@ -209,7 +209,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 return;
 
             object methodForm = Application.OpenForms["TAMethodForm"];
-            if(methodForm == null ||
+            if(methodForm != null &&
                 ((bool)iiAccessor.GetObjectProperty("EditingMode", methodForm) && accessor != (sender as iiAccessor)))
                 return;
 
@@ -246,14 +246,13 @@ namespace CalroVex.ThermalInstruments.NGTGA
                             cmbStandard.Text = accessor.GetInstString(C_SampleInfo_Name.Text);
                         }
                     }
-                    // If GetAllDataFromAccessor throws, this reset is skipped and gettingAllData
-                    // stays true. Later token edits then do not re-resolve until the next
-                    // successful load.
                     gettingAllData = false;
                     ResolveFileName();
                 }
                 catch(Exception ex)
                 {
+                    // A failed load clears the flag too, so later token edits still re-resolve.
+                    gettingAllData = false;
                     MainAppNotify.NotifyNoDialog(NotificationLevel.Error, 3502, "OnSelectedProcedureChanged function call failed.", ex, false);
                 }
 
@@ -791,9 +790,10 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     C_SampleInfo_Name.Text = keys[s.SelectedIndex];
                 }
             }
-            // Every other path, including non-TGA instruments, reaches this line and sets the name
-            // value to "" right before it is saved.
-            iiAccessor.SetObjectProperty("value", C_SampleInfo_Name.Tag, new object[] { "" });
+            // Only a non-TGA instrument, which has no standards to pick from, clears the name value
+            // before it is saved.
+            if(ngTGA == null)
+                iiAccessor.SetObjectProperty("value", C_SampleInfo_Name.Tag, new object[] { "" });
             SampleInfoRpcDataLink.ValidateAndSave(C_SampleInfo_Name, false);
         }
 
@@ -815,6 +815,12 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if(disposing)
             {
                 SampleInfoRpcDataLink.ParentForm = null;
+                if(accessor != null && accessor.IsInstAccessor())
+                {
+                    TAStringSet ts = iiAccessor.GetStatusObject("ProcedureStatus") as TAStringSet;
+                    if(ts != null)
+                        ts.ValueChanged -= status_ValueChanged;
+                }
                 if(accessor != null && !accessor.IsDataFileAccessor())
                 {
                     // This local variable shadows the field. The instance accessor is reached
@@ -867,8 +873,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
             {
                 components.Dispose();
             }
-            // Unhooks the procedure and accessor events so that the long-lived accessors no longer
-            // reference this disposed form.
+            // Unhooks the status, procedure and accessor events so that the long-lived status and
+            // accessors no longer reference this disposed form.
             DisposeMain(disposing);
             base.Dispose(disposing);
         }

@@ -184,6 +184,19 @@ namespace Tests
 
             UI(() => Field<Button>(form, "scheduleButton").PerformClick());
             Assert.Equal(3, ScheduleForm.LastScheduled.Count);
+
+            // Once the connection has closed, queue and schedule send nothing and fail nowhere.
+            before = UI(() => Instrument.Queue.Count);
+            UI(() => Instrument.Startup.InstOffline = true);
+            try
+            {
+                UI(() => { Field<Button>(form, "queueButton").PerformClick(); Field<Button>(form, "scheduleButton").PerformClick(); });
+            }
+            finally
+            {
+                UI(() => Instrument.Startup.InstOffline = false);
+            }
+            Assert.Equal((before, 3), UI(() => (Instrument.Queue.Count, ScheduleForm.LastScheduled.Count)));
         }
 
         [Fact]

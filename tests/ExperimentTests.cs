@@ -69,6 +69,28 @@ namespace Tests
             Enter(pan, "x");
             Assert.Equal(7, first.SampleInfo.SamplePanNumber.value);
             Assert.NotEqual("", UI(() => Control<TARpcDataLink>("SampleInfoRpcDataLink").GetError(pan)));
+
+            // A pane that loads while no method form is open (the experiment view goes by another name) takes up the selected procedure.
+            UI(() =>
+            {
+                Experiment.Name = "Experiment";
+                try
+                {
+                    using (var window = new Form())
+                    {
+                        var panel = new Panel();
+                        window.Controls.Add(panel);
+                        var other = (SampleInfoForm)((IThermalInstrument)Host.Instrument).CreateSamplePane(panel, window);
+                        other.Show();
+                        window.Show();
+                        Assert.Equal(first.Guid, other.procedureGuid);
+                    }
+                }
+                finally
+                {
+                    Experiment.Name = "TAMethodForm";
+                }
+            });
         }
 
         [Fact]

@@ -78,6 +78,10 @@ namespace Tests
             UI(() => interval.Text = "2.5");
             Assert.True(UI(() => dialog.SaveAll()));
             Assert.Equal(2.5, UI(() => Instrument.Value<TADoubleSet>("Instrument.Preferences.SampleRate").value));
+            // A value refused once is refused again on the next try: the page is not left with it unsaved.
+            UI(() => interval.Text = "x");
+            Assert.False(UI(() => dialog.SaveAll()));
+            Assert.False(UI(() => dialog.SaveAll()));
 
             UI(() => Instrument.Status.InstrumentState.Update("Tare"));
             UI(() => interval.Text = "3");

@@ -41,6 +41,11 @@ namespace Tests
             var gases = UI(() => Field<ComboBox>(Tga, "comboBoxGasSelector").Items.Cast<string>().ToArray());
             Assert.Equal(string.Format(Resources.GeneralPanelGas1Selector, "Nitrogen"), gases[0]);
             Assert.Contains("Oxygen", UI(() => (string)Field<ComboBox>(Tga, "comboBoxGasSelector3").Items[0]));
+
+            // Panels made and disposed again leave no handler on the instrument's status or signals.
+            UI(() => { foreach (var panel in ((IThermalInstrument)Host.Instrument).CreateControlPanels()) panel.Dispose(); });
+            bool HoldsDisposed(object set) => Field<Delegate>(set, "ValueChanged")?.GetInvocationList().Any(d => d.Target is Control c && c.IsDisposed) == true;
+            Assert.False(UI(() => new object[] { Instrument.Status.Gas1, Instrument.Status.FurnaceOpen, Instrument.Status.SamplePanNumber, Instrument.RealTimeBlock.SignalList[Instrument.RealTimeBlock.SignalList.Contains("Signal.TGA.BalancePurgeFlow")].Data }.Any(HoldsDisposed)));
         }
 
         [Fact]
@@ -157,6 +162,21 @@ namespace Tests
             Click(Field<Button>(AutoSampler, "button1"));
             WaitFor(() => Instrument.Value<TAListSet<double>>("Instrument.ControlPanel.TareOffsetValues").items[1] > 0);
             WaitIdle();
+
+            // With no pan range read, the typed pan is still the one tared.
+            var range = Value<TAIntSet>("Instrument.AutoSampler.Cmd.LoadSamplePan");
+            UI(() => { Instrument.Call("Instrument.Transducer.Cmd.TGATareResetAll", new object[0]); Instrument.Add("Instrument.AutoSampler.Cmd.LoadSamplePan", new TAStringSet("")); });
+            try
+            {
+                Type(tare, "5");
+                Click(Field<Button>(AutoSampler, "button1"));
+                WaitFor(() => Instrument.Value<TAListSet<double>>("Instrument.ControlPanel.TareOffsetValues").items[4] > 0);
+                WaitIdle();
+            }
+            finally
+            {
+                UI(() => Instrument.Add("Instrument.AutoSampler.Cmd.LoadSamplePan", range));
+            }
         }
 
         [Fact]

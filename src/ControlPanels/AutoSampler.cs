@@ -93,6 +93,17 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
             buttonUnloadSample.ToolTipText = buttonUnloadSample.Enabled ? String.Format(Resources.StringFormat_Unload_sample_pan__0_, e.NewValue) : "";
         }
 
+        /// <summary>
+        /// Removes the handler the constructor hooked to the status block's pan number, which
+        /// outlives the panel.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !accessor.Startup.InstOffline && iiAccessor.GetObjectField("SamplePanNumber", iiAccessor.StatusBlockParameters) is TADataSet<int> samplePan)
+                samplePan.ValueChanged -= OnSamplePanChanged;
+            base.Dispose(disposing);
+        }
+
         #endregion constructor...
 
         #region public member functions...
@@ -444,14 +455,14 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
             if (!calMode())
             {
                 var autoSamplerPanTag = TAXmlRpcProxyBase.CallRemoteMethod("Instrument.AutoSampler.Cmd.LoadSamplePan", typeof(TAIntSet), accessor.Startup, TACommandType.Get, -1) as TAIntSet;
-                int n = 0;
+                int n;
 
-                // The range check runs only when the range could be read. With no range, the tare
-                // still goes ahead, and n stays 0 if the text did not parse. This check uses the
-                // instrument's reported min, not 1.
-                if (autoSamplerPanTag != null && (!int.TryParse(editTarePanNumber.Text, out n) || n > autoSamplerPanTag.max || n < autoSamplerPanTag.min))
+                // The text is parsed whether or not the range could be read. The range check runs
+                // only when it could; with no range, text that is not a number is refused as such.
+                // This check uses the instrument's reported min, not 1.
+                if (!int.TryParse(editTarePanNumber.Text, out n) || autoSamplerPanTag != null && (n > autoSamplerPanTag.max || n < autoSamplerPanTag.min))
                 {
-                    TAMessageBox.Show(MainApp.App.MainForm, Resources.StringError, string.Format(Resources.AutoSampler_OnTareSinglePan_Tare_Pan_Number_is_not_valid__valid_pan_range_is_from__0__to__1__, autoSamplerPanTag.min, autoSamplerPanTag.max), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, "");
+                    TAMessageBox.Show(MainApp.App.MainForm, Resources.StringError, autoSamplerPanTag == null ? Resources.String_The_value_in_the_pan_number_field_is_not_a_valid_number_ : string.Format(Resources.AutoSampler_OnTareSinglePan_Tare_Pan_Number_is_not_valid__valid_pan_range_is_from__0__to__1__, autoSamplerPanTag.min, autoSamplerPanTag.max), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, "");
                     editTarePanNumber.SelectAll();
                     editTarePanNumber.Focus();
                 }

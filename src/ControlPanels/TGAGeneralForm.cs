@@ -715,6 +715,21 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
 
         protected override void Dispose(bool disposing)
         {
+            // The status parameters and realtime signals outlive the panel, so the handlers the
+            // constructor hooked to them are removed.
+            if (disposing && !accessor.Startup.InstOffline)
+            {
+                foreach (var name in new[] { "Gas1", "Gas2", "Gas3", "Gas4" })
+                    if (iiAccessor.GetStatusObject(name) is TADataSet<string> gas)
+                        gas.ValueChanged -= GeneralStringValueChanged;
+                foreach (var name in new[] { "FurnaceOpen", "Event1State", "AirCoolState", "HeatExchangerEnable" })
+                    if (iiAccessor.GetStatusObject(name) is TADataSet<bool> state)
+                        state.ValueChanged -= GeneralBoolValueChanged;
+                if (accessor.RealTimeBlock.GetType().GetField("SignalList").GetValue(accessor.RealTimeBlock) is TAList<RealTimeSignal> signals)
+                    foreach (RealTimeSignal signal in signals)
+                        if (signal.Data is TADataSet<double> data)
+                            data.ValueChanged -= InstrumentSignalChanged;
+            }
             // components owns the error provider and both data links, so disposing it releases
             // them.
             if (disposing && components != null)

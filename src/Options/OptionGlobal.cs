@@ -100,13 +100,14 @@ namespace CalroVex.ThermalInstruments.NGTGA.Options
                 }
 
                 // The && short-circuits: if the preferences link fails validation, the custom and
-                // GDM links are not saved. A false result keeps the user on the panel.
+                // GDM links are not saved. A false result keeps the user on the panel, and Modified
+                // stays set so the next try saves again.
                 canExit = InstPreferencesDataLink.ValidateAndSaveAllControls() && CustomDataLink.ValidateAndSaveAllControls() && GDMDataLink.ValidateAndSaveAllControls();
 
                 // save non-databinding controls
                 SetBalanceFlowRate(txtBalanceFlowRate);
 
-                Modified = false;
+                Modified = !canExit;
             }
 
             return canExit;
@@ -123,8 +124,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Options
 
             var custom = accessor.CustomDataObj;
             if (accessor.Startup.InstOffline && custom == null) {
-                accessor.CustomDataObj = accessor.CreateTypedExperimentObject("CustomDataObjects", accessor.Startup.InstOffline, Helpers.CloneObjectBin(accessor.CustomDataObj));
-            } else if (!accessor.Startup.InstOffline && custom != null) {
+                custom = accessor.CustomDataObj = accessor.CreateTypedExperimentObject("CustomDataObjects", accessor.Startup.InstOffline, Helpers.CloneObjectBin(accessor.CustomDataObj));
+            }
+            if (custom != null) {
                 CustomDataLink.GetAllDataFromAccessor(accessor, custom);
             }
 

@@ -55,7 +55,7 @@ namespace CalroVex.ThermalGeneral
             set { selectedSequenceGuid = value ?? ""; }
         }
 
-        /// <summary>Selecting a procedure makes its objects the current ones, and tells.</summary>
+        /// <summary>Selecting a procedure makes its objects the current ones, and tells when the selection changes.</summary>
         public string SelectedProcedureGuid
         {
             get { return selectedProcedureGuid; }
@@ -63,7 +63,8 @@ namespace CalroVex.ThermalGeneral
             {
                 string previous = selectedProcedureGuid;
                 selectedProcedureGuid = value ?? "";
-                SelectedProcedureChanged?.Invoke(this, new GUIDChangedEventArgs(previous, selectedProcedureGuid));
+                if (previous != selectedProcedureGuid)
+                    SelectedProcedureChanged?.Invoke(this, new GUIDChangedEventArgs(previous, selectedProcedureGuid));
             }
         }
 
