@@ -790,10 +790,9 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     C_SampleInfo_Name.Text = keys[s.SelectedIndex];
                 }
             }
-            // Only a non-TGA instrument, which has no standards to pick from, clears the name value
-            // before it is saved.
-            if(ngTGA == null)
-                iiAccessor.SetObjectProperty("value", C_SampleInfo_Name.Tag, new object[] { "" });
+            // Every other path, including non-TGA instruments, reaches this line and sets the name
+            // value to "" right before it is saved.
+            iiAccessor.SetObjectProperty("value", C_SampleInfo_Name.Tag, new object[] { "" });
             SampleInfoRpcDataLink.ValidateAndSave(C_SampleInfo_Name, false);
         }
 

@@ -128,6 +128,27 @@ namespace Tests
                 vs.RefreshCalSet();
             });
             Assert.DoesNotContain(vs.AvgSet, p => p.Name.EndsWith("Alumel"));
+
+            // A click on a row's Use box in the details view clears it and leaves its point out as
+            // well, and the summary view, which reads the boxes back, keeps it out.
+            var panel = Field<TempCalSetPanelTGA>(tab, "tempSetPanel");
+            var grid = Field<DataGridView>(panel, "dataGridView1");
+            var item = UI(() =>
+            {
+                Field<RadioButton>(panel, "detailsRadio").PerformClick();
+                var row = grid.Rows.Cast<DataGridViewRow>().First(r => (bool)r.Cells[4].Value);
+                var cell = grid.GetCellDisplayRectangle(4, row.Index, false);
+                var click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                // Mono's order of a click's events.
+                foreach (var on in new[] { "OnMouseDown", "OnClick", "OnMouseClick", "OnMouseUp" })
+                    typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { click });
+                // Leaving the box commits what it shows.
+                grid.EndEdit();
+                Field<RadioButton>(panel, "summaryRadio").PerformClick();
+                return vs.CalSet[(int)row.Tag];
+            });
+            Assert.False(item.UseTemp);
+            Assert.DoesNotContain(vs.AvgSet, p => p.Name == item.Name && p.TMelt == item.TMelt);
         }
 
         [Fact]

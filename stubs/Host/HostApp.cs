@@ -277,7 +277,7 @@ namespace CalroVex.Host
                 ResultsFileFactories.Register(factory);
         }
 
-        /// <summary>File > Open: the module's loader reads the file; a failure shows what the log says.</summary>
+        /// <summary>File > Open: the module's loader reads the file; a failure shows what the log says, or what the loader threw.</summary>
         public ResultsDoc OpenResultsFile(string fileName)
         {
             // A file already open, and not changed since, is shown again.
@@ -289,10 +289,13 @@ namespace CalroVex.Host
                 return open;
             }
             int before = Log.Messages.Count;
-            ResultsFile results = loader.LoadResultsFile(fileName, Log);
+            ResultsFile results = null;
+            string error = "";
+            try { results = loader.LoadResultsFile(fileName, Log); }
+            catch (Exception ex) { error = Environment.NewLine + ex.Message; }
             if (results == null)
             {
-                MainAppNotify.NotifyDialog(NotificationLevel.Error, 0, "Could not open " + fileName + Environment.NewLine + string.Join(Environment.NewLine, Log.Messages.Skip(before)));
+                MainAppNotify.NotifyDialog(NotificationLevel.Error, 0, "Could not open " + fileName + Environment.NewLine + string.Join(Environment.NewLine, Log.Messages.Skip(before)) + error);
                 return null;
             }
             var doc = new ResultsDoc(results, fileName) { Opened = File.GetLastWriteTime(fileName) };
