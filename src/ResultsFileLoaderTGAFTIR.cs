@@ -221,13 +221,13 @@ namespace CalroVex.ThermalInstruments.NGTGA
                             // matrix.
                             if (pointNumber >= pointCount) break;
 
-                            double xValue = double.Parse(fields[field], CultureInfo.InvariantCulture) * yFactor;
+                            double intensity = double.Parse(fields[field], CultureInfo.InvariantCulture) * yFactor;
 
                             // Time starts at one step, not zero: with DELTAX 2 and XFACTOR 0.5 the
                             // points sit at 1, 2, 3 seconds.
                             elapsedTime = elapsedTime + (xIncrement * xFactor);
                             zone.Matrix.SetValue(VariableConstants.ExperimentTimeSeconds, pointNumber, elapsedTime);
-                            zone.Matrix.SetValue(ThermalVariableConstants.FTIRIntensity, pointNumber, xValue);
+                            zone.Matrix.SetValue(ThermalVariableConstants.FTIRIntensity, pointNumber, intensity);
                             pointNumber++;
                         }
                     }

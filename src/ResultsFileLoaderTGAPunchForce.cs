@@ -268,14 +268,14 @@ namespace CalroVex.ThermalInstruments.NGTGA {
                             // Each row is tab-separated with time and force, read in the invariant
                             // culture; a short row throws.
                             var time = double.Parse(lineSplit[0], CultureInfo.InvariantCulture);
-                            var power = double.Parse(lineSplit[1], CultureInfo.InvariantCulture);
+                            var force = double.Parse(lineSplit[1], CultureInfo.InvariantCulture);
                             resultsZone.Matrix.SetValue(VariableConstants.TimeSeconds, 
                                 i, 
                                 time, 
                                 FromExperiment.Yes);
                             resultsZone.Matrix.SetValue(ThermalVariableConstants.Signal_TGA_PunchForcelbs, 
                                 i, 
-                                power, 
+                                force, 
                                 FromExperiment.Yes);
                         }
                         // Skips the trailer lines after the data, one more for V2, so that the
