@@ -31,9 +31,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
 
         public static ResultsFile LoadFile(string fileName, IFastSerializationLog log)
         {
-            ResultsFile fileBase = Read(fileName, log);
-
-            return fileBase;
+            return Read(fileName, log);
         }
 
         // look for keys for whether this instance is a FTIR file

@@ -34,9 +34,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
         {
             // Returns null when the file is not a mass spec export or its header does not parse; a
             // log entry is written only for the header case.
-            var results = Read(fileName, log);
-
-            return results;
+            return Read(fileName, log);
         }
 
         /// <summary>

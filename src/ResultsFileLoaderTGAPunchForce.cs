@@ -40,9 +40,7 @@ namespace CalroVex.ThermalInstruments.NGTGA {
         /// <returns>The results file from the punch force file</returns>
         public static ResultsFile LoadFile(string fileName, IFastSerializationLog log)
         {
-            var results = Read(fileName, log);
-
-            return results;
+            return Read(fileName, log);
         }
 
         /// <summary>

@@ -171,9 +171,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             //
             //  Read in fields.
             //
-            bool readSuccess = base.FastRead(reader, log, o);
-
-            return readSuccess;
+            return base.FastRead(reader, log, o);
         }
 
         /// <summary>

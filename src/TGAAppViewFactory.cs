@@ -140,9 +140,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             // Only the TGA temperature calibration tab is resolved by its saved type ID here;
             // every other tab, including the TGA calibration tabs above, is passed to the base
             // factory by ID.
-            FastSerializationTypeIds obj = (FastSerializationTypeIds)objectTypeId;
-
-            switch (obj)
+            switch ((FastSerializationTypeIds)objectTypeId)
             {
                 // A new TGA tab that is saved with its own type ID needs a case here as well as in
                 // the two methods above, or the base factory handles its ID.

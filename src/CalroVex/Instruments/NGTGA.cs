@@ -381,9 +381,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (testInfo == null)
                 return "";
 
-            string mode = iiAccessor.GetObjectProperty("_InstrumentMode", testInfo) as string;
-
-            return mode;
+            return iiAccessor.GetObjectProperty("_InstrumentMode", testInfo) as string;
         }
 
         public string GetTemplateName(object testInfo)
@@ -391,9 +389,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (testInfo == null)
                 return "";
 
-            string name = iiAccessor.GetObjectProperty("_TestType", testInfo) as string;
-
-            return name;
+            return iiAccessor.GetObjectProperty("_TestType", testInfo) as string;
         }
 
         #endregion
