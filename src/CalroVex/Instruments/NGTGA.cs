@@ -180,7 +180,7 @@ namespace CalroVex.Instruments
             {
                 return new ResultsFileThermalNG(InstrumentType.TGA);
             }
-            else if (objectTypeId == 12548)
+            else if (objectTypeId == (short)FastSerializationTypeIds.ResultsFileCalroVexTGAPunchForce)
             {
                 // 12548, 12550 and 12551 are the punch force, mass spec and FTIR results types
                 // built in this namespace; 12551 matches ResultsFileTGAFTIR.ObjectTypeId.
