@@ -43,7 +43,7 @@ namespace CalroVex.Instruments
             // exactly; any other type yields null and the caller must cope with that.
             if (string.CompareOrdinal(InstrumentType.TGA.ToString(), instAccess.type) == 0)
             {
-                return new ThermalInstruments.NGTGA.TGAInstrument(instAccess); ;
+                return new ThermalInstruments.NGTGA.TGAInstrument(instAccess);
             }
             else
                 return null;
