@@ -43,7 +43,7 @@ namespace CalroVex.Instruments
             // exactly; any other type yields null and the caller must cope with that.
             if (string.CompareOrdinal(InstrumentType.TGA.ToString(), instAccess.type) == 0)
             {
-                return new ThermalInstruments.NGTGA.TGAInstrument(instAccess); ;
+                return new ThermalInstruments.NGTGA.TGAInstrument(instAccess);
             }
             else
                 return null;
@@ -180,7 +180,7 @@ namespace CalroVex.Instruments
             {
                 return new ResultsFileThermalNG(InstrumentType.TGA);
             }
-            else if (objectTypeId == 12548)
+            else if (objectTypeId == (short)FastSerializationTypeIds.ResultsFileCalroVexTGAPunchForce)
             {
                 // 12548, 12550 and 12551 are the punch force, mass spec and FTIR results types
                 // built in this namespace; 12551 matches ResultsFileTGAFTIR.ObjectTypeId.
@@ -381,9 +381,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (testInfo == null)
                 return "";
 
-            string mode = iiAccessor.GetObjectProperty("_InstrumentMode", testInfo) as string;
-
-            return mode;
+            return iiAccessor.GetObjectProperty("_InstrumentMode", testInfo) as string;
         }
 
         public string GetTemplateName(object testInfo)
@@ -391,9 +389,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (testInfo == null)
                 return "";
 
-            string name = iiAccessor.GetObjectProperty("_TestType", testInfo) as string;
-
-            return name;
+            return iiAccessor.GetObjectProperty("_TestType", testInfo) as string;
         }
 
         #endregion
