@@ -92,11 +92,11 @@ namespace CalroVex.ThermalInstruments.NGTGA
 
                 // ParentForm is resolved here while the constructor runs. It stays null when the
                 // form has no parent, so the handler is not attached in that case.
-                NGExperimentForm experimantForm = this.ParentForm as NGExperimentForm;
-                if(experimantForm != null)
+                NGExperimentForm experimentForm = this.ParentForm as NGExperimentForm;
+                if(experimentForm != null)
                 {
                     //Add Handler for InstAccessorChanged event for NG TGA/MTGA
-                    experimantForm.InstAccessorChanged += SampleInfoForm_InstAccessorChanged;
+                    experimentForm.InstAccessorChanged += SampleInfoForm_InstAccessorChanged;
                 }
             }
 
@@ -760,8 +760,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
 
         public void cmbStandard_SelectionChangeCommitted(object sender, System.EventArgs e)
         {
-            ComboBox s = sender as ComboBox;
-            if(s == null || s.SelectedIndex < 0)
+            ComboBox comboBox = sender as ComboBox;
+            if(comboBox == null || comboBox.SelectedIndex < 0)
                 return;
 
             TGAInstrument ngTGA = instrument as TGAInstrument;
@@ -777,17 +777,17 @@ namespace CalroVex.ThermalInstruments.NGTGA
 
                 // The setup entry restores the previous selection, opens the standards options,
                 // and returns without saving.
-                if(s.Items[s.SelectedIndex] as string == Resources.SetupStandards)
+                if(comboBox.Items[comboBox.SelectedIndex] as string == Resources.SetupStandards)
                 {
-                    s.Text = C_SampleInfo_Name.Text;
-                    s.SelectedIndex = s.FindStringExact(accessor.GetInstString( C_SampleInfo_Name.Text));
+                    comboBox.Text = C_SampleInfo_Name.Text;
+                    comboBox.SelectedIndex = comboBox.FindStringExact(accessor.GetInstString( C_SampleInfo_Name.Text));
                     iiAccessor.ShowOptionsDialog("OptionDSCStandards");
                     return;
                 }
                 else
                 {
-                    iiAccessor.SetObjectProperty("value", C_SampleInfo_Name.Tag, new object[] { keys[s.SelectedIndex] });
-                    C_SampleInfo_Name.Text = keys[s.SelectedIndex];
+                    iiAccessor.SetObjectProperty("value", C_SampleInfo_Name.Tag, new object[] { keys[comboBox.SelectedIndex] });
+                    C_SampleInfo_Name.Text = keys[comboBox.SelectedIndex];
                 }
             }
             // Every other path, including non-TGA instruments, reaches this line and sets the name
@@ -836,10 +836,10 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     }
                     if(this.ParentForm!=null)
                     {
-                        NGExperimentForm experimantForm = this.ParentForm as NGExperimentForm;
-                        if(experimantForm != null)
+                        NGExperimentForm experimentForm = this.ParentForm as NGExperimentForm;
+                        if(experimentForm != null)
                         {
-                            experimantForm.InstAccessorChanged -= SampleInfoForm_InstAccessorChanged;
+                            experimentForm.InstAccessorChanged -= SampleInfoForm_InstAccessorChanged;
                         }
                     }
                 }

@@ -410,11 +410,11 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
                             }
                             else
                             {
-                                var tga = TAXmlRpcProxyBase.CallRemoteMethod("Instrument.AutoSampler.Cmd.PanToFront", typeof(TAIntSet), accessor.Startup, TACommandType.Set, panToFront);
+                                var reply = TAXmlRpcProxyBase.CallRemoteMethod("Instrument.AutoSampler.Cmd.PanToFront", typeof(TAIntSet), accessor.Startup, TACommandType.Set, panToFront);
                                 // A reply whose value differs from the requested pan means the
                                 // changer did not bring that pan forward; a reply that is not a
                                 // TAIntSet raises no message.
-                                if (tga is TAIntSet && (tga as TAIntSet).value != n)
+                                if (reply is TAIntSet && (reply as TAIntSet).value != n)
                                     TAMessageBox.Show(MainApp.App.MainForm, Resources.StringError, Resources.Failed_to_bring_the_specified_pan_to_front, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, "");
                             }
                         }
@@ -494,8 +494,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
         {
             // The flag comes from the instrument on every call; any nonzero value counts as
             // calibration mode.
-            var cfg_auCalmode = TAXmlRpcProxyBase.CallRemoteMethod("Instrument.AutoSampler.USBSetting.AutoSamplerCalMode", typeof(TAIntSet), accessor.Startup, TACommandType.Get,-1) as TAIntSet;
-            var cfg = Convert.ToBoolean(cfg_auCalmode.value);
+            var calModeSet = TAXmlRpcProxyBase.CallRemoteMethod("Instrument.AutoSampler.USBSetting.AutoSamplerCalMode", typeof(TAIntSet), accessor.Startup, TACommandType.Get,-1) as TAIntSet;
+            var cfg = Convert.ToBoolean(calModeSet.value);
             return cfg;
         }
         private void calModeMessage()

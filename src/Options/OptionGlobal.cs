@@ -51,10 +51,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Options
         {
             // An empty list gives a width of 0.
             int maxWidth = 0;
-            foreach (var obj in comboBox.Items) {
-                int temp = TextRenderer.MeasureText(obj.ToString(), comboBox.Font).Width;
-                if (temp > maxWidth) {
-                    maxWidth = temp;
+            foreach (var item in comboBox.Items) {
+                int width = TextRenderer.MeasureText(item.ToString(), comboBox.Font).Width;
+                if (width > maxWidth) {
+                    maxWidth = width;
                 }
             }
 
