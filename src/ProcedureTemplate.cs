@@ -1319,14 +1319,14 @@ namespace CalroVex.ThermalInstruments.NGTGA
             var idx = pnlTest.Controls.IndexOfKey("C_DataGrid2");
             if (idx < 0)
             {
-                Control dataGrid1 = new DataGridView
+                Control newGrid = new DataGridView
                 {
                     Name = "C_DataGrid2"
                 };
                 // C_DataGrid2 goes onto pnlTest before InitialDataGridView is called on it. The
                 // nested call then finds the grid at the IndexOfKey check above and skips this
                 // block, so the recursion stops after one level and creates no third grid.
-                pnlTest.Controls.Add(dataGrid1);
+                pnlTest.Controls.Add(newGrid);
                 // Create Add button
                 var btnAdd = new Button
                 {
@@ -1679,20 +1679,20 @@ namespace CalroVex.ThermalInstruments.NGTGA
         {
             var procedures = new List<object>();
             var dataGrid = dgv;
-            var temp = dataGrid.Name == "C_DataGrid" ? tempCalLimits : tempCalLimits2;
+            var calLimits = dataGrid.Name == "C_DataGrid" ? tempCalLimits : tempCalLimits2;
             // build the new procedures pool to wait execution
-            var procedure = new object[temp.Count]; // the proc for the first row
+            var procedure = new object[calLimits.Count]; // the proc for the first row
             // Each row adds one line of five '~'-separated fields: name text, C_3_0 value, lower
             // limit, upper limit and pan number, all in invariant culture. A row with a rate of
             // 20, limits 340 and 380 and pan 3 gives "<name>~20~340~380~3". InitialDataGridView
             // parses these lines back from C_DataRowInfo.
             tableInformation = "";
-            // Grid rows map by index to entries of temp, so row n and temp[n] describe the same
-            // experiment.
-            for (int n = 0; n < temp.Count; n++)
+            // Grid rows map by index to entries of calLimits, so row n and calLimits[n] describe
+            // the same experiment.
+            for (int n = 0; n < calLimits.Count; n++)
             {
-                var curTempControl = pnlTest.Controls["C_3_0"];
-                var curDroppingLineControl = pnlTest.Controls["C_1_0"];
+                var rampRateControl = pnlTest.Controls["C_3_0"];
+                var isothermalTimeControl = pnlTest.Controls["C_1_0"];
 
                 // Each row is selected and stored as the grid's remembered row, so the limit boxes
                 // and the name box show that row while its procedure is built.
@@ -1709,20 +1709,20 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 // The name box takes the display text for the row's material, and this text is
                 // read back below for SampleInfo.Name and the row line. The material must be a key
                 // of MaterialNamesIDs.
-                C_SampleInfo_Name.Text = tgaInstrument.Standards.MaterialNamesIDs[temp[n].ReferenceMaterial];
+                C_SampleInfo_Name.Text = tgaInstrument.Standards.MaterialNamesIDs[calLimits[n].ReferenceMaterial];
                 C_SampleInfo_Name.Focus();
                 //
                 // set up procedure test parameter according 'n'th line's value
                 //
-                double tempCol = double.Parse(dataGrid.Rows[n].Cells["LowerLimit"].Value.ToString());
+                double lowerLimit = double.Parse(dataGrid.Rows[n].Cells["LowerLimit"].Value.ToString());
                 // Cell values are parsed in the current culture, while the row line written below
                 // uses invariant culture.
-                double tempUCol = double.Parse(dataGrid.Rows[n].Cells["UpperLimit"].Value.ToString());
-                var pancol = int.Parse(dataGrid.Rows[n].Cells["PanNumber"].Value.ToString());
-                // tempTem holds the C_3_0 text and tempRate the C_1_0 text. Both are written back
-                // below under those same control names.
-                double tempTem = double.Parse(curTempControl.Text);
-                double tempRate = double.Parse(curDroppingLineControl.Text);
+                double upperLimit = double.Parse(dataGrid.Rows[n].Cells["UpperLimit"].Value.ToString());
+                var panNumber = int.Parse(dataGrid.Rows[n].Cells["PanNumber"].Value.ToString());
+                // rampRate holds the C_3_0 text and isothermalTime the C_1_0 text. Both are written
+                // back below under those same control names.
+                double rampRate = double.Parse(rampRateControl.Text);
+                double isothermalTime = double.Parse(isothermalTimeControl.Text);
 
                 // Special treatment to support verification
                 if (((CheckBox)pnlTest.Controls["C_VerifyCheckBox"]).Checked && dataGrid.Name == "C_DataGrid2"
@@ -1776,8 +1776,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 var objs1 = TAMethodHelper.GetLayoutObjects(test1);
                 foreach (var obj in objs1)
                 {
-                    if (obj.Name == "C_3_0") obj.Text = tempTem.ToString(CultureInfo.InvariantCulture);
-                    if (obj.Name == "C_1_0") obj.Text = tempRate.ToString(CultureInfo.InvariantCulture);
+                    if (obj.Name == "C_3_0") obj.Text = rampRate.ToString(CultureInfo.InvariantCulture);
+                    if (obj.Name == "C_1_0") obj.Text = isothermalTime.ToString(CultureInfo.InvariantCulture);
                 }
                 var ser1 = new System.Xml.Serialization.XmlSerializer(objs1.GetType());
                 var writer1 = new MemoryStream();
@@ -1789,7 +1789,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 // change focus away to trigger validating
                 dataGrid.Focus();
                 //for verification. 
-                tableInformation = tableInformation + C_SampleInfo_Name.Text + "~" + tempTem.ToString(CultureInfo.InvariantCulture) + "~" + tempCol.ToString(CultureInfo.InvariantCulture) + "~" + tempUCol.ToString(CultureInfo.InvariantCulture) + "~" + pancol.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
+                tableInformation = tableInformation + C_SampleInfo_Name.Text + "~" + rampRate.ToString(CultureInfo.InvariantCulture) + "~" + lowerLimit.ToString(CultureInfo.InvariantCulture) + "~" + upperLimit.ToString(CultureInfo.InvariantCulture) + "~" + panNumber.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
                 procedures.Add(procedure[n]);
             }
             return procedures;
@@ -1876,11 +1876,11 @@ namespace CalroVex.ThermalInstruments.NGTGA
                     SetUpperLimit(rowIndex, dgv);
 
                     //3rd, refresh the information controls if we have anything different with the item displayed
-                    var stats = textBoxCell.Value as string;
+                    var material = textBoxCell.Value as string;
                     // The name box changes only for materials known to MaterialNamesIDs.
-                    if (stats != null && tgaInstrument.Standards.MaterialNamesIDs.ContainsKey(stats))
+                    if (material != null && tgaInstrument.Standards.MaterialNamesIDs.ContainsKey(material))
                     {
-                        C_SampleInfo_Name.Text = tgaInstrument.Standards.MaterialNamesIDs[stats];
+                        C_SampleInfo_Name.Text = tgaInstrument.Standards.MaterialNamesIDs[material];
                     }
 
                     //for some reasons, the DataGridView will steal the focus away even these steps were finished.
@@ -2030,8 +2030,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (((Button)sender).Name == "C_AddExperiment")
             {
                 dataGrid = pnlTest.Controls["C_DataGrid"] as DataGridView;
-                var curTempControlIdx = pnlTest.Controls.IndexOfKey("C_3_0");
-                if (curTempControlIdx >=0)
+                var rampRateControlIdx = pnlTest.Controls.IndexOfKey("C_3_0");
+                if (rampRateControlIdx >=0)
                 {
                     // The new row gets the default material and the C_3_0 rate, parsed in the
                     // current culture.
@@ -2042,8 +2042,8 @@ namespace CalroVex.ThermalInstruments.NGTGA
             else
             {
                 dataGrid = pnlTest.Controls["C_DataGrid2"] as DataGridView;
-                var curTempControlIdx = pnlTest.Controls.IndexOfKey("C_3_0");
-                if (curTempControlIdx >= 0)
+                var rampRateControlIdx = pnlTest.Controls.IndexOfKey("C_3_0");
+                if (rampRateControlIdx >= 0)
                 {
                     tempCalLimits2.Add(new CalLimit("Trios.TGA.Standard.Alumel", float.Parse(pnlTest.Controls["C_3_0"].Text)));
                     SetGridViewHeight(dataGrid);
@@ -2186,10 +2186,10 @@ namespace CalroVex.ThermalInstruments.NGTGA
         {
             if (_curControl == null) return;
 
-            var test = new ControlObjPropertyForm(_curControl, toolTip1);
-            test.ShowDialog();
+            var propertyForm = new ControlObjPropertyForm(_curControl, toolTip1);
+            propertyForm.ShowDialog();
             // bypass the necessary show of ControlObjPropertyForm::Tooltip (can't be set)
-            toolTip1.SetToolTip(_curControl, test.Tooltip);
+            toolTip1.SetToolTip(_curControl, propertyForm.Tooltip);
 
             // change visibility/enable states
             if (!_curControl.Visible && IsInDesigner(_curControl.Parent))
@@ -2387,13 +2387,13 @@ namespace CalroVex.ThermalInstruments.NGTGA
                 //get tag
                 if (sender is Control && (sender as Control).Tag is RichTextBox)
                 {
-                    RichTextBox RichTextBox = (sender as Control).Tag as RichTextBox;
-                    if (RichTextBox != null)
+                    RichTextBox pathBox = (sender as Control).Tag as RichTextBox;
+                    if (pathBox != null)
                     {
                         //show folder name
-                        RichTextBox.Text = folderDlg.SelectedDirectory;
+                        pathBox.Text = folderDlg.SelectedDirectory;
                     }
-                    if (RichTextBox != null) filePath = RichTextBox.Text;
+                    if (pathBox != null) filePath = pathBox.Text;
                     // The picked folder is already in the box, so resolving keeps it.
                     ResolveFileName();
                 }
@@ -2407,14 +2407,14 @@ namespace CalroVex.ThermalInstruments.NGTGA
             if (procedures == null || procedures.Count == 0) return;
             if (iiAccessor.SendProceduresToRunningQueue(procedures, true))
             {
-                int millesNum = procedures.Count;
+                int procedureCount = procedures.Count;
                 // The resource holds a singular and a plural format separated by '|'. One
                 // procedure uses the first; three use the second with 3.
                 string[] titles = Resources
                     .CalibrationSentToRunningQueueFormat.Split(new[] { '|' });
 
                 if (TAMessageBox.Show(MainApp.App.MainForm, Resources.CalibrationGeneratedTitle,
-                        string.Format(millesNum == 1 ? titles[0] : titles[1], millesNum), MessageBoxButtons.YesNo,
+                        string.Format(procedureCount == 1 ? titles[0] : titles[1], procedureCount), MessageBoxButtons.YesNo,
                         MessageBoxIcon.Asterisk, "") == DialogResult.Yes)
                 {
                     var accessor = iiAccessor.GetInstAccessor(null);
