@@ -237,8 +237,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             get
             {
                 if (TestInfo == null) return "";
-                var mode = iiAccessor.GetObjectProperty("_InstrumentMode", TestInfo) as string;
-                return mode;
+                return iiAccessor.GetObjectProperty("_InstrumentMode", TestInfo) as string;
             }
         }
         /// <summary>
@@ -249,8 +248,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             get
             {
                 if (TestInfo == null) return "";
-                var mode = iiAccessor.GetObjectProperty("_TestType", TestInfo) as string;
-                return mode;
+                return iiAccessor.GetObjectProperty("_TestType", TestInfo) as string;
             }
         }
         public TAListSet<string> SignalList
@@ -1443,8 +1441,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             //Set the default Grid1SelectedIndex()
             GridRowSelectedIndex = 0;
             //Redrive the event for RampRate to make sure the lower and upper limits get refreshed.
-            bool layout = pnlTest.Controls.IndexOfKey("C_DataGrid") >= 0;
-            if (layout)
+            if (pnlTest.Controls.IndexOfKey("C_DataGrid") >= 0)
             {
                 var ctrl = pnlTest.Controls["C_3_0"];
                 // The handler runs on Validated, after the ramp text has passed validation.
@@ -1530,58 +1527,55 @@ namespace CalroVex.ThermalInstruments.NGTGA
         /// </summary>
         private void BindSizeingMoveEvents()
         {
-            Control pnl = pnlTest;
-            foreach (Control ctrl in pnl.Controls)
+            foreach (Control ctrl in pnlTest.Controls)
             {
                 if (!ctrl.Name.StartsWith("C_") && !ctrl.Name.StartsWith("L_")) continue;
 
-                Control ctrl1 = ctrl;
+                ctrl.MouseDown -= OnControlMouseDown;
+                ctrl.MouseUp -= OnControlMouseUp;
+                ctrl.MouseMove -= OnControlMouseMove;
+                ctrl.MouseEnter -= OnControlMouseEnter;
 
-                ctrl1.MouseDown -= OnControlMouseDown;
-                ctrl1.MouseUp -= OnControlMouseUp;
-                ctrl1.MouseMove -= OnControlMouseMove;
-                ctrl1.MouseEnter -= OnControlMouseEnter;
-
-                ctrl1.MouseDown += OnControlMouseDown;
-                ctrl1.MouseUp += OnControlMouseUp;
-                ctrl1.MouseMove += OnControlMouseMove;
-                ctrl1.MouseEnter += OnControlMouseEnter;
+                ctrl.MouseDown += OnControlMouseDown;
+                ctrl.MouseUp += OnControlMouseUp;
+                ctrl.MouseMove += OnControlMouseMove;
+                ctrl.MouseEnter += OnControlMouseEnter;
 
                 //add wider event range for some kind of controls
-                if (ctrl1.Name == "C_AddMaterial")
+                if (ctrl.Name == "C_AddMaterial")
                 {
-                    ctrl1.Click -= addToolStripMenuItem_Click;
-                    ctrl1.Click += addToolStripMenuItem_Click;
+                    ctrl.Click -= addToolStripMenuItem_Click;
+                    ctrl.Click += addToolStripMenuItem_Click;
                 }
-                else if (ctrl1.Name == "C_RemoveMaterial")
+                else if (ctrl.Name == "C_RemoveMaterial")
                 {
-                    ctrl1.Click -= deleteToolStripMenuItem_Click;
-                    ctrl1.Click += deleteToolStripMenuItem_Click;
+                    ctrl.Click -= deleteToolStripMenuItem_Click;
+                    ctrl.Click += deleteToolStripMenuItem_Click;
                 }
-                if (ctrl1.Name == "C_AddExperiment")
+                if (ctrl.Name == "C_AddExperiment")
                 {
-                    ctrl1.Click -= AddExperimentButtonPress;
-                    ctrl1.Click += AddExperimentButtonPress;
+                    ctrl.Click -= AddExperimentButtonPress;
+                    ctrl.Click += AddExperimentButtonPress;
                 }
-                if(ctrl1.Name == "C_VerifyRadio")
+                if(ctrl.Name == "C_VerifyRadio")
                 {
-                    ctrl1.Click -= RadioButtonPress;
-                    ctrl1.Click += RadioButtonPress;
+                    ctrl.Click -= RadioButtonPress;
+                    ctrl.Click += RadioButtonPress;
                 }
-                if (ctrl1.Name == "C_CalibrateRadio")
+                if (ctrl.Name == "C_CalibrateRadio")
                 {
-                    ctrl1.Click -= RadioButtonPress;
-                    ctrl1.Click += RadioButtonPress;
+                    ctrl.Click -= RadioButtonPress;
+                    ctrl.Click += RadioButtonPress;
                 }
-                if (ctrl1.Name == "C_VerifyCheckBox")
+                if (ctrl.Name == "C_VerifyCheckBox")
                 {
-                    ctrl1.Click -= CalibrateVerifyCheckBoxPress;
-                    ctrl1.Click += CalibrateVerifyCheckBoxPress;
+                    ctrl.Click -= CalibrateVerifyCheckBoxPress;
+                    ctrl.Click += CalibrateVerifyCheckBoxPress;
                 }
-                if (ctrl1.Name == "C_CalibrateCheckBox")
+                if (ctrl.Name == "C_CalibrateCheckBox")
                 {
-                    ctrl1.Click -= CalibrateVerifyCheckBoxPress;
-                    ctrl1.Click += CalibrateVerifyCheckBoxPress;
+                    ctrl.Click -= CalibrateVerifyCheckBoxPress;
+                    ctrl.Click += CalibrateVerifyCheckBoxPress;
                 }
             }
 
@@ -1675,10 +1669,9 @@ namespace CalroVex.ThermalInstruments.NGTGA
             iiAccessor.SaveProcedureToXmlDoc(template + "TGA.CalibrationTypes.CuriePoint.tmp", _procedure, InstType);
             return procedures;
         }
-        private List<object> GetDataGridRowProcedures(DataGridView dgv, out string tableInformation)
+        private List<object> GetDataGridRowProcedures(DataGridView dataGrid, out string tableInformation)
         {
             var procedures = new List<object>();
-            var dataGrid = dgv;
             var calLimits = dataGrid.Name == "C_DataGrid" ? tempCalLimits : tempCalLimits2;
             // build the new procedures pool to wait execution
             var procedure = new object[calLimits.Count]; // the proc for the first row
@@ -2011,8 +2004,7 @@ namespace CalroVex.ThermalInstruments.NGTGA
             // The height is the header plus each row's height plus 1. A 23 px header and three 22
             // px rows give 23 + 3 × 23 = 92. The form height then follows whichever grid was sized
             // last, plus 46 px.
-            int height = dgv.Columns[0].HeaderCell.Size.Height;
-            int rowheights = height;
+            int rowheights = dgv.Columns[0].HeaderCell.Size.Height;
             for (int i = 0; i < dgv.Rows.Count; i++)
             {
                 rowheights += dgv.Rows[i].Height + 1;

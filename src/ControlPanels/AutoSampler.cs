@@ -354,8 +354,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
                 // state name that contains "idle" is accepted.
                 if (CalibrationInstrumentHelper.InstrumentState.ToLower().Contains("idle"))
                 {
-                    var p = MainApp.App as ICmdConsumer;
-                    p?.HandleCmd(new MenuItemWrapper(sender));
+                    (MainApp.App as ICmdConsumer)?.HandleCmd(new MenuItemWrapper(sender));
                 }
                 else
                     notIdleMessage();
@@ -495,8 +494,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
             // The flag comes from the instrument on every call; any nonzero value counts as
             // calibration mode.
             var calModeSet = TAXmlRpcProxyBase.CallRemoteMethod("Instrument.AutoSampler.USBSetting.AutoSamplerCalMode", typeof(TAIntSet), accessor.Startup, TACommandType.Get,-1) as TAIntSet;
-            var cfg = Convert.ToBoolean(calModeSet.value);
-            return cfg;
+            return Convert.ToBoolean(calModeSet.value);
         }
         private void calModeMessage()
         {

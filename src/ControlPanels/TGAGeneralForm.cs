@@ -485,8 +485,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.ControlPanels
             {
                 // Rounded to two decimals for display, so 50.456 shows as "50.46". The Format call
                 // uses the current culture.
-                string formattedVolume = string.Format("{0}", Math.Round(flowTotalRate.value, 2));
-                textBoxTotalFlow.Text = formattedVolume;
+                textBoxTotalFlow.Text = string.Format("{0}", Math.Round(flowTotalRate.value, 2));
                 textBoxTotalFlow.Tag = flowTotalRate;
                 textBoxtxtTotalFlow.Text = flowTotalRate.units;
             }
