@@ -17,7 +17,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// Create a concrete instance.
         /// </summary>
         public PreweighCalViewSettings()
-            : base(35)
+            : base((int)AppViewType.PreweighCalibration)
         {
         }
 

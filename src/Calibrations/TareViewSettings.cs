@@ -12,10 +12,10 @@ using CalroVex.Utils;
 public class TareViewSettings : AppViewSettingsBase
 {
     /// <summary>
-    /// 34 is passed to the base class unchanged; its meaning is defined there.
+    /// The view type the view factory matches to build a tare tab.
     /// </summary>
     public TareViewSettings()
-        : base(34)
+        : base((int)AppViewType.Tare)
     {
     }
 

@@ -8,9 +8,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 	public class IRBulbCheckViewSettings : AppViewSettingsBase
 	{
 		/// <summary>
-		/// 16 is passed to the base constructor as is.
+		/// The view type the view factory matches to build an IR bulb check tab.
 		/// </summary>
-		public IRBulbCheckViewSettings() : base(16)
+		public IRBulbCheckViewSettings() : base((int)AppViewType.IrBulbCheck)
 		{
 		}
         #region IFastSerializable Members
