@@ -146,7 +146,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 // Elapsed share of the estimated time, capped at 99 so that 100 appears only once
                 // the run ends; e.g. 240 s into a 480 s estimate shows 50. A run of no checked pans
                 // has no estimate, so it shows 99.
-                this.progressTray.Progress = (int) Math.Min((Int64)99, (DateTime.Now.Ticks - timeStarted.Ticks) * 100
+                this.progressTray.Progress = (int) Math.Min(99, (DateTime.Now.Ticks - timeStarted.Ticks) * 100
                     / Math.Max(1, timeToComplete.Ticks - timeStarted.Ticks));
                 int pan = CalibrationInstrumentHelper.CurrentPanLoaded;
                 // -1 means no pan is loaded; the tray is redrawn only when the loaded pan changes.

@@ -117,7 +117,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         {
             // Part of the header that FastRead compares against, so it must not change once data
             // has been saved.
-            get { return (short)0; }
+            get { return 0; }
         }
 
         /// <summary>

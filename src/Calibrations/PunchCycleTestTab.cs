@@ -365,7 +365,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             // triosHeaderControl1
             // 
             resources.ApplyResources(this.triosHeaderControl1, "triosHeaderControl1");
-            this.triosHeaderControl1.HeaderImage = (System.Drawing.Image)Resources.punch;
+            this.triosHeaderControl1.HeaderImage = Resources.punch;
             this.triosHeaderControl1.Name = "triosHeaderControl1";
             // 
             // label2

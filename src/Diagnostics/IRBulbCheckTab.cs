@@ -84,7 +84,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
                 if (statusObject is TAStringSet)
 					OnInstStateChanged(this, new TADataSet<string>.DataSetValueChangedEventArgs(changTypes.valueChange,
 																																											"Common.Diagnostics.State.Test",
-																																											((TADataSet<string>)(statusObject as TAStringSet)).value,
+																																											(statusObject as TAStringSet).value,
 																																											statusObject as TADataSet<string>));
 			}
 			// Start and View Data stay enabled only while an instrument accessor is available.
