@@ -56,7 +56,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 			progressTimer.Tick += progressTimer_Tick;
 			progressTimer.Start();
 
-            VisibleChanged += VerificationTab_VisibleChanged;
+            VisibleChanged += IRBulbCheckTab_VisibleChanged;
 		}
 
 		#region  SubscribeEvents
@@ -65,7 +65,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 		/// then pushes the current diagnostics state through OnInstStateChanged so the UI matches a
 		/// test that was already running.
 		/// </summary>
-		void VerificationTab_VisibleChanged(object sender, EventArgs e)
+		void IRBulbCheckTab_VisibleChanged(object sender, EventArgs e)
 		{
 		    iiAccessor accessor = iiAccessor.GetInstAccessor(null);
 
@@ -76,16 +76,16 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 				// The status block's StatusParameters field is read by reflection; if that field
 				// were absent, GetField would return null and the next line would throw.
 				System.Reflection.FieldInfo statusParameters = iiAccessor.StatusBlock.GetType().GetField("StatusParameters");
-                object statusObj = statusParameters.GetValue(iiAccessor.StatusBlock);
-                object statusObject = iiAccessor.GetObjectField("DiagnosticsStatus", statusObj);
+                object statusBlockParameters = statusParameters.GetValue(iiAccessor.StatusBlock);
+                object diagnosticsStatus = iiAccessor.GetObjectField("DiagnosticsStatus", statusBlockParameters);
 
                 // The synthetic event always claims the "Test" state as its key, but carries the
                 // live value, so the switch in OnInstStateChanged still acts on the real state.
-                if (statusObject is TAStringSet)
+                if (diagnosticsStatus is TAStringSet)
 					OnInstStateChanged(this, new TADataSet<string>.DataSetValueChangedEventArgs(changTypes.valueChange,
 																																											"Common.Diagnostics.State.Test",
-																																											(statusObject as TAStringSet).value,
-																																											statusObject as TADataSet<string>));
+																																											(diagnosticsStatus as TAStringSet).value,
+																																											diagnosticsStatus as TADataSet<string>));
 			}
 			// Start and View Data stay enabled only while an instrument accessor is available.
 			buttonStart.Enabled = accessor != null;
@@ -112,21 +112,21 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 
 		private void ConnectEvents()
 		{
-			var renderInterface = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
+			var hasInstrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
 
-			if (renderInterface != null)
+			if (hasInstrument != null)
 			{
-				renderInterface.Instrument.RunStateChanged += Instrument_RunStateChanged;
+				hasInstrument.Instrument.RunStateChanged += Instrument_RunStateChanged;
 			}
 		}
 
 		private void DisconnectEvents()
 		{
-            var renderInterface = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
+            var hasInstrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
 
-			if (renderInterface != null)
+			if (hasInstrument != null)
 			{
-				renderInterface.Instrument.RunStateChanged -= Instrument_RunStateChanged;
+				hasInstrument.Instrument.RunStateChanged -= Instrument_RunStateChanged;
 			}
 		}
 
@@ -161,7 +161,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 		{
 		}
 
-		private void VerificationTab_Load(object sender, EventArgs e)
+		private void IRBulbCheckTab_Load(object sender, EventArgs e)
 		{
 			if (!DesignMode)
 			{
@@ -193,14 +193,14 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 
 		private void buttonStart_Click(object sender, EventArgs e)
 		{
-            var instrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
-            if (instrument != null)
+            var hasInstrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
+            if (hasInstrument != null)
             {
                 // Cal mode is checked before CanRun, so a run is blocked with a warning even when
                 // the instrument could otherwise run.
                 if (!calMode())
                 {
-                    var inst = instrument.Instrument as IThermalInstrument;
+                    var inst = hasInstrument.Instrument as IThermalInstrument;
                     if (inst != null && inst.CanRun)
                     {
                         if (inst.Accessor != null && inst.Accessor.Startup != null)
@@ -213,11 +213,11 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 
 		private void buttonStop_Click(object sender, EventArgs e)
 		{
-            var instrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
+            var hasInstrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
             {
-                if (instrument != null)
+                if (hasInstrument != null)
                 {
-                    var inst = instrument.Instrument as IThermalInstrument;
+                    var inst = hasInstrument.Instrument as IThermalInstrument;
                     if (inst != null && inst.CanRun)
                     {
                         if (inst.Accessor != null && inst.Accessor.Startup != null)
@@ -230,11 +230,11 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 		private void buttonViewData_Click(object sender, EventArgs e)
 		{
             // Instrument Test Runs will save the data on the instrument, so check for the instrument
-            var instrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
+            var hasInstrument = MainApp.App as ResultsHandler.InstrumentGeneral.IHasInstrument;
 
-            if (instrument != null)
+            if (hasInstrument != null)
             {
-                var inst = instrument.Instrument as IThermalInstrument;
+                var inst = hasInstrument.Instrument as IThermalInstrument;
                 if (inst != null)
                 {
                     // Result files live on the instrument's own share, reached by its IP address;
@@ -327,7 +327,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 
                         // Starting point of the 300 s progress window; DateTime.MaxValue elsewhere
                         // means "no test running".
-                        progressDone = DateTime.Now;
+                        progressStart = DateTime.Now;
                         progressTimer.Start();
                         break;
                     }
@@ -338,14 +338,14 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
                     buttonStart.Visible = true;
                     buttonStop.Visible = false;
                     
-                    progressDone = DateTime.MaxValue;
+                    progressStart = DateTime.MaxValue;
                     break;
                 }
                 default:
                 {
                     buttonStart.Visible = true;
                     buttonStop.Visible = false;
-                    progressDone = DateTime.MaxValue;
+                    progressStart = DateTime.MaxValue;
                     break;
                 }
             }
@@ -355,7 +355,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 	    /// Windows Forms timer, so ticks run on the UI thread and can update controls directly.
 	    /// </summary>
 	    private readonly Timer progressTimer = new Timer();
-		private DateTime progressDone = DateTime.MaxValue;
+		private DateTime progressStart = DateTime.MaxValue;
 		private Random rand = new Random();
 		private Brush progressBrush;
 
@@ -363,20 +363,20 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 		void progressTimer_Tick(object sender, EventArgs e)
 		{
 			// Stopped while the tick runs and restarted only while a test is active, so ticks
-			// never pile up and the timer idles once progressDone is MaxValue.
+			// never pile up and the timer idles once progressStart is MaxValue.
 			progressTimer.Stop();
 
-			// Negative while progressDone is MaxValue, which ends the polling and hides the bar.
-			int totalTime = (int)DateTime.Now.Subtract(progressDone).TotalSeconds;
+			// Negative while progressStart is MaxValue, which ends the polling and hides the bar.
+			int elapsedSeconds = (int)DateTime.Now.Subtract(progressStart).TotalSeconds;
 
-			if (totalTime >= 0)
+			if (elapsedSeconds >= 0)
 			{
 				// Progress spans 300 seconds: 150 s after the start the bar shows 150*100/300 =
 				// 50. After 300 s the bar freezes but polling goes on until the state changes.
-				if (totalTime <= 300)
+				if (elapsedSeconds <= 300)
 				{
 					progressBar1Status.Visible = true;
-					progressBar1Status.Value = (int)(DateTime.Now.Subtract(progressDone).TotalSeconds*100/300.0);
+					progressBar1Status.Value = (int)(DateTime.Now.Subtract(progressStart).TotalSeconds*100/300.0);
 					// Forces a repaint so OnPaintStatusBulb advances the pulsing fill once per
 					// tick.
 					pictureBoxDiagnostic.Refresh();
@@ -396,8 +396,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 		/// </summary>
 		private void OnPaintStatusBulb(object sender, PaintEventArgs e)
 		{
-			int totalTime = (int)DateTime.Now.Subtract(progressDone).TotalSeconds;
-			if (totalTime >= 0)
+			int elapsedSeconds = (int)DateTime.Now.Subtract(progressStart).TotalSeconds;
+			if (elapsedSeconds >= 0)
 			{
 				// Brush is built once and kept for the lifetime of the tab.
 				if (progressBrush == null) progressBrush = new TextureBrush(Resources.lightbulb_on1);
@@ -537,7 +537,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Diagnostics
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.triosHeaderControl1);
 			this.Name = "IRBulbCheckTab";
-			this.Load += new System.EventHandler(this.VerificationTab_Load);
+			this.Load += new System.EventHandler(this.IRBulbCheckTab_Load);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxDiagnostic)).EndInit();
 			this.tableLayoutPanel1.ResumeLayout(false);
 			this.tableLayoutPanel1.PerformLayout();
