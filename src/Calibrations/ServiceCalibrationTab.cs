@@ -124,9 +124,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             VisibleChanged += ServiceCalibrationTab_VisibleChanged;
             RefreshValuesOnForm();
 
-            TAStringSet tAStringSet = iiAccessor.GetStatusObject("ProcedureStatus") as TAStringSet;
-            if (tAStringSet != null)
-                tAStringSet.ValueChanged += status_ValueChanged;
+            TAStringSet procedureStatus = iiAccessor.GetStatusObject("ProcedureStatus") as TAStringSet;
+            if (procedureStatus != null)
+                procedureStatus.ValueChanged += status_ValueChanged;
 
             TAIntSet psn = iiAccessor.GetStatusObject("SamplePanNumber") as TAIntSet;
             if (psn != null)
@@ -249,9 +249,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             {
                 iicontainer.Instrument.RunStateChanged -= Instrument_RunStateChanged;
             }
-            TAStringSet tAStringSet = iiAccessor.GetStatusObject("ProcedureStatus") as TAStringSet;
-            if (tAStringSet != null)
-                tAStringSet.ValueChanged -= status_ValueChanged;
+            TAStringSet procedureStatus = iiAccessor.GetStatusObject("ProcedureStatus") as TAStringSet;
+            if (procedureStatus != null)
+                procedureStatus.ValueChanged -= status_ValueChanged;
             TAIntSet psn = iiAccessor.GetStatusObject("SamplePanNumber") as TAIntSet;
             if (psn != null)
                 psn.ValueChanged -= panNo_ValueChanged;
@@ -279,15 +279,15 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// </summary>
         private string TableToText(DataGridView dgv)
         {
-            string c1 = "";
+            string text = "";
             foreach (DataGridViewTextBoxColumn col in dgv.Columns)
             {
                 string header = col.HeaderText;
                 while (header.Length < 20)
                     header += " ";
-                c1 += header + "| ";
+                text += header + "| ";
             }
-            c1 += "\n------------------------------------------------------------------\n";
+            text += "\n------------------------------------------------------------------\n";
             foreach (DataGridViewRow row in dgv.Rows)
             {
                 foreach (DataGridViewCell cell in row.Cells)
@@ -297,12 +297,12 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                         string value = cell.Value.ToString();
                         while (value.Length < 25)
                             value += " ";
-                        c1 += value + "| ";
+                        text += value + "| ";
                     }
                 }
-                c1 += "\n";
+                text += "\n";
             }
-            return c1;
+            return text;
         }
 
         /// <summary>
@@ -312,35 +312,35 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// </summary>
         private bool CheckAndSendValueToInstrument(IThermalInstrument iInstrument, string key, double value)
         {
-            bool flag = false;
-            TADoubleSet tADoubleSet = (TADoubleSet)TAXmlRpcProxyBase.CallRemoteMethod(key, typeof(TADoubleSet),
+            bool ok = false;
+            TADoubleSet current = (TADoubleSet)TAXmlRpcProxyBase.CallRemoteMethod(key, typeof(TADoubleSet),
                 iInstrument.Accessor.Startup, new object[] { TACommandType.TA_GET, null });
-            if (tADoubleSet != null)
+            if (current != null)
             {
                 // Exact double equality, so a value that differs only by rounding is still
                 // written.
-                if (tADoubleSet.value.Equals(value))
+                if (current.value.Equals(value))
                 {
-                    flag = true;
+                    ok = true;
                 }
                 else
                 {
-                    if (tADoubleSet.min <= value && tADoubleSet.max >= value)
+                    if (current.min <= value && current.max >= value)
                     {
-                        tADoubleSet.value = value;
-                        TAXmlRpcProxyBase.CallRemoteMethod(key, typeof(TADoubleSet), iInstrument.Accessor.Startup, new object[] { TACommandType.TA_SET, tADoubleSet });
-                        flag = true;
+                        current.value = value;
+                        TAXmlRpcProxyBase.CallRemoteMethod(key, typeof(TADoubleSet), iInstrument.Accessor.Startup, new object[] { TACommandType.TA_SET, current });
+                        ok = true;
                     }
                     else
                     {
                         TAMessageBox.Show(MainApp.App.MainForm, Resources.StringError, string.Format(
                             Resources.StringFormat_The_value_for__0__is_out_of_range_at__1__Min_is__2__Max_is__3_, new object[] { key, value,
-                            tADoubleSet.min, tADoubleSet.max }), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, "");
+                            current.min, current.max }), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, "");
                     }
                 }
             }
 
-            return flag;
+            return ok;
         }
         #endregion helpers...
 
@@ -414,51 +414,51 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 errorProvider1.SetError(c, "");
                 // Picks the instrument value this control is bound to. The four punch-force boxes
                 // have no RPC field name, so they are compared against PunchForceTable instead.
-                var ao = CustomDataLink.ControlInfoDic.ContainsKey(c) ? CustomDataLink.ControlInfoDic[c].RpcMethodResult : null;
+                var boundValue = CustomDataLink.ControlInfoDic.ContainsKey(c) ? CustomDataLink.ControlInfoDic[c].RpcMethodResult : null;
                 if (name == "txtObserve1" || name == "txtObserve2" || name == "txtCorrected1" || name == "txtCorrected2")
-                    ao = PunchForceTable;
+                    boundValue = PunchForceTable;
                 string text = c.Text;
                 if (name == "txtTCSeriaoNo")
                 {
-                    if (ao is TAStringSet)
+                    if (boundValue is TAStringSet)
                     {
-                        btnApplyTCSerialNo.Visible = ao != null && text != ((TAStringSet)ao).value && text != "";
+                        btnApplyTCSerialNo.Visible = boundValue != null && text != ((TAStringSet)boundValue).value && text != "";
                     }
                 }
                 else if (name == "txtBananceSerialNo")
                 {
-                    if (ao is TAStringSet)
+                    if (boundValue is TAStringSet)
                     {
-                        btnApplyBalanceSeriaoNo.Visible = ao != null && text != ((TAStringSet)ao).value && text != "";
+                        btnApplyBalanceSeriaoNo.Visible = boundValue != null && text != ((TAStringSet)boundValue).value && text != "";
                     }
                 }
                 else if (name == "txtASSerialNo")
                 {
-                    if (ao is TAStringSet)
+                    if (boundValue is TAStringSet)
                     {
-                        btnApplyASSerialNo.Visible = ao != null && text != ((TAStringSet)ao).value && text != "";
+                        btnApplyASSerialNo.Visible = boundValue != null && text != ((TAStringSet)boundValue).value && text != "";
                     }
                 }
                 else if (name == "txtFurnaceSerialNo")
                 {
-                    if (ao is TAStringSet)
+                    if (boundValue is TAStringSet)
                     {
-                        btnApplyFrncSNo.Visible = ao != null && text != ((TAStringSet)ao).value && text != "";
+                        btnApplyFrncSNo.Visible = boundValue != null && text != ((TAStringSet)boundValue).value && text != "";
                     }
                 }
                 else if (name == "cmbTCType" && iiAccessor.GetInstAccessor() != null)
                 {
-                    if (ao is TAListSet<string>)
+                    if (boundValue is TAListSet<string>)
                     {
                         // Compares the combo text with the instrument string for the first
                         // selected item. This assumes selections holds at least one index.
-                        btnApplyTCType.Visible = ao != null && text != iiAccessor.GetInstString(((TAListSet<string>)ao).items[((TAListSet<string>)ao).selections[0]], iiAccessor.GetInstAccessor().Startup);
+                        btnApplyTCType.Visible = boundValue != null && text != iiAccessor.GetInstString(((TAListSet<string>)boundValue).items[((TAListSet<string>)boundValue).selections[0]], iiAccessor.GetInstAccessor().Startup);
                     }
                 }
                 // d stays 0 when parsing fails, and the temperature and punch-force checks below
                 // then compare 0 against the instrument value.
                 double d = 0;
-                if (ao is TADoubleSet || ao is TADoubleArraySet)
+                if (boundValue is TADoubleSet || boundValue is TADoubleArraySet)
                 {
                     if (!Double.TryParse(c.Text, out d))
                     {
@@ -468,16 +468,16 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     else
                         errorProvider1.SetError(c, "");
                 }
-                else if (ao == null && !String.IsNullOrEmpty(c.Text))
+                else if (boundValue == null && !String.IsNullOrEmpty(c.Text))
                     errorProvider1.SetError(c, Resources.StringNot_implemented_by_the_instrument_);
 
                 if (name == "txtSampleTemp" || name == "txtHeaterTemp")
                 {
-                    if (ao is TADoubleSet)
+                    if (boundValue is TADoubleSet)
                     {
                         // Both temperature boxes drive the same apply button, so the button
                         // reflects only the box whose text changed last.
-                        btnApplySampleTemp.Visible = !d.Equals(((TADoubleSet)ao).value) && text != "";
+                        btnApplySampleTemp.Visible = !d.Equals(((TADoubleSet)boundValue).value) && text != "";
                     }
                 }
                 else if ((name == "txtObserve1" || name == "txtObserve2" || name == "txtCorrected1" || name == "txtCorrected2") && PunchForceTable != null)
@@ -491,7 +491,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                         v = PunchForceTable.Correct[0].value;
                     else if (name == "txtCorrected2")
                         v = PunchForceTable.Correct[1].value;
-                    btnApplyPunchForce.Visible = ao != null && !d.Equals(v) && text != "";
+                    btnApplyPunchForce.Visible = boundValue != null && !d.Equals(v) && text != "";
                 }
             }
         }
@@ -502,7 +502,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             if (b != null)
             {
                 string name = b.Name;
-                bool b1 = false;
+                bool saved = false;
                 if (name == "btnApplySampleTemp")
                 {
                     // Saves heater temperature first and tries sample temperature only if that
@@ -510,28 +510,28 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     btnApplySampleTemp.Visible = !CustomDataLink.ValidateAndSave(txtHeaterTemp, true);
                     if (!btnApplySampleTemp.Visible)
                         btnApplySampleTemp.Visible = !CustomDataLink.ValidateAndSave(txtSampleTemp, true);
-                    b1 = !btnApplySampleTemp.Visible;
+                    saved = !btnApplySampleTemp.Visible;
                 }
                 else if (name == "btnApplyFrncSNo")
                 {
-                    b1 = CustomDataLink.ValidateAndSave(txtFurnaceSerialNo, true);
+                    saved = CustomDataLink.ValidateAndSave(txtFurnaceSerialNo, true);
                 }
                 else if (name == "btnApplyTCSerialNo")
                 {
-                    b1 = CustomDataLink.ValidateAndSave(txtTCSeriaoNo, true);
+                    saved = CustomDataLink.ValidateAndSave(txtTCSeriaoNo, true);
                 }
                 else if (name == "btnApplyBalanceSeriaoNo")
                 {
-                    b1 = CustomDataLink.ValidateAndSave(txtBananceSerialNo, true);
+                    saved = CustomDataLink.ValidateAndSave(txtBananceSerialNo, true);
                 }
                 else if (name == "btnApplyASSerialNo")
                 {
-                    b1 = CustomDataLink.ValidateAndSave(txtASSerialNo, true);
+                    saved = CustomDataLink.ValidateAndSave(txtASSerialNo, true);
                 }
                 else if (name == "btnApplyTCType")
                 {
-                    b1 = CustomDataLink.ValidateAndSave(cmbTCType, true);
-                    if (b1)
+                    saved = CustomDataLink.ValidateAndSave(cmbTCType, true);
+                    if (saved)
                     {
                         // A successful thermocouple-type change asks the user whether to reset the
                         // time counter.
@@ -542,7 +542,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 }
 
                 // Every apply button is hidden only when its save succeeded.
-                b.Visible = !b1;
+                b.Visible = !saved;
             }
         }
 
@@ -719,14 +719,14 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             if (iicontainer != null)
             {
                 IThermalInstrument instrumentThermal = iicontainer.Instrument as IThermalInstrument;
-                var tAStringSet = new TAStringSet { value = txtInstrumentSerialNo.Text };
+                var newSerialNumber = new TAStringSet { value = txtInstrumentSerialNo.Text };
                 if (instrumentThermal != null)
                 {
                     // Writes the typed serial number to the instrument and keeps the value it
                     // reports back as the cached serial number.
                     instrumentSerialNumber =
                         ((TAStringSet)TAXmlRpcProxyBase.CallRemoteMethod("Instrument.Hub.USBSetting.TransducerSerialNumber", typeof(TAStringSet),
-                            instrumentThermal.Accessor.Startup, new object[] { TACommandType.TA_SET, tAStringSet }))?.value;
+                            instrumentThermal.Accessor.Startup, new object[] { TACommandType.TA_SET, newSerialNumber }))?.value;
                     if (instrumentSerialNumber != null)
                     {
                         instrumentThermal.Accessor.Startup.InstSerial = instrumentSerialNumber;
