@@ -108,12 +108,12 @@ public class TareTab : DocTabBase
                 this.firstVisible = false;
 
                 // Show if pans are tared
-                var temp = this.TareOffsetValues;
-                for (var j = 0; j < temp.items.Length; j++)
+                var offsets = this.TareOffsetValues;
+                for (var j = 0; j < offsets.items.Length; j++)
                 {
                     // An offset above -990 counts as a tared pan; anything at or below it is
                     // treated as having no tare value.
-                    if (temp.items[j] > -990)
+                    if (offsets.items[j] > -990)
                     {
                         this.progressTray.Tray.Pans[j].ActionState = PanState.Actionstate.Tared;
                     }
@@ -184,13 +184,13 @@ public class TareTab : DocTabBase
             // loaded.
             if (panLoaded != this.lastPanRunning && panLoaded != -1)
             {
-                var temp = this.TareOffsetValues;
+                var offsets = this.TareOffsetValues;
                 for (var j = 0; j < this.progressTray.Tray.Pans.Length; j++)
                 {
                     // Reset any that were running
                     if (this.progressTray.Tray.Pans[j].ActionState == PanState.Actionstate.Running)
                     {
-                        this.progressTray.Tray.Pans[j].ActionState = temp.items[j] > -990 ? PanState.Actionstate.Tared : PanState.Actionstate.Empty;
+                        this.progressTray.Tray.Pans[j].ActionState = offsets.items[j] > -990 ? PanState.Actionstate.Tared : PanState.Actionstate.Empty;
                     }
                 }
 
@@ -289,9 +289,9 @@ public class TareTab : DocTabBase
             {
                 // The selected pans are written into the instrument's tare list before the
                 // command, so the instrument knows which pans to tare.
-                var tempValue = this.TareOffsetValues;
-                tempValue.selections = this.progressTray.Tray.SelectedItems;
-                this.TareOffsetValues = tempValue;
+                var offsets = this.TareOffsetValues;
+                offsets.selections = this.progressTray.Tray.SelectedItems;
+                this.TareOffsetValues = offsets;
                 var ret = TAXmlRpcProxyBase.CallRemoteMethod("Instrument.ControlPanel.StartCommand", typeof(bool), this.accessor.Startup, "TGA.ControlPanel.Command.Type.Tare") as Boolean?;
 
                 // A null or false reply leaves the tab unchanged, with no timer and no Stop
