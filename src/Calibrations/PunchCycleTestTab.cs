@@ -226,12 +226,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                     if (panlist != null)
                     {
                         {
-                            int[] sel = progressTray.Tray.SelectedItems;
-
                             // The selected pans are written into the panel's pan list before the
                             // Punch command starts. The setter updates both the local field and
                             // the instrument, so the command sees the new selection.
-                            panlist.selections = sel;
+                            panlist.selections = progressTray.Tray.SelectedItems;
 
                             PanNumbers = panlist;
 
