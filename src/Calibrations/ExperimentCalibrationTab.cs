@@ -115,21 +115,21 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 				// template is loaded from.
 				CreateProcedureTemplate(accessor);
 			}
-			VisibleChanged += new EventHandler(GeneralCalibrationTab_VisibleChanged);
+			VisibleChanged += new EventHandler(ExperimentCalibrationTab_VisibleChanged);
 		}
 
         /// <summary>
         /// When the tab becomes visible, its document name is recorded as the active calibration
         /// document.
         /// </summary>
-        private void GeneralCalibrationTab_VisibleChanged(object sender, EventArgs e)
+        private void ExperimentCalibrationTab_VisibleChanged(object sender, EventArgs e)
         {
             if (Visible)
             {
-                DocTabBase doc = sender as DocTabBase;
-                if (doc != null)
+                DocTabBase tab = sender as DocTabBase;
+                if (tab != null)
                 {
-					ThermalCalibrationBaseDoc.ActiveDocumentName = doc.Doc.FileName;
+					ThermalCalibrationBaseDoc.ActiveDocumentName = tab.Doc.FileName;
                 }
             }
 		}
@@ -146,9 +146,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 		/// </summary>
 		private void CreateProcedureTemplate(iiAccessor accessor)
 		{
-			string templateToLoad = _useLastSaved ? lastUsedTemplateRoot : iiAccessor.LocalCalTemplatePath;
-			string                  t       = string.Format("{0}\\TGA.CalibrationTypes.CuriePoint.tmp", templateToLoad);
-			object                  tpl     = iiAccessor.OpenTemplateFile(t);
+			string templateFolder = _useLastSaved ? lastUsedTemplateRoot : iiAccessor.LocalCalTemplatePath;
+			string                  templateFile = string.Format("{0}\\TGA.CalibrationTypes.CuriePoint.tmp", templateFolder);
+			object                  tpl     = iiAccessor.OpenTemplateFile(templateFile);
 
 			if (tpl == null)
 			{
