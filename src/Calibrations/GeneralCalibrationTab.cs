@@ -149,10 +149,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// </summary>
         public static object[] GetLatestCalSetsFromDatabase(string instSerial)
         {
-            object[] calSetGuids = CalibrationAccessor.GetCalibrationSetObjectsFromHistory(instSerial);
+            object[] calSetObjects = CalibrationAccessor.GetCalibrationSetObjectsFromHistory(instSerial);
             //for TGA there is only one calibration
             return new object[] { 
-                GetTypedObject(calSetGuids, typeof(dbCuriePtCalData))
+                GetTypedObject(calSetObjects, typeof(dbCuriePtCalData))
             };
         }
 
@@ -286,15 +286,15 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
         public static void SetSetAllCheckboxState(CheckBox ck)
         {
-            int num = 0;
+            int latestCount = 0;
             for (int i = 0; i < _useLatest.Length; i++)
             {
-                if (_useLatest[i]) num++;
+                if (_useLatest[i]) latestCount++;
             }
             _block = true;
             // Example: with 1 of 1 slots on latest the box is Checked; with 0 (or no slot) it is
             // Unchecked; a mix across several slots gives Indeterminate.
-            ck.CheckState = (num == 0) ? CheckState.Unchecked : (num == _useLatest.Length ? CheckState.Checked : CheckState.Indeterminate);
+            ck.CheckState = (latestCount == 0) ? CheckState.Unchecked : (latestCount == _useLatest.Length ? CheckState.Checked : CheckState.Indeterminate);
             _block = false;
         }
 
@@ -462,8 +462,8 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 return;
 
             var calSetGuids = new string[1];
-            var @checked = sender as CheckBox;
-            if (@checked != null && @checked.Checked)
+            var checkBox = sender as CheckBox;
+            if (checkBox != null && checkBox.Checked)
                 calSetGuids[0] = "Common.Strings.CalGuidLatest";
             else
             {
