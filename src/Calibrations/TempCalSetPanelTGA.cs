@@ -422,7 +422,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             }
         }
 
-        private void onCellClick(object sender, DataGridViewCellEventArgs e)
+        private void onCellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.ColumnIndex == iViewBtn && e.RowIndex >= 0)
             {

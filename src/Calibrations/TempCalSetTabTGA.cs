@@ -255,10 +255,10 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             DbCalFactory dbCal = new DbCalFactory(Doc as IResultsDoc, calNameBox.Text, descriptionBox.Text);
             dbCal.DumpScalars();
             int numCalPoints;
-            bool dummyBool;
+            bool isTruncated;
             // The second out value reports that the points were cut down to the maximum allowed;
             // such a calibration is never pushed.
-            dbCuriePtCalData tempCal = dbCal.BuildCuriePtCalibration(vs.AvgSet, out numCalPoints, out dummyBool);
+            dbCuriePtCalData tempCal = dbCal.BuildCuriePtCalibration(vs.AvgSet, out numCalPoints, out isTruncated);
             dbCal.DumpTempCal(tempCal);
 
             // The calibration file is saved and the buttons are disabled only after a successful
@@ -266,7 +266,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             bool reallyCommited = false;
             if (numCalPoints > 0)
             {
-                if (checkMaxStandards(dummyBool, numCalPoints))
+                if (checkMaxStandards(isTruncated, numCalPoints))
                     reallyCommited = PushCalibration(tempCal, bMakeActive);
             }
 

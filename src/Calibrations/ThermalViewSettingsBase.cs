@@ -71,13 +71,13 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 				int  thisByteCount;
 				// Content is read only when the helper accepts the header; PostRead is skipped
 				// when it does not.
-				bool disableFastAtEnd = rdr.PreRead(out thisVersion,out thisByteCount);
-				if (disableFastAtEnd)
+				bool okRead = rdr.PreRead(out thisVersion,out thisByteCount);
+				if (okRead)
 				{
 					FastReadContent(reader, log,thisVersion,thisByteCount, o);
 					rdr.PostRead();
 				}
-				return disableFastAtEnd;
+				return okRead;
 			}
 		}
 
