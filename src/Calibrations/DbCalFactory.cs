@@ -180,9 +180,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
 			for (int i = 0; i < srcStdCount; i++)
 			{
-				itempCalTGA tmp = calSet[i];
+				itempCalTGA tci = calSet[i];
 
-                if (tmp.UseTemp)
+                if (tci.UseTemp)
                 {
                     if (recs == destStdCount)
                     {
@@ -192,9 +192,9 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
 
                     recs++;
 
-                    destArr.standardNames[0, recs - 1] = tmp.Name;
-                    var t0 = tmp.TMeltRef;
-                    var t1 = tmp.TMelt;
+                    destArr.standardNames[0, recs - 1] = tci.Name;
+                    var t0 = tci.TMeltRef;
+                    var t1 = tci.TMelt;
 
                     destArr.tempValues[0, recs - 1, 0] = (float)t0;
                     // A NaN measured temperature falls back to the reference, so that standard
