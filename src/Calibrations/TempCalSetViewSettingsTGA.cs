@@ -147,7 +147,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             for (int item = 0; item < calSetCount; item++)
             {
                 tempCalTGA tci = new tempCalTGA();
-                ((tempCalItem)tci).FastRead(r, log, o);
+                tci.FastRead(r, log, o);
                 CalSet.Add(tci);
             }
             // Builds the average set directly rather than through RefreshCalSet, so no results
@@ -172,7 +172,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             // yet removed are written too.
             w.Write(CalSet == null ? 0 : CalSet.Count);
             foreach (tempCalTGA tci in CalSet ?? new List<itempCalTGA>())
-                ((tempCalItem)tci).FastWrite(w, o);
+                tci.FastWrite(w, o);
         }
     }
 }
