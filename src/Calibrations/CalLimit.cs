@@ -151,8 +151,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
     {
       // Index 0 is the lowest allowed limit and index 1 the highest; a new array is returned each
       // time, so callers may change it.
-      int[] limits = { 35, 1200 };
-      return limits;
+      return new[] { 35, 1200 };
     }
 
     /// <summary>

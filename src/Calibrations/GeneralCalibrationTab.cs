@@ -179,8 +179,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             if (calSetGuids == null || calSetGuids.Length == 0)
                 return new object[0, 0];
 
-            object[,] objArray = GetCalDataObjsFromReturnedInstrumenCalSetGuids(startup, calSetGuids);
-            return objArray;
+            return GetCalDataObjsFromReturnedInstrumenCalSetGuids(startup, calSetGuids);
         }
 
         private static object[,] GetCalDataObjsFromReturnedInstrumenCalSetGuids(

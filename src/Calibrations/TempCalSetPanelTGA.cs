@@ -267,10 +267,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 else if (colInd == iTmRef)
                     tci.TMeltRef = d;
                 else if (colInd == iOff)
-                {
-                    var tempVal = tci.TMeltRef + d;
-                    tci.TMelt = tempVal;
-                }
+                    tci.TMelt = tci.TMeltRef + d;
                 else b = false;
                 // Rewriting the row reformats the typed text through formatDbl.
                 fillRowValues(r, tci);

@@ -137,8 +137,6 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// </summary>
         protected override bool FastReadContent(BinaryReader r, IFastSerializationLog log, byte thisVersion, int thisByteCount, object o)
         {
-            bool result;
-
             // Base content is read first, matching the write order: base data, then the count,
             // then the items.
             base.FastReadContent(r, log, thisVersion, thisByteCount, o);
@@ -157,8 +155,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             // Marks the set as loaded from a file, which keeps commits disabled in the tab.
             FromFile = true;
 
-            result = true;
-            return result;
+            return true;
         }
 
         /// <summary>
