@@ -21,7 +21,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
           : base(AppViewType.TempCalSetView)
         {
             // Type id used by fast serialization to pick this settings class.
-            objTypeId = 0x3105;
+            objTypeId = (short)FastSerializationTypeIds.AppViewTabTempCalSetTGA;
             ShowAvg = true;
             FromFile = false;
         }
