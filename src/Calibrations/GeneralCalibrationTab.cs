@@ -202,7 +202,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             }
             else
             {
-                // A none or empty GUID resolves to null here as well, so the assignment at 152 is
+                // A none or empty GUID resolves to null here as well, so the null assignment above is
                 // simply overwritten.
                 objArray[0, 0] = GetCalDataObjByGuidFromInst(startup, setGuids[0], 0);
             }
