@@ -267,10 +267,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
                 else if (colInd == iTmRef)
                     tci.TMeltRef = d;
                 else if (colInd == iOff)
-                {
-                    var tempVal = tci.TMeltRef + d;
-                    tci.TMelt = tempVal;
-                }
+                    tci.TMelt = tci.TMeltRef + d;
                 else b = false;
                 // Rewriting the row reformats the typed text through formatDbl.
                 fillRowValues(r, tci);
@@ -422,7 +419,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             }
         }
 
-        private void onCellClick(object sender, DataGridViewCellEventArgs e)
+        private void onCellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.ColumnIndex == iViewBtn && e.RowIndex >= 0)
             {

@@ -21,7 +21,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
           : base(AppViewType.TempCalSetView)
         {
             // Type id used by fast serialization to pick this settings class.
-            objTypeId = 0x3105;
+            objTypeId = (short)FastSerializationTypeIds.AppViewTabTempCalSetTGA;
             ShowAvg = true;
             FromFile = false;
         }
@@ -137,8 +137,6 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
         /// </summary>
         protected override bool FastReadContent(BinaryReader r, IFastSerializationLog log, byte thisVersion, int thisByteCount, object o)
         {
-            bool result;
-
             // Base content is read first, matching the write order: base data, then the count,
             // then the items.
             base.FastReadContent(r, log, thisVersion, thisByteCount, o);
@@ -147,7 +145,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             for (int item = 0; item < calSetCount; item++)
             {
                 tempCalTGA tci = new tempCalTGA();
-                ((tempCalItem)tci).FastRead(r, log, o);
+                tci.FastRead(r, log, o);
                 CalSet.Add(tci);
             }
             // Builds the average set directly rather than through RefreshCalSet, so no results
@@ -157,8 +155,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             // Marks the set as loaded from a file, which keeps commits disabled in the tab.
             FromFile = true;
 
-            result = true;
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -172,7 +169,7 @@ namespace CalroVex.ThermalInstruments.NGTGA.Calibrations
             // yet removed are written too.
             w.Write(CalSet == null ? 0 : CalSet.Count);
             foreach (tempCalTGA tci in CalSet ?? new List<itempCalTGA>())
-                ((tempCalItem)tci).FastWrite(w, o);
+                tci.FastWrite(w, o);
         }
     }
 }
